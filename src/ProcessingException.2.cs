@@ -1,0 +1,8 @@
+using System;
+
+/// <summary>
+/// Has no message or data of its own, so callers can tell it apart only by its type.
+/// </summary>
+internal sealed class ProcessingException : Exception
+{
+}
