@@ -12,30 +12,30 @@ sealed partial class AboutDialog : Form
     }
     private void FinishInitialization()
     {
-        Text = String.Format(Localizer.GetLangString("CheckUpdateForm_Title"), LicenseStore.GetStoredValue());
+        Text = String.Format(Localizer.Translate("CheckUpdateForm_Title"), LicenseStore.GetStoredValue());
         _lblProductName.Text = String.Format("CheckUpdateForm_lblDescription",
                                              LicenseStore.GetStoredValue(), VersionString());
 
         // The designer text of _lblCopyright is the format string, so it needs a {0} placeholder
         // for the company name to appear. After one run the placeholder is gone.
         _lblCopyright.Text = String.Format(_lblCopyright.Text, System.Windows.Forms.Application.CompanyName);
-        _btnOK.Text = Localizer.GetLangString("Common_Ok_BTN");
+        _btnOK.Text = Localizer.Translate("Common_Ok_BTN");
 
-        _tabVersionInfo.Text = Localizer.GetLangString("CheckUpdateForm_NewVersionInfo");
-        _lblVersionSize.Text = Localizer.GetLangString("CheckUpdateForm_lblVersionSize");
-        _lblVersionNumber.Text = Localizer.GetLangString("CheckUpdateForm_lblVersionNumber");
+        _tabVersionInfo.Text = Localizer.Translate("CheckUpdateForm_NewVersionInfo");
+        _lblVersionSize.Text = Localizer.Translate("CheckUpdateForm_lblVersionSize");
+        _lblVersionNumber.Text = Localizer.Translate("CheckUpdateForm_lblVersionNumber");
 
-        _tabReleaseNotes.Text = Localizer.GetLangString("CheckUpdateForm_CurrentVersionInfo");
+        _tabReleaseNotes.Text = Localizer.Translate("CheckUpdateForm_CurrentVersionInfo");
         string localframeworkim = PlatformChecks.ReadRuntimeValue();
         // With a null or empty value only the system runtime version is shown. Otherwise the value
         // is appended after "  ( ".
         if (String.IsNullOrEmpty(localframeworkim))
         {
-            _lblFw1_1.Text = String.Format(Localizer.GetLangString("CheckUpdateForm_FrameworkInstalled"), System.Runtime.InteropServices.RuntimeEnvironment.GetSystemVersion());
+            _lblFw1_1.Text = String.Format(Localizer.Translate("CheckUpdateForm_FrameworkInstalled"), System.Runtime.InteropServices.RuntimeEnvironment.GetSystemVersion());
         }
         else
         {
-            _lblFw1_1.Text = String.Format(Localizer.GetLangString("CheckUpdateForm_FrameworkInstalled"), System.Runtime.InteropServices.RuntimeEnvironment.GetSystemVersion()) + "  ( " + localframeworkim;
+            _lblFw1_1.Text = String.Format(Localizer.Translate("CheckUpdateForm_FrameworkInstalled"), System.Runtime.InteropServices.RuntimeEnvironment.GetSystemVersion()) + "  ( " + localframeworkim;
         }
 
         ChangeLableInfo();

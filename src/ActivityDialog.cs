@@ -55,9 +55,9 @@ internal sealed class ActivityDialog : Form {
 	}
 
 	private void Localize() {
-		this.Text = string.Format(Localizer.cio(StringLookup.GetString(-1911995168)), LicenseStore.GetStoredValue());
-		okButton.Text = Localizer.cio(StringLookup.GetString(-1911948255));
-		cancelButton.Text = Localizer.cio(StringLookup.GetString(-1911948241));
+		this.Text = string.Format(Localizer.Translate(StringLookup.GetString(-1911995168)), LicenseStore.GetStoredValue());
+		okButton.Text = Localizer.Translate(StringLookup.GetString(-1911948255));
+		cancelButton.Text = Localizer.Translate(StringLookup.GetString(-1911948241));
 	}
 
 	public static int GetEditMode() {
@@ -157,7 +157,7 @@ internal sealed class ActivityDialog : Form {
 	private void ShowEditor(bool details) {
 		Control control = null;
 		if (details) {
-			toggleButton.Text = Localizer.cio(StringLookup.GetString(-1911995154));
+			toggleButton.Text = Localizer.Translate(StringLookup.GetString(-1911995154));
 			DetailEditPanel panel = new DetailEditPanel();
 			panel.Dock = DockStyle.Fill;
 			if (GetEditor() != null) {
@@ -171,7 +171,7 @@ internal sealed class ActivityDialog : Form {
 			SetEditor(panel);
 		}
 		else {
-			toggleButton.Text = Localizer.cio(StringLookup.GetString(-1911995180));
+			toggleButton.Text = Localizer.Translate(StringLookup.GetString(-1911995180));
 			ActivityEditor activityEditor = new ActivityEditor();
 			activityEditor.Dock = DockStyle.Fill;
 			if (GetEditor() != null) {

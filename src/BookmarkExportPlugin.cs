@@ -24,17 +24,17 @@ sealed class BookmarkExportPlugin : ItemDescriptor
 
 	public override string Caption
 	{
-		get { return string.Format(Localizer.Localize("engineJsonExportCaption"), this.Title); }
+		get { return string.Format(Localizer.Translate("engineJsonExportCaption"), this.Title); }
 	}
 
 	public override string Tooltip
 	{
-		get { return string.Format(Localizer.Localize("engineJsonExportTooltip"), this.Caption); }
+		get { return string.Format(Localizer.Translate("engineJsonExportTooltip"), this.Caption); }
 	}
 
 	public override string StatusText
 	{
-		get { return string.Format(Localizer.Localize("engineJsonExportStatus"), this.Caption); }
+		get { return string.Format(Localizer.Translate("engineJsonExportStatus"), this.Caption); }
 	}
 
 	public override string HelpTopic
@@ -59,7 +59,7 @@ sealed class BookmarkExportPlugin : ItemDescriptor
 
 	public override string Description
 	{
-		get { return string.Format("{0} - {1}", this.Caption, Localizer.Localize("engineJsonExportDescription")); }
+		get { return string.Format("{0} - {1}", this.Caption, Localizer.Translate("engineJsonExportDescription")); }
 	}
 
 	public override HandlerKind Kind

@@ -103,25 +103,25 @@ sealed class BookmarkExporter : BackupWorker
 		this.SetRoot(MakeHead());
 
 		if (this.GetRoot() == null)
-			throw new Exception(Localizer.Localize("Incompatible or malformed storage"));
+			throw new Exception(Localizer.Translate("Incompatible or malformed storage"));
 
 		if (this.GetRoot().Count < 3)
-			throw new Exception(Localizer.Localize("Incompatible or malformed storage"));
+			throw new Exception(Localizer.Translate("Incompatible or malformed storage"));
 
 		if (!this.GetRoot().ContainsKey("cdat")
 			|| string.Compare(this.GetRoot()["cdat"].ToString(), "MyBookmark Bookmark List File", true) != 0)
-			throw new Exception(Localizer.Localize("Not a MyBookmark Bookmark List file (incompatible)"));
+			throw new Exception(Localizer.Translate("Not a MyBookmark Bookmark List file (incompatible)"));
 
 		if (!this.GetRoot().ContainsKey("datas"))
-			throw new Exception(Localizer.Localize("Incompatible or malformed storage"));
+			throw new Exception(Localizer.Translate("Incompatible or malformed storage"));
 
 		if (!this.GetRoot().ContainsKey("maintaset"))
-			throw new Exception(Localizer.Localize("Incompatible or malformed storage"));
+			throw new Exception(Localizer.Translate("Incompatible or malformed storage"));
 
 		JsonObject children = this.GetRoot()["maintaset"] as JsonObject;
 
 		if (children == null)
-			throw new Exception(Localizer.Localize("Incompatible or malformed storage"));
+			throw new Exception(Localizer.Translate("Incompatible or malformed storage"));
 
 		if (this.GetJob().GetAddin().GetToolbarFolder() != null)
 		{

@@ -175,7 +175,7 @@ internal class BookmarkFileTask : BackgroundTaskBase
 			OnCreate();
 		}
 		else
-			throw new Exception(Localizer.GetText(StringLookup.GetString(-1911973754)));
+			throw new Exception(Localizer.Translate(StringLookup.GetString(-1911973754)));
 
 		this.UpdateProgressTo(100);
 		// The result is the session document, now holding the new root folder.

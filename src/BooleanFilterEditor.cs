@@ -17,8 +17,8 @@ sealed class BooleanFilterEditor : UserControl, IExpressionEditor
 		InitializeComponent();
 
 		comboBoxLabelValueComparisonKind.Items.Clear();
-		comboBoxLabelValueComparisonKind.Items.Add(Localizer.Localize("engineFilterBooleanTrueLabel"));
-		comboBoxLabelValueComparisonKind.Items.Add(Localizer.Localize("engineFilterBooleanFalseLabel"));
+		comboBoxLabelValueComparisonKind.Items.Add(Localizer.Translate("engineFilterBooleanTrueLabel"));
+		comboBoxLabelValueComparisonKind.Items.Add(Localizer.Translate("engineFilterBooleanFalseLabel"));
 
 		comboBoxLabelValueComparisonKind.SelectedIndex = 0;
 	}

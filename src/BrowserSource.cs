@@ -29,17 +29,17 @@ internal sealed class BrowserSource : ItemDescriptor
 
     public override string Caption()
     {
-        return string.Format(Localizer.cio(StringLookup.GetString(-1911949126)), this.Title());
+        return string.Format(Localizer.Translate(StringLookup.GetString(-1911949126)), this.Title());
     }
 
     public override string Tooltip()
     {
-        return string.Format(Localizer.cio(StringLookup.GetString(-1911949152)), this.Caption());
+        return string.Format(Localizer.Translate(StringLookup.GetString(-1911949152)), this.Caption());
     }
 
     public override string StatusText()
     {
-        return string.Format(Localizer.cio(StringLookup.GetString(-1911949138)), this.Caption());
+        return string.Format(Localizer.Translate(StringLookup.GetString(-1911949138)), this.Caption());
     }
 
     public override string __nc1ef5f1525d59cbecd5926a5()
@@ -64,7 +64,7 @@ internal sealed class BrowserSource : ItemDescriptor
 
     public override string __n80c7092af5d4c0f12badf4e6()
     {
-        string path = string.Format(StringLookup.GetString(-1911974435), this.Caption(), Localizer.cio(StringLookup.GetString(-1911949176)));
+        string path = string.Format(StringLookup.GetString(-1911974435), this.Caption(), Localizer.Translate(StringLookup.GetString(-1911949176)));
         return path;
     }
 

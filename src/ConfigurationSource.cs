@@ -23,15 +23,15 @@ internal sealed class ConfigurationSource : ItemDescriptor {
     public override string Caption() {
         // Tooltip, StatusText and Description all build on Caption, so changing Title or this
         // format changes all of them.
-        return string.Format(Localizer.Localize(StringLookup.GetString(-1911949126)), Title());
+        return string.Format(Localizer.Translate(StringLookup.GetString(-1911949126)), Title());
     }
     [System.Runtime.CompilerServices.SpecialName]
     public override string Tooltip() {
-        return string.Format(Localizer.Localize(StringLookup.GetString(-1911949152)), Caption());
+        return string.Format(Localizer.Translate(StringLookup.GetString(-1911949152)), Caption());
     }
     [System.Runtime.CompilerServices.SpecialName]
     public override string StatusText() {
-        return string.Format(Localizer.Localize(StringLookup.GetString(-1911949138)), Caption());
+        return string.Format(Localizer.Translate(StringLookup.GetString(-1911949138)), Caption());
     }
     [System.Runtime.CompilerServices.SpecialName]
     public override string IconPath() {
@@ -52,7 +52,7 @@ internal sealed class ConfigurationSource : ItemDescriptor {
     [System.Runtime.CompilerServices.SpecialName]
     public override string Description() {
         // The unlocalized outer format combines Caption with a separately localized fragment.
-        return string.Format(StringLookup.GetString(-1911974005), Caption(), Localizer.Localize(StringLookup.GetString(-1911949176)));
+        return string.Format(StringLookup.GetString(-1911974005), Caption(), Localizer.Translate(StringLookup.GetString(-1911949176)));
     }
     [System.Runtime.CompilerServices.SpecialName]
     public override HandlerKind Kind() {

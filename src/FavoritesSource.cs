@@ -24,16 +24,16 @@ internal sealed class FavoritesSource : ItemDescriptor {
 	}
 
 	public override string Caption {
-		get { return string.Format(Localizer.cio(StringLookup.GetString(-1911949126)), Title); }
+		get { return string.Format(Localizer.Translate(StringLookup.GetString(-1911949126)), Title); }
 	}
 
 	public override string Tooltip {
 		// Tooltip and StatusText both embed Caption, which itself embeds Title.
-		get { return string.Format(Localizer.cio(StringLookup.GetString(-1911949152)), Caption); }
+		get { return string.Format(Localizer.Translate(StringLookup.GetString(-1911949152)), Caption); }
 	}
 
 	public override string StatusText {
-		get { return string.Format(Localizer.cio(StringLookup.GetString(-1911949138)), Caption); }
+		get { return string.Format(Localizer.Translate(StringLookup.GetString(-1911949138)), Caption); }
 	}
 
 	public override string FolderPath {
@@ -53,7 +53,7 @@ internal sealed class FavoritesSource : ItemDescriptor {
 	}
 
 	public override string Description {
-		get { return string.Format(StringLookup.GetString(-1911949164), Caption, Localizer.cio(StringLookup.GetString(-1911949176))); }
+		get { return string.Format(StringLookup.GetString(-1911949164), Caption, Localizer.Translate(StringLookup.GetString(-1911949176))); }
 	}
 
 	public override HandlerKind Kind {

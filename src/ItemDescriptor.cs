@@ -32,17 +32,17 @@ abstract class ItemDescriptor : BookmarkHandler
 	public virtual string Caption() {
 		// Tooltip and StatusText are built from Caption, and Caption from Title. Overriding Title
 		// alone changes all three.
-		return string.Format(Localizer.cio(StringLookup.GetString(-1911949126)), Title());
+		return string.Format(Localizer.Translate(StringLookup.GetString(-1911949126)), Title());
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
 	public virtual string Tooltip() {
-		return string.Format(Localizer.cio(StringLookup.GetString(-1911949152)), Caption());
+		return string.Format(Localizer.Translate(StringLookup.GetString(-1911949152)), Caption());
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
 	public virtual string StatusText() {
-		return string.Format(Localizer.cio(StringLookup.GetString(-1911949138)), Caption());
+		return string.Format(Localizer.Translate(StringLookup.GetString(-1911949138)), Caption());
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
@@ -58,7 +58,7 @@ abstract class ItemDescriptor : BookmarkHandler
 
 	[System.Runtime.CompilerServices.SpecialName]
 	public virtual string MissingMessage() {
-		return string.Format(StringLookup.GetString(-1911949164), Localizer.cio(StringLookup.GetString(-1911949176)));
+		return string.Format(StringLookup.GetString(-1911949164), Localizer.Translate(StringLookup.GetString(-1911949176)));
 	}
 	
 	#endregion

@@ -50,43 +50,43 @@ internal sealed class JsonBookmarkImporter : BookmarkFileTask
                 // throws with a localized message.
                 if (Root == null)
                 {
-                    throw new Exception(Localizer.cio(StringLookup.GetString(-1911948899)));
+                    throw new Exception(Localizer.Translate(StringLookup.GetString(-1911948899)));
                 }
                 if (Root.Count < 2)
                 {
-                    throw new Exception(Localizer.cio(StringLookup.GetString(-1911948899)));
+                    throw new Exception(Localizer.Translate(StringLookup.GetString(-1911948899)));
                 }
                 if (!Root.ContainsKey(StringLookup.GetString(-1911948917)) || string.Compare(Root[StringLookup.GetString(-1911948917)].ToString(), StringLookup.GetString(-1911948939), true) != 0)
                 {
-                    throw new Exception(Localizer.cio(StringLookup.GetString(-1911948931)));
+                    throw new Exception(Localizer.Translate(StringLookup.GetString(-1911948931)));
                 }
                 if (!Root.ContainsKey(StringLookup.GetString(-1911948966)))
                 {
-                    throw new Exception(Localizer.cio(StringLookup.GetString(-1911948899)));
+                    throw new Exception(Localizer.Translate(StringLookup.GetString(-1911948899)));
                 }
                 Roots = Root[StringLookup.GetString(-1911948966)] as JsonObject;
                 if (Roots == null)
                 {
-                    throw new Exception(Localizer.cio(StringLookup.GetString(-1911948899)));
+                    throw new Exception(Localizer.Translate(StringLookup.GetString(-1911948899)));
                 }
                 // These two child objects are required; the third one below is optional.
                 if (!Roots.ContainsKey(StringLookup.GetString(-1911978283)))
                 {
-                    throw new Exception(Localizer.cio(StringLookup.GetString(-1911948899)));
+                    throw new Exception(Localizer.Translate(StringLookup.GetString(-1911948899)));
                 }
                 JsonObject delicious_bmarks = Roots[StringLookup.GetString(-1911978283)] as JsonObject;
                 if (delicious_bmarks == null)
                 {
-                    throw new Exception(Localizer.cio(StringLookup.GetString(-1911948899)));
+                    throw new Exception(Localizer.Translate(StringLookup.GetString(-1911948899)));
                 }
                 if (!Roots.ContainsKey(StringLookup.GetString(-1911978334)))
                 {
-                    throw new Exception(Localizer.cio(StringLookup.GetString(-1911948899)));
+                    throw new Exception(Localizer.Translate(StringLookup.GetString(-1911948899)));
                 }
                 JsonObject stacks = Roots[StringLookup.GetString(-1911978334)] as JsonObject;
                 if (stacks == null)
                 {
-                    throw new Exception(Localizer.cio(StringLookup.GetString(-1911948899)));
+                    throw new Exception(Localizer.Translate(StringLookup.GetString(-1911948899)));
                 }
 
                 // Load order sets which folders the special-folder assignments receive: the menu

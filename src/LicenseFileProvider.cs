@@ -56,7 +56,7 @@ sealed class LicenseFileProvider : LicenseProvider
 		{
 			if (isDesignTime)
 			{
-				throw new LicenseException(type, instance, Localizer.Localize("engineBoilerplateInvalidLicenseSpecified"));
+				throw new LicenseException(type, instance, Localizer.Translate("engineBoilerplateInvalidLicenseSpecified"));
 			}
 			else
 			{

@@ -90,32 +90,32 @@ internal sealed class ModificationActionEditor : UserControl
 	{
 		// Every text set in InitializeComponent is replaced here, so all visible wording comes
 		// from Localizer.
-		groupBox_ModificationActionSet.Text = Localizer.Get("ModificationActionSetEditor_Empty");
-		tabPage_Source.Text = Localizer.Get("ModificationActionSetEditor_Source");
-		label_ModificationActionSet_SourceBookmarkSame.Text = Localizer.Get("ModificationActionSetEditor_Source_Same");
-		label_ModificationActionSet_SourceBookmarkNewer.Text = Localizer.Get("ModificationActionSetEditor_Source_Newer");
-		label_ModificationActionSet_SourceBookmarkOlder.Text = Localizer.Get("ModificationActionSetEditor_Source_Older");
-		label_ModificationActionSet_SourceBookmarkMissing.Text = Localizer.Get("ModificationActionSetEditor_Source_Missing");
-		label_ModificationActionSet_SourceBookmarkOnly.Text = Localizer.Get("ModificationActionSetEditor_Source_Only");
-		label_ModificationActionSet_TargetBookmarkSame.Text = Localizer.Get("ModificationActionSetEditor_Target_Same");
-		label_ModificationActionSet_TargetBookmarkNewer.Text = Localizer.Get("ModificationActionSetEditor_Target_Newer");
-		label_ModificationActionSet_TargetBookmarkOlder.Text = Localizer.Get("ModificationActionSetEditor_Target_Older");
-		label_ModificationActionSet_TargetBookmarkMissing.Text = Localizer.Get("ModificationActionSetEditor_Target_Missing");
-		label_ModificationActionSet_TargetBookmarkOnly.Text = Localizer.Get("ModificationActionSetEditor_Target_Only");
-		tabPage_Target.Text = Localizer.Get("ModificationActionSetEditor_Target");
+		groupBox_ModificationActionSet.Text = Localizer.Translate("ModificationActionSetEditor_Empty");
+		tabPage_Source.Text = Localizer.Translate("ModificationActionSetEditor_Source");
+		label_ModificationActionSet_SourceBookmarkSame.Text = Localizer.Translate("ModificationActionSetEditor_Source_Same");
+		label_ModificationActionSet_SourceBookmarkNewer.Text = Localizer.Translate("ModificationActionSetEditor_Source_Newer");
+		label_ModificationActionSet_SourceBookmarkOlder.Text = Localizer.Translate("ModificationActionSetEditor_Source_Older");
+		label_ModificationActionSet_SourceBookmarkMissing.Text = Localizer.Translate("ModificationActionSetEditor_Source_Missing");
+		label_ModificationActionSet_SourceBookmarkOnly.Text = Localizer.Translate("ModificationActionSetEditor_Source_Only");
+		label_ModificationActionSet_TargetBookmarkSame.Text = Localizer.Translate("ModificationActionSetEditor_Target_Same");
+		label_ModificationActionSet_TargetBookmarkNewer.Text = Localizer.Translate("ModificationActionSetEditor_Target_Newer");
+		label_ModificationActionSet_TargetBookmarkOlder.Text = Localizer.Translate("ModificationActionSetEditor_Target_Older");
+		label_ModificationActionSet_TargetBookmarkMissing.Text = Localizer.Translate("ModificationActionSetEditor_Target_Missing");
+		label_ModificationActionSet_TargetBookmarkOnly.Text = Localizer.Translate("ModificationActionSetEditor_Target_Only");
+		tabPage_Target.Text = Localizer.Translate("ModificationActionSetEditor_Target");
 		// The folder rows reuse the bookmark rows' Missing and Only keys. Only the Matched rows
 		// have keys of their own.
-		label_ModificationActionSet_SourceFolderMatched.Text = Localizer.Get("ModificationActionSetEditor_Source_SameText");
-		label_ModificationActionSet_SourceFolderMissing.Text = Localizer.Get("ModificationActionSetEditor_Source_Missing");
-		label_ModificationActionSet_SourceFolderOnly.Text = Localizer.Get("ModificationActionSetEditor_Source_Only");
-		label_ModificationActionSet_TargetFolderMatched.Text = Localizer.Get("ModificationActionSetEditor_Target_SameText");
-		label_ModificationActionSet_TargetFolderMissing.Text = Localizer.Get("ModificationActionSetEditor_Target_Missing");
-		label_ModificationActionSet_TargetFolderOnly.Text = Localizer.Get("ModificationActionSetEditor_Target_Only");
-		tabPage_Options.Text = Localizer.Get("ModificationActionSetEditor_Options");
+		label_ModificationActionSet_SourceFolderMatched.Text = Localizer.Translate("ModificationActionSetEditor_Source_SameText");
+		label_ModificationActionSet_SourceFolderMissing.Text = Localizer.Translate("ModificationActionSetEditor_Source_Missing");
+		label_ModificationActionSet_SourceFolderOnly.Text = Localizer.Translate("ModificationActionSetEditor_Source_Only");
+		label_ModificationActionSet_TargetFolderMatched.Text = Localizer.Translate("ModificationActionSetEditor_Target_SameText");
+		label_ModificationActionSet_TargetFolderMissing.Text = Localizer.Translate("ModificationActionSetEditor_Target_Missing");
+		label_ModificationActionSet_TargetFolderOnly.Text = Localizer.Translate("ModificationActionSetEditor_Target_Only");
+		tabPage_Options.Text = Localizer.Translate("ModificationActionSetEditor_Options");
 
-		checkBox_Other_BookmarkToolbars.Text = Localizer.Get("ModificationActionSetEditor_MatchBookmarkToolbars");
-		checkBox_Other_MenuFolders.Text = Localizer.Get("ModificationActionSetEditor_MatchMenuFolders");
-		checkBox_Other_OtherFolders.Text = Localizer.Get("ModificationActionSetEditor_MatchOtherFolders");
+		checkBox_Other_BookmarkToolbars.Text = Localizer.Translate("ModificationActionSetEditor_MatchBookmarkToolbars");
+		checkBox_Other_MenuFolders.Text = Localizer.Translate("ModificationActionSetEditor_MatchMenuFolders");
+		checkBox_Other_OtherFolders.Text = Localizer.Translate("ModificationActionSetEditor_MatchOtherFolders");
 	}
 
 	/// <summary>Keeps the group box expanded and without expand button on platforms that require it.</summary>
@@ -308,7 +308,7 @@ internal sealed class ModificationActionEditor : UserControl
 			{
 				string loadedString;
 
-				loadedString = Localizer.Get("ModificationSetEditor_NoChange_Text");
+				loadedString = Localizer.Translate("ModificationSetEditor_NoChange_Text");
 				// Every box gets NoChange first, and SelectedIndex 0 below makes it the default.
 				comboBox.Items.Add(loadedString);
 
@@ -317,13 +317,13 @@ internal sealed class ModificationActionEditor : UserControl
 				// gets NoChange, Delete (2).
 				if (comboBox != comboBox_ModificationActionSet_SourceBookmarkOnlyActions && comboBox != comboBox_ModificationActionSet_TargetBookmarkOnlyActions)
 				{
-					loadedString = Localizer.Get("ModificationSetEditor_Create_Text");
+					loadedString = Localizer.Translate("ModificationSetEditor_Create_Text");
 					comboBox.Items.Add(loadedString);
 				}
 
 				if (comboBox != comboBox_ModificationActionSet_SourceBookmarkMissingActions && comboBox != comboBox_ModificationActionSet_TargetBookmarkMissingActions)
 				{
-					loadedString = Localizer.Get("ModificationSetEditor_Delete_Text");
+					loadedString = Localizer.Translate("ModificationSetEditor_Delete_Text");
 					comboBox.Items.Add(loadedString);
 				}
 
@@ -331,7 +331,7 @@ internal sealed class ModificationActionEditor : UserControl
 				if (comboBox != comboBox_ModificationActionSet_SourceBookmarkMissingActions && comboBox != comboBox_ModificationActionSet_TargetBookmarkMissingActions
 					&& comboBox != comboBox_ModificationActionSet_SourceBookmarkOnlyActions && comboBox != comboBox_ModificationActionSet_TargetBookmarkOnlyActions)
 				{
-					loadedString = Localizer.Get("ModificationSetEditor_Replace_Text");
+					loadedString = Localizer.Translate("ModificationSetEditor_Replace_Text");
 					comboBox.Items.Add(loadedString);
 				}
 
@@ -352,32 +352,32 @@ internal sealed class ModificationActionEditor : UserControl
 				// Load indivdial item strings
 				string loadedString;
 
-				loadedString = Localizer.Get("ModificationSetEditor_NoChange_Text");
+				loadedString = Localizer.Translate("ModificationSetEditor_NoChange_Text");
 				comboBox.Items.Add(loadedString);
 
 				// Use is a folder-only action. The bookmark boxes never list it.
 				if (comboBox != comboBox_ModificationActionSet_SourceFolderMissingActions && comboBox != comboBox_ModificationActionSet_TargetFolderMissingActions)
 				{
-					loadedString = Localizer.Get("ModificationSetEditor_Use_Text");
+					loadedString = Localizer.Translate("ModificationSetEditor_Use_Text");
 					comboBox.Items.Add(loadedString);
 				}
 
 				if (comboBox != comboBox_ModificationActionSet_SourceFolderOnlyActions && comboBox != comboBox_ModificationActionSet_TargetFolderOnlyActions)
 				{
-					loadedString = Localizer.Get("ModificationSetEditor_Create_Text");
+					loadedString = Localizer.Translate("ModificationSetEditor_Create_Text");
 					comboBox.Items.Add(loadedString);
 				}
 
 				if (comboBox != comboBox_ModificationActionSet_SourceFolderMissingActions && comboBox != comboBox_ModificationActionSet_TargetFolderMissingActions)
 				{
-					loadedString = Localizer.Get("ModificationSetEditor_Delete_Text");
+					loadedString = Localizer.Translate("ModificationSetEditor_Delete_Text");
 					comboBox.Items.Add(loadedString);
 				}
 
 				if (comboBox != comboBox_ModificationActionSet_SourceFolderMissingActions && comboBox != comboBox_ModificationActionSet_TargetFolderMissingActions
 					&& comboBox != comboBox_ModificationActionSet_SourceFolderOnlyActions && comboBox != comboBox_ModificationActionSet_TargetFolderOnlyActions)
 				{
-					loadedString = Localizer.Get("ModificationSetEditor_Replace_Text");
+					loadedString = Localizer.Translate("ModificationSetEditor_Replace_Text");
 					comboBox.Items.Add(loadedString);
 				}
 
@@ -399,31 +399,31 @@ internal sealed class ModificationActionEditor : UserControl
 
 			if (!string.IsNullOrEmpty(item))
 			{
-				if (modificationAction == ModificationAction.Create && item.Equals(Localizer.Get("ModificationSetEditor_Create_Text")))
+				if (modificationAction == ModificationAction.Create && item.Equals(Localizer.Translate("ModificationSetEditor_Create_Text")))
 				{
 					comboBox.SelectedItem = box;
 					break;
 				}
 
-				if (modificationAction == ModificationAction.Delete && item.Equals(Localizer.Get("ModificationSetEditor_Delete_Text")))
+				if (modificationAction == ModificationAction.Delete && item.Equals(Localizer.Translate("ModificationSetEditor_Delete_Text")))
 				{
 					comboBox.SelectedItem = box;
 					break;
 				}
 
-				if (modificationAction == ModificationAction.NoChange && item.Equals(Localizer.Get("ModificationSetEditor_NoChange_Text")))
+				if (modificationAction == ModificationAction.NoChange && item.Equals(Localizer.Translate("ModificationSetEditor_NoChange_Text")))
 				{
 					comboBox.SelectedItem = box;
 					break;
 				}
 
-				if (modificationAction == ModificationAction.Replace && item.Equals(Localizer.Get("ModificationSetEditor_Replace_Text")))
+				if (modificationAction == ModificationAction.Replace && item.Equals(Localizer.Translate("ModificationSetEditor_Replace_Text")))
 				{
 					comboBox.SelectedItem = box;
 					break;
 				}
 
-				if (modificationAction == ModificationAction.Use && item.Equals(Localizer.Get("ModificationSetEditor_Use_Text")))
+				if (modificationAction == ModificationAction.Use && item.Equals(Localizer.Translate("ModificationSetEditor_Use_Text")))
 				{
 					comboBox.SelectedItem = box;
 					break;
@@ -471,23 +471,23 @@ internal sealed class ModificationActionEditor : UserControl
 	{
 		// Text is compared with the current Localizer strings. If two keys localized to the same
 		// text, the earlier check would win.
-		if (comboBox.Text.Equals(Localizer.Get("ModificationSetEditor_NoChange_Text")))
+		if (comboBox.Text.Equals(Localizer.Translate("ModificationSetEditor_NoChange_Text")))
 		{
 			return ModificationAction.NoChange;
 		}
-		if (comboBox.Text.Equals(Localizer.Get("ModificationSetEditor_Create_Text")))
+		if (comboBox.Text.Equals(Localizer.Translate("ModificationSetEditor_Create_Text")))
 		{
 			return ModificationAction.Create;
 		}
-		if (comboBox.Text.Equals(Localizer.Get("ModificationSetEditor_Delete_Text")))
+		if (comboBox.Text.Equals(Localizer.Translate("ModificationSetEditor_Delete_Text")))
 		{
 			return ModificationAction.Delete;
 		}
-		if (comboBox.Text.Equals(Localizer.Get("ModificationSetEditor_Replace_Text")))
+		if (comboBox.Text.Equals(Localizer.Translate("ModificationSetEditor_Replace_Text")))
 		{
 			return ModificationAction.Replace;
 		}
-		if (comboBox.Text.Equals(Localizer.Get("ModificationSetEditor_Use_Text")))
+		if (comboBox.Text.Equals(Localizer.Translate("ModificationSetEditor_Use_Text")))
 		{
 			return ModificationAction.Use;
 		}

@@ -30,14 +30,14 @@ internal sealed class NumericFilterControl : UserControl, IExpressionEditor {
     /// </summary>
     private void LoadOperators() {
         operatorComboBox.Items.Clear();
-        operatorComboBox.Items.Add(Localizer.Localize(StringLookup.GetString(-1911993200)));
-        operatorComboBox.Items.Add(Localizer.Localize(StringLookup.GetString(-1911993186)));
-        operatorComboBox.Items.Add(Localizer.Localize(StringLookup.GetString(-1911993212)));
-        operatorComboBox.Items.Add(Localizer.Localize(StringLookup.GetString(-1911993230)));
-        operatorComboBox.Items.Add(Localizer.Localize(StringLookup.GetString(-1911993224)));
-        operatorComboBox.Items.Add(Localizer.Localize(StringLookup.GetString(-1911993242)));
-        operatorComboBox.Items.Add(Localizer.Localize(StringLookup.GetString(-1911992720)));
-        operatorComboBox.Items.Add(Localizer.Localize(StringLookup.GetString(-1911992706)));
+        operatorComboBox.Items.Add(Localizer.Translate(StringLookup.GetString(-1911993200)));
+        operatorComboBox.Items.Add(Localizer.Translate(StringLookup.GetString(-1911993186)));
+        operatorComboBox.Items.Add(Localizer.Translate(StringLookup.GetString(-1911993212)));
+        operatorComboBox.Items.Add(Localizer.Translate(StringLookup.GetString(-1911993230)));
+        operatorComboBox.Items.Add(Localizer.Translate(StringLookup.GetString(-1911993224)));
+        operatorComboBox.Items.Add(Localizer.Translate(StringLookup.GetString(-1911993242)));
+        operatorComboBox.Items.Add(Localizer.Translate(StringLookup.GetString(-1911992720)));
+        operatorComboBox.Items.Add(Localizer.Translate(StringLookup.GetString(-1911992706)));
     }
     private void OnOperatorChanged(object sender, EventArgs args) {
         layoutPanel.SuspendLayout();

@@ -22,12 +22,12 @@ sealed class PluginDescriptor : ItemDescriptor
 	public override string Title       { get { return "Composing"; } }
 	public override string Caption     { get { return string.Format(Resources.SPrileDexColumnPlugin, Title); } }
 	public override string Tooltip     { get { return string.Format(Resources.SPrileDexColumnPluginLong, Caption); } }
-	public override string StatusText  { get { return string.Format(Localizer.Localize(StringLookup.GetString(-1911949138)), Caption); } }
+	public override string StatusText  { get { return string.Format(Localizer.Translate(StringLookup.GetString(-1911949138)), Caption); } }
 	public override string DialogGroupName { get { return null; } }
 	public override System.Drawing.Image Thumbnail { get { return Images.GetBitmap24(); } }
 	public override BookmarkFileTask Container { get { return container; } }
 	public override BackupWorker Category { get { return category; } }
-	public override string DisplayName { get { return string.Format(StringLookup.GetString(-1911973264), Caption, Localizer.Localize(StringLookup.GetString(-1911949176))); } }
+	public override string DisplayName { get { return string.Format(StringLookup.GetString(-1911973264), Caption, Localizer.Translate(StringLookup.GetString(-1911949176))); } }
 	public override HandlerKind Kind { get { return HandlerKind.Default; } }
 	public override bool IsEnabled { get { return true; } }
 	public override bool IsVisible { get { return true; } }

@@ -50,35 +50,35 @@ sealed partial class ProfileEditor : UserControl
     {
         // Labels & Tooltips
         btnNewProfile.Text = 
-            Localizer.PropertyNameToEnglish("frmMain_btnNewProfile");
+            Localizer.Translate("frmMain_btnNewProfile");
         btnOpenProfile.Text = 
-            Localizer.PropertyNameToEnglish("frmMain_btnOpenProfile");
+            Localizer.Translate("frmMain_btnOpenProfile");
         btnSaveProfile.Text = 
-            Localizer.PropertyNameToEnglish("frmMain_btnSaveProfile");
+            Localizer.Translate("frmMain_btnSaveProfile");
         miSaveAsProfile.Text = 
-            Localizer.PropertyNameToEnglish("frmMain_miSaveAsProfile");
+            Localizer.Translate("frmMain_miSaveAsProfile");
         miSaveProfile.Text = 
-            Localizer.PropertyNameToEnglish("frmMain_btnSaveProfile");
+            Localizer.Translate("frmMain_btnSaveProfile");
         btnAdd.Text = 
-            Localizer.PropertyNameToEnglish("frmMain_btnAdd");
+            Localizer.Translate("frmMain_btnAdd");
         btnClear.Text = 
-            Localizer.PropertyNameToEnglish("frmMain_btnClear");
+            Localizer.Translate("frmMain_btnClear");
         btnMoveTop.Text =
-            Localizer.PropertyNameToEnglish("frmMain_btnMoveTop");
+            Localizer.Translate("frmMain_btnMoveTop");
         btnMoveUp.Text =
-            Localizer.PropertyNameToEnglish("frmMain_btnMoveUp");
+            Localizer.Translate("frmMain_btnMoveUp");
         btnMoveDown.Text =
-            Localizer.PropertyNameToEnglish("frmMain_btnMoveDown");
+            Localizer.Translate("frmMain_btnMoveDown");
         btnMoveBottom.Text =
-            Localizer.PropertyNameToEnglish("frmMain_btnMoveBottom");
+            Localizer.Translate("frmMain_btnMoveBottom");
         btnCheck.Text =
-            Localizer.PropertyNameToEnglish("frmMain_btnCheck");
+            Localizer.Translate("frmMain_btnCheck");
         btnUncheck.Text =
-            Localizer.PropertyNameToEnglish("frmMain_btnUncheck");
+            Localizer.Translate("frmMain_btnUncheck");
         btnStart.Text = 
-            Localizer.PropertyNameToEnglish("frmMain_btnStart");
+            Localizer.Translate("frmMain_btnStart");
         btnCancel.Text = 
-            Localizer.PropertyNameToEnglish("frmMain_btnCancel");
+            Localizer.Translate("frmMain_btnCancel");
 
         // Force controls to rerender.
         bookmarksList.Refresh();
@@ -87,15 +87,15 @@ sealed partial class ProfileEditor : UserControl
         if (IsStatusReady() == true)
         {
             lblStatus.Text =
-                Localizer.PropertyNameToEnglish("frmMain_Ready");
+                Localizer.Translate("frmMain_Ready");
         }
 
         icoMessageHide.ToolTipText =
-            Localizer.PropertyNameToEnglish("LitStatusHideMessage");
+            Localizer.Translate("LitStatusHideMessage");
         icoMessageCopy.ToolTipText =
-            Localizer.PropertyNameToEnglish("LitStatusCopyMessage")
+            Localizer.Translate("LitStatusCopyMessage")
             + Environment.NewLine
-            + Localizer.PropertyNameToEnglish("LitStatusCopyMessageHint");
+            + Localizer.Translate("LitStatusCopyMessageHint");
     }
 
     #endregion
@@ -111,7 +111,7 @@ sealed partial class ProfileEditor : UserControl
         toolStrip1.Renderer = new MenuRenderer(colorTable);
 
         // set text
-        SetStatusAndDetailsMessages(Localizer.PropertyNameToEnglish("frmMain_Ready"), null);
+        SetStatusAndDetailsMessages(Localizer.Translate("frmMain_Ready"), null);
         // SetStatusAndDetailsMessages clears the ready flag, so it is set afterwards. This marks
         // the text as the replaceable "Ready" message.
         SetStatusReady(true);
@@ -383,10 +383,10 @@ sealed partial class ProfileEditor : UserControl
     {
         using (var dialog = new OpenFileDialog())
         {
-            dialog.Title = Localizer.PropertyNameToEnglish("frmMain_btnOpenProfile");
+            dialog.Title = Localizer.Translate("frmMain_btnOpenProfile");
             dialog.Multiselect = false;
             dialog.Filter = string.Format("Transmute project file (*.transmute)|*.transmute|All files (*.*)|*.*",
-                Localizer.PropertyNameToEnglish("frmMain_ProfileFileType"));
+                Localizer.Translate("frmMain_ProfileFileType"));
             dialog.FilterIndex = 1;
 
             if (dialog.ShowDialog() == DialogResult.OK)
@@ -429,9 +429,9 @@ sealed partial class ProfileEditor : UserControl
     {
         using (var dialog = new SaveFileDialog())
         {
-            dialog.Title = Localizer.PropertyNameToEnglish("frmMain_btnSaveProfile");
+            dialog.Title = Localizer.Translate("frmMain_btnSaveProfile");
             dialog.Filter = string.Format("Transmute project file (*.transmute)|*.transmute|All files (*.*)|*.*",
-                Localizer.PropertyNameToEnglish("frmMain_ProfileFileType"));
+                Localizer.Translate("frmMain_ProfileFileType"));
             dialog.FilterIndex = 1;
 
             if (dialog.ShowDialog() == DialogResult.OK)
@@ -516,8 +516,8 @@ sealed partial class ProfileEditor : UserControl
             {
                 string message = string.Format(
                     "{0}{1}{0}{0}{2}",
-                    Localizer.PropertyNameToEnglish("LblHasProfileSomeEdits"),
-                    Localizer.PropertyNameToEnglish("LitProfileHasEditsMustBeSaved"),
+                    Localizer.Translate("LblHasProfileSomeEdits"),
+                    Localizer.Translate("LitProfileHasEditsMustBeSaved"),
                     Environment.NewLine);
 
                 result = MessageBox.Show(
@@ -531,8 +531,8 @@ sealed partial class ProfileEditor : UserControl
             {
                 string message = string.Format(
                     "{0}{1}{0}{0}{2}",
-                    Localizer.PropertyNameToEnglish("LblHasProfileSomeEdits"),
-                    Localizer.PropertyNameToEnglish("LitHasProfileSomeEdits"),
+                    Localizer.Translate("LblHasProfileSomeEdits"),
+                    Localizer.Translate("LitHasProfileSomeEdits"),
                     Environment.NewLine);
 
                 result = MessageBox.Show(
@@ -700,7 +700,7 @@ sealed partial class ProfileEditor : UserControl
         HideStatusMessage();
 
         // update controls
-        btnStart.Text = Localizer.PropertyNameToEnglish("frmMain_btnStart");
+        btnStart.Text = Localizer.Translate("frmMain_btnStart");
         barProgress.Visible = false;
         // This restores the idle state. Start is enabled only when the list has items, and Cancel
         // is disabled again.
@@ -709,7 +709,7 @@ sealed partial class ProfileEditor : UserControl
         if (e.Cancelled == true)
         {
             SetStatusAndDetailsMessages(
-             Localizer.PropertyNameToEnglish("frmMain_StatusCanceled"),
+             Localizer.Translate("frmMain_StatusCanceled"),
                 null);
             return;
         }
@@ -720,7 +720,7 @@ sealed partial class ProfileEditor : UserControl
 
             SetStatusAndDetailsMessages(
                 string.Format(
-                    Localizer.PropertyNameToEnglish("frmMain_StatusFailed"),
+                    Localizer.Translate("frmMain_StatusFailed"),
                     exception.Message),
                 ExceptionReporter.BuildReport(e.Error));
 
@@ -729,7 +729,7 @@ sealed partial class ProfileEditor : UserControl
             if (exception != null
                 && exception.Message.StartsWith("Retrieval Error"))
             {
-                string errorMessage = exception.Message + Environment.NewLine + Localizer.PropertyNameToEnglish("LitOpeartionErrorInfo");
+                string errorMessage = exception.Message + Environment.NewLine + Localizer.Translate("LitOpeartionErrorInfo");
                 MessageBox.Show(this,
                     errorMessage,
                     LicenseStore.GetStoredValue(),
@@ -741,7 +741,7 @@ sealed partial class ProfileEditor : UserControl
         }
 
         SetStatusAndDetailsMessages(
-         Localizer.PropertyNameToEnglish("frmMain_StatusSuccess"),
+         Localizer.Translate("frmMain_StatusSuccess"),
             null);
     }
 
@@ -784,7 +784,7 @@ sealed partial class ProfileEditor : UserControl
         // prepare UI
         HideStatusMessage();
         // Start shows the Cancel label during the run. AsyncJobCompleted restores it.
-        btnStart.Text = Localizer.PropertyNameToEnglish("frmMain_btnCancel");
+        btnStart.Text = Localizer.Translate("frmMain_btnCancel");
 
         EnableCommands(true);
 
@@ -813,7 +813,7 @@ sealed partial class ProfileEditor : UserControl
             && AsyncConverter.IsCancellationPending() == false)
         {
             SetStatusAndDetailsMessages(
-                Localizer.PropertyNameToEnglish("LblOperationCanceling"),
+                Localizer.Translate("LblOperationCanceling"),
                 null);
 
             btnCancel.Enabled = false;

@@ -30,17 +30,17 @@ sealed class RegistryInstallLocator : ItemDescriptor
   
   public override string Caption()
   {
-    return string.Format(Localizer.GetText(StringLookup.GetString(-1911949126)), this.Title());
+    return string.Format(Localizer.Translate(StringLookup.GetString(-1911949126)), this.Title());
   }
   
   public override string Tooltip()
   {
-    return string.Format(Localizer.GetText(StringLookup.GetString(-1911949152)), this.Caption());
+    return string.Format(Localizer.Translate(StringLookup.GetString(-1911949152)), this.Caption());
   }
   
   public override string StatusText()
   {
-    return string.Format(Localizer.GetText(StringLookup.GetString(-1911949138)), this.Caption());
+    return string.Format(Localizer.Translate(StringLookup.GetString(-1911949138)), this.Caption());
   }
   
   public override string DownloadUrl()
@@ -65,7 +65,7 @@ sealed class RegistryInstallLocator : ItemDescriptor
   
   public override string Description()
   {
-    return string.Format(StringLookup.GetString(-1911976152), this.Caption(), Localizer.GetText(StringLookup.GetString(-1911949176)));
+    return string.Format(StringLookup.GetString(-1911976152), this.Caption(), Localizer.Translate(StringLookup.GetString(-1911949176)));
   }
   
   public override HandlerKind Kind()

@@ -133,15 +133,15 @@ internal sealed class UpdateSettingsForm : System.Windows.Forms.Form {
 	/// </summary>
 	private void Localize()
 	{
-		this.Text = string.Format(Localizer.cio(StringLookup.GetString(-1911986198)), LicenseStore.GetStoredValue());
-		this.updatesGroupBox.Text = Localizer.cio(StringLookup.GetString(-1911986223));
-		this.autoCheckBox.Text = Localizer.cio(StringLookup.GetString(-1911986212));
+		this.Text = string.Format(Localizer.Translate(StringLookup.GetString(-1911986198)), LicenseStore.GetStoredValue());
+		this.updatesGroupBox.Text = Localizer.Translate(StringLookup.GetString(-1911986223));
+		this.autoCheckBox.Text = Localizer.Translate(StringLookup.GetString(-1911986212));
 		this.frequencyComboBox.Items.Clear();
-		this.frequencyComboBox.Items.Add(Localizer.cio(StringLookup.GetString(-1911986229)));
-		this.frequencyComboBox.Items.Add(Localizer.cio(StringLookup.GetString(-1911986250)));
-		this.frequencyComboBox.Items.Add(Localizer.cio(StringLookup.GetString(-1911986243)));
-		this.okButton.Text = Localizer.cio(StringLookup.GetString(-1911948255));
-		this.cancelButton.Text = Localizer.cio(StringLookup.GetString(-1911948241));
+		this.frequencyComboBox.Items.Add(Localizer.Translate(StringLookup.GetString(-1911986229)));
+		this.frequencyComboBox.Items.Add(Localizer.Translate(StringLookup.GetString(-1911986250)));
+		this.frequencyComboBox.Items.Add(Localizer.Translate(StringLookup.GetString(-1911986243)));
+		this.okButton.Text = Localizer.Translate(StringLookup.GetString(-1911948255));
+		this.cancelButton.Text = Localizer.Translate(StringLookup.GetString(-1911948241));
 	}
 
 	/// <summary>

@@ -66,7 +66,7 @@ internal sealed class UriTransfer {
 					lv_LocationStream = lv_WebResponse.GetResponseStream();
 				}
 				else {
-					throw new Exception(string.Format(Localizer.cio(StringLookup.GetString(-1911969977)), p_Location.Scheme));
+					throw new Exception(string.Format(Localizer.Translate(StringLookup.GetString(-1911969977)), p_Location.Scheme));
 				}
 			}
 			using (Stream lv_Stream = lv_LocationStream) {
@@ -160,7 +160,7 @@ internal sealed class UriTransfer {
 					lv_FtpRequestStream = lv_HttpWebRequest.GetRequestStream();
 				}
 				else {
-					throw new Exception(string.Format(Localizer.cio(StringLookup.GetString(-1911969977)), p_Location.Scheme));
+					throw new Exception(string.Format(Localizer.Translate(StringLookup.GetString(-1911969977)), p_Location.Scheme));
 				}
 			}
 			lv_FtpRequestStream.Write(p_Buffer, 0, p_Buffer.Length);
