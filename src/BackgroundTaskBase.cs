@@ -72,6 +72,11 @@ class BackgroundTaskBase : BookmarkPorter
     }
     private void RaiseRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
     {
+        // Clear all subscriptions first, so a subscriber may start the next run on this object.
+        Unsubscribe();
+        // From here _bgw is null, so IsBusy returns false and the Report methods must not be
+        // called until RunAsync or RunSynchronously installs a new worker.
+        SetWorker(null);
         if (TheRunWorkerCompleted != null)
         {
             foreach (RunWorkerCompletedEventHandler eh in TheRunWorkerCompleted.GetInvocationList())
@@ -83,11 +88,6 @@ class BackgroundTaskBase : BookmarkPorter
                 catch { }
             }
         }
-        // Clear all subscriptions.
-        Unsubscribe();
-        // From here _bgw is null, so IsBusy returns false and the Report methods must not be
-        // called until RunAsync or RunSynchronously installs a new worker.
-        SetWorker(null);
     }
 
     /// <summary>
@@ -391,16 +391,12 @@ class BackgroundTaskBase : BookmarkPorter
 
     public void CancelAsync()
     {
-        // Cancellation is only requested. The work may still be running when the worker is
-        // detached below, so this object's completion handlers are not raised for that run. _bgw
+        // Cancellation is only requested; the run ends on its own and reports Cancelled. _bgw
         // must be non-null here.
         _bgw.CancelAsync();
         // Release the pause gate in case it has been set.
         if (IsPauseAllowed() && IsPaused())
             SetPaused(false);
-
-        Unsubscribe();
-        SetWorker(null);
     }
     #endregion
 }

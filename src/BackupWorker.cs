@@ -44,7 +44,7 @@ internal class BackupWorker : BackgroundTaskBase {
 	protected virtual void ReportStarting() {
 		// Called both from ResetState and at the start of OnDoWork, before the job is read. It
 		// must not depend on the job.
-		GetProgressTracker().atv();
+		GetProgressTracker().ClearEntries();
 	}
 
 	/// <summary>
@@ -74,8 +74,8 @@ internal class BackupWorker : BackgroundTaskBase {
 		if ( GetJob() == null || GetJob().GetDocument() == null || GetJob().GetPlace() == null ) {
 			throw new ArgumentNullException();
 		}
-		// A place may have a null Path only when its handler reports HandlerKind.Server.
-		if ( GetJob().GetPlace().Path == null && BookmarkHandlerRegistry.GetInstance().GetHandlers()[ GetJob().GetPlace().BookmarkHandler ].__nca1a6b6bf868386c922b6b59() != HandlerKind.Server ) {
+		// A place may have a null Path only when its handler reports HandlerKind.HardCode.
+		if ( GetJob().GetPlace().Path == null && BookmarkHandlerRegistry.GetInstance().GetHandlers()[ GetJob().GetPlace().BookmarkHandler ].Kind() != HandlerKind.HardCode ) {
 			throw new ArgumentNullException();
 		}
 	}
@@ -94,18 +94,18 @@ internal class BackupWorker : BackgroundTaskBase {
 		BookmarkHandler handlerData = BookmarkHandlerRegistry.GetInstance().GetHandlers()[ GetJob().GetPlace().BookmarkHandler ];
 		// No backup when the place turns it off, the handler disallows it, or
 		// BackupOnlyWhenChanged is set and the document check returns false.
-		if ( !GetJob().GetPlace().Backup || !handlerData.__n064fffe7d44416f38aaefdb6() || GetJob().GetPlace().BackupOnlyWhenChanged && !GetJob().GetDocument().__ne07648b3c026eb4a1279b104() ) {
+		if ( !GetJob().GetPlace().Backup || !handlerData.CanImport() || GetJob().GetPlace().BackupOnlyWhenChanged && !GetJob().GetDocument().IsPinned() ) {
 			return false;
 		}
 		// Only File and Directory handlers can back up, and only when the path exists. Every other
 		// kind returns false.
-		if ( handlerData.__nca1a6b6bf868386c922b6b59() == HandlerKind.File ) {
+		if ( handlerData.Kind() == HandlerKind.File ) {
 			if ( File.Exists( GetJob().GetPlace().Path ) ) {
 				return true;
 			}
 			return false;
 		}
-		else if ( handlerData.__nca1a6b6bf868386c922b6b59() == HandlerKind.Directory ) {
+		else if ( handlerData.Kind() == HandlerKind.Folder ) {
 			if ( Directory.Exists( GetJob().GetPlace().Path ) ) {
 				return true;
 			}
@@ -199,8 +199,8 @@ internal class BackupWorker : BackgroundTaskBase {
 	/// </summary>
 	/// <returns>The license in use.</returns>
 	private License ResolveLicense() {
-		if ( LicenseStore.GetLicense() is TypeLicense2 ) {
-			return ( TypeLicense2 ) LicenseStore.GetLicense();
+		if ( LicenseStore.GetLicense() is TypeLicense ) {
+			return ( TypeLicense ) LicenseStore.GetLicense();
 		}
 		return ( BasicLicense ) LicenseStore.GetLicense();
 	}
@@ -217,7 +217,7 @@ internal class BackupWorker : BackgroundTaskBase {
 		ValidateJob();
 		// ShouldBackup is checked on both paths. The connection and after-backup hooks run only
 		// when the document check returns true.
-		if ( GetJob().GetDocument().__ne07648b3c026eb4a1279b104() ) {
+		if ( GetJob().GetDocument().IsPinned() ) {
 			AfterConnectionCheck();
 			if ( ShouldBackup() ) {
 				RunBackup();

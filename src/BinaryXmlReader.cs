@@ -326,7 +326,7 @@ internal sealed class BinaryXmlReader
 						asize = ReadVariableLength(stream);
 					}
 
-					if(numNodes <= 256)
+					if(numNodes <= 255)
 					{
 						ReadSmallDictionary(stream, asize);
 					}

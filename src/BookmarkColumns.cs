@@ -36,37 +36,28 @@ internal sealed class BookmarkColumns
 	#region Field Accessors
 	public sealed class IdColumn : IPropertyDescriptor
 	{
-		public String Label
+		public String Label()
 		{
-			get
-			{
-				return StringLookup.GetString(-1911948413);
-			}
+			return StringLookup.GetString(-1911948413);
 		}
-		public String Description
+		public String Description()
 		{
-			get
-			{
-				return Localizer.Translate(StringLookup.GetString(-1911948401));
-			}
+			return Localizer.Translate(StringLookup.GetString(-1911948401));
 		}
-		public Type ValueType
+		public Type ValueType()
 		{
-			get
-			{
-				return typeof(String);
-			}
+			return typeof(String);
 		}
 
 		public object ReadValue(IBookmarkItem item)
 		{
 			if (item is Bookmark)
 			{
-				return ((Bookmark)item).GetNotes().ToString();
+				return ((Bookmark)item).GetNotes();
 			}
 			else if (item is Folder)
 			{
-				return ((Folder)item).GetNotes().ToString();
+				return ((Folder)item).GetNotes();
 			}
 			return String.Empty;
 		}
@@ -76,31 +67,22 @@ internal sealed class BookmarkColumns
 		/// </summary>
 		public override String ToString()
 		{
-			return Description;
+			return Description();
 		}
 	}
 	public sealed class DateAddedColumn : IPropertyDescriptor
 	{
-		public String Label
+		public String Label()
 		{
-			get
-			{
-				return StringLookup.GetString(-1911948374);
-			}
+			return StringLookup.GetString(-1911948374);
 		}
-		public String Description
+		public String Description()
 		{
-			get
-			{
-				return Localizer.Translate(StringLookup.GetString(-1911948395));
-			}
+			return Localizer.Translate(StringLookup.GetString(-1911948395));
 		}
-		public Type ValueType
+		public Type ValueType()
 		{
-			get
-			{
-				return typeof(DateTime?);
-			}
+			return typeof(DateTime?);
 		}
 
 		public object ReadValue(IBookmarkItem item)
@@ -110,31 +92,22 @@ internal sealed class BookmarkColumns
 
 		public override String ToString()
 		{
-			return Description;
+			return Description();
 		}
 	}
 	public sealed class KeywordsColumn : IPropertyDescriptor
 	{
-		public String Label
+		public String Label()
 		{
-			get
-			{
-				return StringLookup.GetString(-1911948339);
-			}
+			return StringLookup.GetString(-1911948339);
 		}
-		public String Description
+		public String Description()
 		{
-			get
-			{
-				return Localizer.Translate(StringLookup.GetString(-1911948356));
-			}
+			return Localizer.Translate(StringLookup.GetString(-1911948356));
 		}
-		public Type ValueType
+		public Type ValueType()
 		{
-			get
-			{
-				return typeof(String);
-			}
+			return typeof(String);
 		}
 
 		/// <summary>
@@ -155,44 +128,35 @@ internal sealed class BookmarkColumns
 
 		public override String ToString()
 		{
-			return Description;
+			return Description();
 		}
 	}
 	public sealed class ChildCountColumn : IPropertyDescriptor
 	{
-		public String Label
+		public String Label()
 		{
-			get
-			{
-				return StringLookup.GetString(-1911948800);
-			}
+			return StringLookup.GetString(-1911948800);
 		}
-		public String Description
+		public String Description()
 		{
-			get
-			{
-				return Localizer.Translate(StringLookup.GetString(-1911948301));
-			}
+			return Localizer.Translate(StringLookup.GetString(-1911948301));
 		}
-		public Type ValueType
+		public Type ValueType()
 		{
-			get
-			{
-				return typeof(int);
-			}
+			return typeof(int);
 		}
 
 		/// <summary>
-		/// Returns 0 both for non-folders and for folders whose Children is null, so the value is
+		/// Returns 0 both for non-folders and for folders whose GetChildren() is null, so the value is
 		/// always an int matching ValueType.
 		/// </summary>
 		public object ReadValue(IBookmarkItem item)
 		{
 			if (item is Folder)
 			{
-				if (((Folder)item).Children != null)
+				if (((Folder)item).GetChildren() != null)
 				{
-					return ((Folder)item).Children.Count;
+					return ((Folder)item).GetChildren().Count;
 				}
 				return 0;
 			}
@@ -201,31 +165,22 @@ internal sealed class BookmarkColumns
 
 		public override String ToString()
 		{
-			return Description;
+			return Description();
 		}
 	}
 	public sealed class TagsColumn : IPropertyDescriptor
 	{
-		public String Label
+		public String Label()
 		{
-			get
-			{
-				return StringLookup.GetString(-1911948427);
-			}
+			return StringLookup.GetString(-1911948427);
 		}
-		public String Description
+		public String Description()
 		{
-			get
-			{
-				return Localizer.Translate(StringLookup.GetString(-1911948448));
-			}
+			return Localizer.Translate(StringLookup.GetString(-1911948448));
 		}
-		public Type ValueType
+		public Type ValueType()
 		{
-			get
-			{
-				return typeof(String);
-			}
+			return typeof(String);
 		}
 
 		/// <summary>
@@ -246,32 +201,23 @@ internal sealed class BookmarkColumns
 
 		public override String ToString()
 		{
-			return Description;
+			return Description();
 		}
 	}
 	public sealed class LastModifiedColumn : IPropertyDescriptor
 	{
-		public String Label
+		public String Label()
 		{
-			get
-			{
-				return StringLookup.GetString(-1911948492);
-			}
+			return StringLookup.GetString(-1911948492);
 		}
-		public String Description
+		public String Description()
 		{
-			get
-			{
-				return Localizer.Translate(StringLookup.GetString(-1911948506));
-			}
+			return Localizer.Translate(StringLookup.GetString(-1911948506));
 		}
-		public Type ValueType
+		// Nullable because ReadValue returns null for anything that is not a Bookmark.
+		public Type ValueType()
 		{
-			// Nullable because ReadValue returns null for anything that is not a Bookmark.
-			get
-			{
-				return typeof(DateTime?);
-			}
+			return typeof(DateTime?);
 		}
 
 		public object ReadValue(IBookmarkItem item)
@@ -285,31 +231,22 @@ internal sealed class BookmarkColumns
 
 		public override String ToString()
 		{
-			return Description;
+			return Description();
 		}
 	}
 	public sealed class ParentNameColumn : IPropertyDescriptor
 	{
-		public String Label
+		public String Label()
 		{
-			get
-			{
-				return StringLookup.GetString(-1911948434);
-			}
+			return StringLookup.GetString(-1911948434);
 		}
-		public String Description
+		public String Description()
 		{
-			get
-			{
-				return Localizer.Translate(StringLookup.GetString(-1911948454));
-			}
+			return Localizer.Translate(StringLookup.GetString(-1911948454));
 		}
-		public Type ValueType
+		public Type ValueType()
 		{
-			get
-			{
-				return typeof(String);
-			}
+			return typeof(String);
 		}
 
 		public object ReadValue(IBookmarkItem item)
@@ -319,31 +256,22 @@ internal sealed class BookmarkColumns
 
 		public override String ToString()
 		{
-			return Description;
+			return Description();
 		}
 	}
 	public sealed class UrlColumn : IPropertyDescriptor
 	{
-		public String Label
+		public String Label()
 		{
-			get
-			{
-				return StringLookup.GetString(-1911948480);
-			}
+			return StringLookup.GetString(-1911948480);
 		}
-		public String Description
+		public String Description()
 		{
-			get
-			{
-				return Localizer.Translate(StringLookup.GetString(-1911948466));
-			}
+			return Localizer.Translate(StringLookup.GetString(-1911948466));
 		}
-		public Type ValueType
+		public Type ValueType()
 		{
-			get
-			{
-				return typeof(String);
-			}
+			return typeof(String);
 		}
 
 		/// <summary>
@@ -360,73 +288,55 @@ internal sealed class BookmarkColumns
 
 		public override String ToString()
 		{
-			return Description;
+			return Description();
 		}
 	}
 	public sealed class LocationColumn : IPropertyDescriptor
 	{
-		public String Label
+		public String Label()
 		{
-			get
-			{
-				return StringLookup.GetString(-1911948335);
-			}
+			return StringLookup.GetString(-1911948335);
 		}
-		public String Description
+		public String Description()
 		{
-			get
-			{
-				return Localizer.Translate(StringLookup.GetString(-1911948345));
-			}
+			return Localizer.Translate(StringLookup.GetString(-1911948345));
 		}
-		public Type ValueType
+		public Type ValueType()
 		{
-			get
-			{
-				return typeof(String);
-			}
+			return typeof(String);
 		}
 
 		public object ReadValue(IBookmarkItem item)
 		{
 			if (item is Bookmark)
 			{
-				return ((Bookmark)item).GetDescription().ToString();
+				return ((Bookmark)item).GetDescription();
 			}
 			else if (item is Folder)
 			{
-				return ((Folder)item).GetDescription().ToString();
+				return ((Folder)item).GetDescription();
 			}
 			return String.Empty;
 		}
 
 		public override String ToString()
 		{
-			return Description;
+			return Description();
 		}
 	}
 	public sealed class LastVisitedColumn : IPropertyDescriptor
 	{
-		public String Label
+		public String Label()
 		{
-			get
-			{
-				return StringLookup.GetString(-1911948295);
-			}
+			return StringLookup.GetString(-1911948295);
 		}
-		public String Description
+		public String Description()
 		{
-			get
-			{
-				return Localizer.Translate(StringLookup.GetString(-1911948309));
-			}
+			return Localizer.Translate(StringLookup.GetString(-1911948309));
 		}
-		public Type ValueType
+		public Type ValueType()
 		{
-			get
-			{
-				return typeof(DateTime?);
-			}
+			return typeof(DateTime?);
 		}
 
 		public object ReadValue(IBookmarkItem item)
@@ -436,7 +346,7 @@ internal sealed class BookmarkColumns
 
 		public override String ToString()
 		{
-			return Description;
+			return Description();
 		}
 	}
 	#endregion

@@ -12,114 +12,114 @@ sealed class BookmarkExportPlugin : ItemDescriptor
 	{
 	}
 
-	public override string StorageKey
+	public override string StorageKey()
 	{
-		get { return "JsonBookmarks"; }
+		return "JsonBookmarks";
 	}
 
-	public override string Title
+	public override string Title()
 	{
-		get { return "JSON"; }
+		return "JSON";
 	}
 
-	public override string Caption
+	public override string Caption()
 	{
-		get { return string.Format(Localizer.Translate("engineJsonExportCaption"), this.Title); }
+		return string.Format(Localizer.Translate("engineJsonExportCaption"), this.Title());
 	}
 
-	public override string Tooltip
+	public override string Tooltip()
 	{
-		get { return string.Format(Localizer.Translate("engineJsonExportTooltip"), this.Caption); }
+		return string.Format(Localizer.Translate("engineJsonExportTooltip"), this.Caption());
 	}
 
-	public override string StatusText
+	public override string StatusText()
 	{
-		get { return string.Format(Localizer.Translate("engineJsonExportStatus"), this.Caption); }
+		return string.Format(Localizer.Translate("engineJsonExportStatus"), this.Caption());
 	}
 
-	public override string HelpTopic
+	public override string Description()
 	{
-		get { return null; }
+		return null;
 	}
 
-	public override Image Thumbnail
+	public override Image Thumbnail()
 	{
-		get { return Images.GetBitmap08(); }
+		return Images.GetBitmap08();
 	}
 
-	public override BookmarkFileTask Container
+	public override BookmarkFileTask Container()
 	{
-		get { return importTask; }
+		return importTask;
 	}
 
-	public override BackupWorker Category
+	public override BackupWorker Category()
 	{
-		get { return exportTask; }
+		return exportTask;
 	}
 
-	public override string Description
+	public override string MissingMessage()
 	{
-		get { return string.Format("{0} - {1}", this.Caption, Localizer.Translate("engineJsonExportDescription")); }
+		return string.Format("{0} - {1}", this.Caption(), Localizer.Translate("engineJsonExportDescription"));
 	}
 
-	public override HandlerKind Kind
+	public override HandlerKind Kind()
 	{
-		get { return HandlerKind.File; }
+		return HandlerKind.File;
 	}
 
-	public override bool CanImport
+	public override bool CanImport()
 	{
-		get { return true; }
+		return true;
 	}
 
-	public override bool CanExport
+	public override bool CanExport()
 	{
-		get { return true; }
+		return true;
 	}
 
-	public override bool CanEdit
+	public override bool CanEdit()
 	{
-		get { return true; }
+		return true;
 	}
 
-	public override bool CanDelete
+	public override bool CanDelete()
 	{
-		get { return false; }
+		return false;
 	}
 
-	public override bool CanMove
+	public override bool CanMove()
 	{
-		get { return false; }
+		return false;
 	}
 
-	public override bool CanCopy
+	public override bool CanCopy()
 	{
-		get { return false; }
+		return false;
 	}
 
-	public override bool CanRename
+	public override bool CanRename()
 	{
-		get { return false; }
+		return false;
 	}
 
-	public override bool CanCheck
+	public override bool CanCheck()
 	{
-		get { return true; }
+		return true;
 	}
 
-	public override bool IsReadOnly
+	public override bool IsReadOnly()
 	{
-		get { return false; }
+		return false;
 	}
 
-	public override bool HasChildren
+	public override bool HasChildren()
 	{
-		get { return false; }
+		return false;
 	}
 
-	public override bool IsLinked
+	public override bool IsLinked()
 	{
-		get { return false; }
+		return false;
 	}
 
 	public override List<string> GetPaths()

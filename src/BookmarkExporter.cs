@@ -30,8 +30,8 @@ sealed class BookmarkExporter : BackupWorker
 
 	protected override void OnBeforeRun()
 	{
-		this.GetProgressTracker().GetSteps().Clear();
-		this.GetProgressTracker().GetSteps().Add(ProgressStep.Export.ToString(), new ProgressTracker(100f));
+		this.GetProgressTracker().GetEntries().Clear();
+		this.GetProgressTracker().GetEntries().Add(ProgressStep.Export.ToString(), new ProgressTracker(100f));
 	}
 
 	protected int GetNextId()
@@ -98,7 +98,7 @@ sealed class BookmarkExporter : BackupWorker
 	{
 		this.SetHashAlgorithm(System.Security.Cryptography.MD5.Create());
 
-		this.SetTotalCount(this.GetJob().GetAddin().GetChildren().CountOfType(typeof(Bookmark)));
+		this.SetTotalCount(this.GetJob().GetDocument().GetChildren().CountOfType(typeof(Bookmark)));
 
 		this.SetRoot(MakeHead());
 
@@ -123,19 +123,19 @@ sealed class BookmarkExporter : BackupWorker
 		if (children == null)
 			throw new Exception(Localizer.Translate("Incompatible or malformed storage"));
 
-		if (this.GetJob().GetAddin().GetToolbarFolder() != null)
+		if (this.GetJob().GetDocument().GetToolbarFolder() != null)
 		{
-			this.ExportFolder(this.GetJob().GetAddin().GetToolbarFolder(), children, true);
+			this.ExportFolder(this.GetJob().GetDocument().GetToolbarFolder(), children, true);
 		}
 
-		if (this.GetJob().GetAddin().GetOtherRoot() != null)
+		if (this.GetJob().GetDocument().GetOtherFolder() != null)
 		{
-			this.ExportFolder(this.GetJob().GetAddin().GetOtherFolder(), children, true);
+			this.ExportFolder(this.GetJob().GetDocument().GetOtherFolder(), children, true);
 		}
 
-		if (this.GetJob().GetAddin().GetSyncFolder() != null)
+		if (this.GetJob().GetDocument().GetMenuFolder() != null)
 		{
-			this.ExportFolder(this.GetJob().GetAddin().GetSyncFolder(), children, true);
+			this.ExportFolder(this.GetJob().GetDocument().GetMenuFolder(), children, true);
 		}
 
 		this.GetRoot()["datas"] = this.ComputeHash(string.Empty, Encoding.UTF8);
@@ -143,7 +143,7 @@ sealed class BookmarkExporter : BackupWorker
 
 	protected override void AfterBackupCheck()
 	{
-		using (StreamWriter stream = FileHelper.SemiAtomicTextWriter(this.GetJob().GetLocation().Path))
+		using (StreamWriter stream = FileHelper.CreateText(this.GetJob().GetPlace().Path))
 		{
 			using (JsonTextWriter jsonWriter = new JsonTextWriter(stream))
 			{
@@ -156,7 +156,7 @@ sealed class BookmarkExporter : BackupWorker
 
 	private void ExportFolder(Folder folder, JsonObject journeyBase, bool isParent)
 	{
-		if (this.GetJob().GetWorker() != null && this.GetJob().GetWorker().IsCancellationPending)
+		if (this.GetJob().GetPorter() != null && this.GetJob().GetPorter().IsCancellationPending())
 			throw new PrileDex.Transmute.Bookmarks.Processing.TaskCancelException();
 
 		JsonObject str = CreateFolderEntry(folder, journeyBase, isParent);
@@ -167,7 +167,7 @@ sealed class BookmarkExporter : BackupWorker
 
 		foreach (IBookmarkItem item in folder.GetChildren())
 		{
-			if (this.GetJob().GetWorker() != null && this.GetJob().GetWorker().IsCancellationPending)
+			if (this.GetJob().GetPorter() != null && this.GetJob().GetPorter().IsCancellationPending())
 				throw new PrileDex.Transmute.Bookmarks.Processing.TaskCancelException();
 
 			try
@@ -301,19 +301,19 @@ sealed class BookmarkExporter : BackupWorker
 			mk0d.Add("date_modified", "0");
 			mk0d.Add("id", idText);
 
-			if (folder == this.GetJob().GetAddin().GetToolbarFolder())
+			if (folder == this.GetJob().GetDocument().GetToolbarFolder())
 			{
 				mk0d.Add("name", "Bookmarks bar");
 				mk0d.Add("type", "folder");
 				journeyBase.Add("toolbar_____v", mk0d);
 			}
-			else if (folder == this.GetJob().GetAddin().GetOtherFolder())
+			else if (folder == this.GetJob().GetDocument().GetOtherFolder())
 			{
 				mk0d.Add("name", "Other Bookmarks");
 				mk0d.Add("type", "folder");
 				journeyBase.Add("other_______v", mk0d);
 			}
-			else if (folder == this.GetJob().GetAddin().GetSyncFolder())
+			else if (folder == this.GetJob().GetDocument().GetMenuFolder())
 			{
 				mk0d.Add("name", "Mobile Bookmarks");
 				mk0d.Add("type", "folder");

@@ -35,8 +35,8 @@ internal class BookmarkExporter2 : BackupWorker
 	protected override void OnBeforeRun()
 	{
 		// The list is cleared first so that a repeated run keeps a single Export tracker.
-		this.GetProgressTracker().GetTasks().Clear();
-		this.GetProgressTracker().GetTasks().Add(ProgressKey.Export.ToString(), new ProgressTracker(100f));
+		this.GetProgressTracker().GetEntries().Clear();
+		this.GetProgressTracker().GetEntries().Add(ProgressKey.Export.ToString(), new ProgressTracker(100f));
 	}
 	#endregion
 	
@@ -81,15 +81,15 @@ internal class BookmarkExporter2 : BackupWorker
 	{
 		// The total is taken before the export-folder check, so without an export folder nothing
 		// is written and progress is never updated.
-		this.SetTotalCount(this.GetJob().GetBookmarks().GetChildren().CountOfType(typeof(Bookmark)));
+		this.SetTotalCount(this.GetJob().GetDocument().GetChildren().CountOfType(typeof(Bookmark)));
 		
-		if(this.GetJob().GetBookmarks().GetExportFolder() != null)
+		if(this.GetJob().GetDocument().GetRootFolder() != null)
 		{
 			// create export directory, if not already created
-			if(!Directory.Exists(this.GetJob().GetDestination().Path))
-				Directory.CreateDirectory(this.GetJob().GetDestination().Path);
+			if(!Directory.Exists(this.GetJob().GetPlace().Path))
+				Directory.CreateDirectory(this.GetJob().GetPlace().Path);
 			
-			ExportFolder(this.GetJob().GetBookmarks().GetExportFolder(), this.GetJob().GetDestination().Path, true);
+			ExportFolder(this.GetJob().GetDocument().GetRootFolder(), this.GetJob().GetPlace().Path, true);
 		}
 	}
 	
@@ -107,7 +107,7 @@ internal class BookmarkExporter2 : BackupWorker
 	{
 		// A pending cancellation is checked here and before every item. The exception unwinds the
 		// whole recursion and leaves files already written on disk.
-		if(this.GetJob().GetBackgroundTask() != null && this.GetJob().GetBackgroundTask().IsCancellationPending())
+		if(this.GetJob().GetPorter() != null && this.GetJob().GetPorter().IsCancellationPending())
 		{
 			throw new TaskCancelException();
 		}
@@ -115,7 +115,7 @@ internal class BookmarkExporter2 : BackupWorker
 		// export bookmarks
 		foreach(IBookmarkItem record in folder.GetChildren())
 		{
-			if(this.GetJob().GetBackgroundTask() != null && this.GetJob().GetBackgroundTask().IsCancellationPending())
+			if(this.GetJob().GetPorter() != null && this.GetJob().GetPorter().IsCancellationPending())
 			{
 				throw new TaskCancelException();
 			}
@@ -150,7 +150,7 @@ internal class BookmarkExporter2 : BackupWorker
 		// recursively go through each child and save each favorite's file
 		foreach(IBookmarkItem record in folder.GetChildren())
 		{
-			if(this.GetJob().GetBackgroundTask() != null && this.GetJob().GetBackgroundTask().IsCancellationPending())
+			if(this.GetJob().GetPorter() != null && this.GetJob().GetPorter().IsCancellationPending())
 			{
 				throw new TaskCancelException();
 			}

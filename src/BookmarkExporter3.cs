@@ -39,8 +39,8 @@ internal sealed class BookmarkExporter3 : BackupWorker
     /// </summary>
     protected override void OnBeforeRun()
     {
-        this.GetProgressTracker().GetOperations().Clear();
-        this.GetProgressTracker().GetOperations().Add(BookmarkExporter3.ProgressKey.Export.ToString(), new ProgressTracker(100f));
+        this.GetProgressTracker().GetEntries().Clear();
+        this.GetProgressTracker().GetEntries().Add(BookmarkExporter3.ProgressKey.Export.ToString(), new ProgressTracker(100f));
     }
 
     protected int GetTotalItems()
@@ -97,7 +97,7 @@ internal sealed class BookmarkExporter3 : BackupWorker
     {
       // Only items of type Bookmark are counted into the total that the percentage is computed
       // against.
-      this.SetTotalItems(this.GetJob().GetStructure().GetChildren().CountOfType(typeof (Bookmark)));
+      this.SetTotalItems(this.GetJob().GetDocument().GetChildren().CountOfType(typeof (Bookmark)));
       this.root = (JsonObject) null;
       JsonObject bookmarkFileRootNode = (JsonObject) null;
       JsonObject bookmarkSeparatorNode = (JsonObject) null;
@@ -111,20 +111,20 @@ internal sealed class BookmarkExporter3 : BackupWorker
       // Each present top-level folder passes isRootFolder true, so its children go straight into
       // the matching group node and the folder gets no node of its own. The group in the fourth
       // slot receives no folder and is filled only by ExportTags.
-      if (this.GetJob().GetStructure().GetMenuFolder() != null)
-        this.ExportFolder(this.GetJob().GetStructure().GetMenuFolder(), bookmarkFileRootNode, true);
-      if (this.GetJob().GetStructure().GetToolbarFolder() != null)
-        this.ExportFolder(this.GetJob().GetStructure().GetToolbarFolder(), bookmarkSeparatorNode, true);
-      if (this.GetJob().GetStructure().GetUnfiledFolder() == null)
+      if (this.GetJob().GetDocument().GetMenuFolder() != null)
+        this.ExportFolder(this.GetJob().GetDocument().GetMenuFolder(), bookmarkFileRootNode, true);
+      if (this.GetJob().GetDocument().GetToolbarFolder() != null)
+        this.ExportFolder(this.GetJob().GetDocument().GetToolbarFolder(), bookmarkSeparatorNode, true);
+      if (this.GetJob().GetDocument().GetOtherFolder() == null)
         return;
-      this.ExportFolder(this.GetJob().GetStructure().GetUnfiledFolder(), favoriteNode, true);
+      this.ExportFolder(this.GetJob().GetDocument().GetOtherFolder(), favoriteNode, true);
     }
 
     protected override void AfterBackupCheck()
     {
       // The output is compact with no indentation. The JSON writer is disposed in the finally
       // block, before the using block closes the stream.
-      using (StreamWriter text = FileHelper.CreateWriter(this.GetJob().GetTarget().Path))
+      using (StreamWriter text = FileHelper.CreateText(this.GetJob().GetPlace().Path))
       {
         JsonTextWriter writer = new JsonTextWriter(text);
         try
@@ -145,7 +145,7 @@ internal sealed class BookmarkExporter3 : BackupWorker
     /// </summary>
     private void ExportFolder(Folder folder, JsonObject rootNode, bool isRootFolder)
     {
-      if (this.GetJob().GetTask() != null && this.GetJob().GetTask().IsCancellationPending())
+      if (this.GetJob().GetPorter() != null && this.GetJob().GetPorter().IsCancellationPending())
         throw new TaskCancelException();
       JsonObject parent;
       if (!isRootFolder)
@@ -154,7 +154,7 @@ internal sealed class BookmarkExporter3 : BackupWorker
         parent = rootNode;
       foreach (IBookmarkItem child in folder.GetChildren())
       {
-        if (this.GetJob().GetTask() != null && this.GetJob().GetTask().IsCancellationPending())
+        if (this.GetJob().GetPorter() != null && this.GetJob().GetPorter().IsCancellationPending())
                 throw new TaskCancelException();
         try
         {

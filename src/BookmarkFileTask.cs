@@ -14,7 +14,7 @@ internal class BookmarkFileTask : BackgroundTaskBase
 	/// <summary>
 	/// Comes from the constructor or is replaced by the DoWork argument in ReadArguments.
 	/// </summary>
-	BookmarkSession argument;
+	BookmarkContext argument;
 
 	#endregion
 
@@ -24,17 +24,17 @@ internal class BookmarkFileTask : BackgroundTaskBase
 	{
 	}
 
-	public BookmarkFileTask(BookmarkSession argument)
+	public BookmarkFileTask(BookmarkContext argument)
 	{
 		this.argument = argument;
 	}
 
-	protected BookmarkSession GetArguments()
+	protected BookmarkContext GetArguments()
 	{
 		return this.argument;
 	}
 
-	protected void SetArguments(BookmarkSession value)
+	protected void SetArguments(BookmarkContext value)
 	{
 		this.argument = value;
 	}
@@ -45,7 +45,7 @@ internal class BookmarkFileTask : BackgroundTaskBase
 
 	protected virtual void ResetProgress()
 	{
-		GetProgressTracker().Reset();
+		GetProgressTracker().ResetWeights();
 	}
 
 	public override void ResetState()
@@ -58,7 +58,7 @@ internal class BookmarkFileTask : BackgroundTaskBase
 	{
 		// The as-cast turns an argument of any other type into null, which ValidateArguments
 		// rejects.
-		this.SetArguments(e.Argument as BookmarkSession);
+		this.SetArguments(e.Argument as BookmarkContext);
 	}
 
 	/// <summary>
@@ -73,9 +73,9 @@ internal class BookmarkFileTask : BackgroundTaskBase
 
 		// The handler is looked up by name; an unregistered name throws KeyNotFoundException from
 		// the dictionary indexer.
-		if (BookmarkHandlerRegistry.GetInstance().GetHandlers()[GetArguments().GetPlace().BookmarkHandler].GetKind() == 
+		if (BookmarkHandlerRegistry.GetInstance().GetHandlers()[GetArguments().GetPlace().BookmarkHandler].Kind() == 
 			HandlerKind.File ||
-			BookmarkHandlerRegistry.GetInstance().GetHandlers()[GetArguments().GetPlace().BookmarkHandler].GetKind() == 
+			BookmarkHandlerRegistry.GetInstance().GetHandlers()[GetArguments().GetPlace().BookmarkHandler].Kind() == 
 			HandlerKind.Folder)
 		{
 			// File and folder handlers need a path, unless creation is both requested and
@@ -83,7 +83,7 @@ internal class BookmarkFileTask : BackgroundTaskBase
 			if (GetArguments().GetPlace().Path == null)
 			{
 				if (GetArguments().GetPlace().Create == false ||
-					BookmarkHandlerRegistry.GetInstance().GetHandlers()[GetArguments().GetPlace().BookmarkHandler].CanCreate()==false)
+					BookmarkHandlerRegistry.GetInstance().GetHandlers()[GetArguments().GetPlace().BookmarkHandler].CanExport()==false)
 				throw new ArgumentNullException();
 			}
 		}
@@ -128,14 +128,14 @@ internal class BookmarkFileTask : BackgroundTaskBase
 			return false;
 
 		BookmarkHandler hdl = BookmarkHandlerRegistry.GetInstance().GetHandlers()[GetArguments().GetPlace().BookmarkHandler];
-		if (hdl.GetKind() == HandlerKind.File)
+		if (hdl.Kind() == HandlerKind.File)
 		{
 			if (File.Exists(GetArguments().GetPlace().Path))
 				return true;
 			else
 				return false;
 		}
-		else if (hdl.GetKind() == HandlerKind.Folder)
+		else if (hdl.Kind() == HandlerKind.Folder)
 		{
 			if (Directory.Exists(GetArguments().GetPlace().Path))
 				return true;

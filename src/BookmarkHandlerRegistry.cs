@@ -92,7 +92,7 @@ internal sealed class BookmarkHandlerRegistry
 					// registered stays.
 					handler = Activator.CreateInstance(type) as BookmarkHandler;
 					if (handler != null)
-						GetHandlers().Add(handler.GetName(), handler);
+						GetHandlers().Add(handler.StorageKey(), handler);
 				}
 			}
 			catch (Exception)

@@ -84,9 +84,9 @@ internal sealed class BookmarkHtmlWriter : BackupWorker
 
     protected override void OnBeforeRun()
     {
-        GetProgressTracker().atr().Clear();
+        GetProgressTracker().GetEntries().Clear();
         // One tracker with a range of 100. WriteBookmark and WriteRootEnd set it as a percentage.
-        GetProgressTracker().atr().Add(ProgressKey.Export.ToString(), new ProgressTracker(100f));
+        GetProgressTracker().GetEntries().Add(ProgressKey.Export.ToString(), new ProgressTracker(100f));
     }
 
     protected int GetTotalItems()
@@ -133,15 +133,15 @@ internal sealed class BookmarkHtmlWriter : BackupWorker
     {
         // Only bookmarks are counted, not folders or separators, and the count is the progress
         // denominator.
-        SetTotalItems(GetJob().aih().__n5d13d1d3a14348d02a255eca().duh(typeof(Bookmark)));
+        SetTotalItems(GetJob().GetDocument().GetChildren().CountOfType(typeof(Bookmark)));
 
         // The whole document is built in memory, and only AfterBackupCheck writes it to the file.
         WriteHeader();
         WriteRootStart();
 
-        if (GetJob().aih().dsz() != null)
+        if (GetJob().GetDocument().GetRootFolder() != null)
         {
-            ProcessFolder(GetJob().aih().dsz(), true);
+            ProcessFolder(GetJob().GetDocument().GetRootFolder(), true);
         }
 
         WriteRootEnd();
@@ -151,7 +151,7 @@ internal sealed class BookmarkHtmlWriter : BackupWorker
     {
         // Writes the buffered text in one call, so nothing reaches the file while folders are
         // being processed.
-        using (StreamWriter streamWriter = FileHelper.bvg(GetJob().aif().Path))
+        using (StreamWriter streamWriter = FileHelper.CreateText(GetJob().GetPlace().Path))
         {
             streamWriter.Write(GetOutput().ToString());
         }
@@ -168,7 +168,7 @@ internal sealed class BookmarkHtmlWriter : BackupWorker
     /// </summary>
     private void ProcessFolder(Folder folder, bool isRoot)
     {
-        if (GetJob().ail() != null && GetJob().ail().IsCancellationPending())
+        if (GetJob().GetPorter() != null && GetJob().GetPorter().IsCancellationPending())
         {
             throw new TaskCancelException();
         }
@@ -186,17 +186,17 @@ internal sealed class BookmarkHtmlWriter : BackupWorker
             WriteBookmarksFolderStart(folder);
         }
 
-        // The root gets its own list open and close only for Tree placement. WriteRootStart and
+        // The root gets its own list open and close only for RootFolder placement. WriteRootStart and
         // WriteRootEnd always wrap the document.
-        if ((!isRoot) || (GetJob().aif().PlacementKind == PlacementKind.Tree))
+        if ((!isRoot) || (GetJob().GetPlace().PlacementKind == BookmarkPlacementKind.RootFolder))
         {
             Write(PrepareIndentation());
             WriteLine(StringLookup.GetString(-1911978607));
         }
 
-        foreach (IBookmarkItem child in folder.__n5d13d1d3a14348d02a255eca())
+        foreach (IBookmarkItem child in folder.GetChildren())
         {
-            if (GetJob().ail() != null && GetJob().ail().IsCancellationPending())
+            if (GetJob().GetPorter() != null && GetJob().GetPorter().IsCancellationPending())
             {
                 throw new TaskCancelException();
             }
@@ -214,9 +214,9 @@ internal sealed class BookmarkHtmlWriter : BackupWorker
             }
         }
 
-        foreach (IBookmarkItem child in folder.__n5d13d1d3a14348d02a255eca())
+        foreach (IBookmarkItem child in folder.GetChildren())
         {
-            if (GetJob().ail() != null && GetJob().ail().IsCancellationPending())
+            if (GetJob().GetPorter() != null && GetJob().GetPorter().IsCancellationPending())
             {
                 throw new TaskCancelException();
             }
@@ -239,15 +239,15 @@ internal sealed class BookmarkHtmlWriter : BackupWorker
             }
         }
 
-        if ((!isRoot) || (GetJob().aif().PlacementKind == PlacementKind.Tree))
+        if ((!isRoot) || (GetJob().GetPlace().PlacementKind == BookmarkPlacementKind.RootFolder))
         {
             Write(PrepareIndentation());
             WriteLine(StringLookup.GetString(-1911978621));
         }
 
-        // For a Tree-placed root the level ends two below where it started, e.g. -1 becomes -2.
+        // For a RootFolder-placed root the level ends two below where it started, e.g. -1 becomes -2.
         // PrepareIndentation treats any negative level as 0.
-        if (isRoot && (GetJob().aif().PlacementKind == PlacementKind.Tree))
+        if (isRoot && (GetJob().GetPlace().PlacementKind == BookmarkPlacementKind.RootFolder))
         {
             --_indentationLevel;
         }
@@ -310,7 +310,7 @@ internal sealed class BookmarkHtmlWriter : BackupWorker
 
         // This is a reference comparison, so only that exact folder instance gets the extra
         // attribute.
-        if (folder == GetJob().aih().dsr())
+        if (folder == GetJob().GetDocument().GetToolbarFolder())
         {
             WriteAttribute(StringLookup.GetString(-1911978685), StringLookup.GetString(-1911978691));
         }
@@ -321,7 +321,7 @@ internal sealed class BookmarkHtmlWriter : BackupWorker
         Write(folder.GetUrl(), WriteOptions.Escape);
         WriteLine(StringLookup.GetString(-1911978736));
 
-        WriteDescription(folder.dtb());
+        WriteDescription(folder.GetDescription());
     }
 
     /// <summary>

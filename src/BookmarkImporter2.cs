@@ -62,8 +62,8 @@ internal sealed class BookmarkImporter2 : BookmarkFileTask
 	protected override void OnPrepare()
 	{
 		// A single Import stage with maximum 100, so progress values are percentages.
-		GetProgressTracker().GetStages().Clear();
-		GetProgressTracker().GetStages().Add(ProgressKind.Import.ToString(),new ProgressTracker(100f));
+		GetProgressTracker().GetEntries().Clear();
+		GetProgressTracker().GetEntries().Add(ProgressKind.Import.ToString(),new ProgressTracker(100f));
 	}
 
 
@@ -97,15 +97,15 @@ internal sealed class BookmarkImporter2 : BookmarkFileTask
 	protected override void OnOverwrite()
 	{
 		// The root of all folders.  Sub-folders are added as children to this root.
-		Folder rootFolder=GetArguments().GetData().GetRootBookmarksFolder();
+		Folder rootFolder=GetArguments().GetDocument().GetRootFolder();
 
 		// Root and menu start out as the bookmarks root; the toolbar folder may be set while
 		// parsing.
-		GetArguments().GetData().SetSourceRootFolder(GetArguments().GetData().GetRootBookmarksFolder());
-		GetArguments().GetData().SetSourceMenuFolder(GetArguments().GetData().GetSourceRootFolder());
+		GetArguments().GetDocument().SetIncomingFolder(GetArguments().GetDocument().GetRootFolder());
+		GetArguments().GetDocument().SetMenuFolder(GetArguments().GetDocument().GetIncomingFolder());
 
 		// Open bookmarks file.
-		StreamReader reader=File.OpenText(GetArguments().GetSource().Path);
+		StreamReader reader=File.OpenText(GetArguments().GetPlace().Path);
 
 		try
 		{
@@ -140,7 +140,7 @@ internal sealed class BookmarkImporter2 : BookmarkFileTask
 					while((line=textReader.ReadLine())!=null)
 					{
 						// Cancelled?
-						if(GetArguments().GetWorker()!=null && GetArguments().GetWorker().IsCancellationPending())
+						if(GetArguments().GetPorter()!=null && GetArguments().GetPorter().IsCancellationPending())
 						{
 							throw new TaskCancelException();
 						}
@@ -178,7 +178,7 @@ internal sealed class BookmarkImporter2 : BookmarkFileTask
 								{
 									try
 									{
-										GetArguments().GetData().SetModified(IntToDateTime(sUpdatedb));
+										GetArguments().GetDocument().SetModified(IntToDateTime(sUpdatedb));
 									}
 									catch(Exception)
 									{
@@ -307,9 +307,9 @@ internal sealed class BookmarkImporter2 : BookmarkFileTask
 	/// </summary>
 	protected override void OnCreate()
 	{
-		GetArguments().GetData().SetSourceRootFolder(GetArguments().GetData().GetRootBookmarksFolder());
-		GetArguments().GetData().SetSourceToolbarFolder(GetArguments().GetData().GetRootBookmarksFolder().FindChildFolderById(StringLookup.GetString(-1911979837)));
-		GetArguments().GetData().SetSourceMenuFolder(GetArguments().GetData().GetSourceRootFolder());
+		GetArguments().GetDocument().SetIncomingFolder(GetArguments().GetDocument().GetRootFolder());
+		GetArguments().GetDocument().SetToolbarFolder(GetArguments().GetDocument().GetRootFolder().FindFolder(StringLookup.GetString(-1911979837)));
+		GetArguments().GetDocument().SetMenuFolder(GetArguments().GetDocument().GetIncomingFolder());
 	}
 
 	#endregion Base Class Overrides
@@ -513,7 +513,7 @@ internal sealed class BookmarkImporter2 : BookmarkFileTask
 		{
 			try
 			{
-				GetArguments().GetData().SetSourceToolbarFolder(newFolder);
+				GetArguments().GetDocument().SetToolbarFolder(newFolder);
 			}
 			catch(Exception)
 			{

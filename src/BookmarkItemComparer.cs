@@ -10,8 +10,8 @@ internal sealed class BookmarkItemComparer : IComparer<BookmarkItem> {
 	public int Compare(BookmarkItem x, BookmarkItem y) {
 		// Ties on the first key are broken by the second; a null x or y throws
 		// NullReferenceException.
-		if (x.bww() == y.bww())
-			return string.Compare(x.bwx(), y.bwx());
-		return string.Compare(x.bww(), y.bww());
+		if (x.GetName() == y.GetName())
+			return string.Compare(x.GetValue(), y.GetValue());
+		return string.Compare(x.GetName(), y.GetName());
 	}
 }

@@ -10,22 +10,22 @@ using PrileDex.Transmute.Bookmarks.Structure;
 /// </summary>
 internal sealed class BookmarkSortWorker : BackgroundTaskBase
 {
-    private PlaceContext myContext;
+    private BookmarksContext myContext;
     private Dictionary<IBookmarkItem, int> myItemIndexes;
     public BookmarkSortWorker()
         : base()
     {
     }
 
-    public BookmarkSortWorker(PlaceContext context)
+    public BookmarkSortWorker(BookmarksContext context)
     {
         myContext = context;
     }
-    protected PlaceContext GetContext()
+    protected BookmarksContext GetContext()
     {
         return myContext;
     }
-    protected void SetContext(PlaceContext value)
+    protected void SetContext(BookmarksContext value)
     {
         myContext = value;
     }
@@ -39,8 +39,8 @@ internal sealed class BookmarkSortWorker : BackgroundTaskBase
     }
     protected override void OnDoWork(object sender, DoWorkEventArgs e)
     {
-        SetContext(e.Argument as PlaceContext);
-        // The argument must be a PlaceContext with both a document and a place, or the task fails.
+        SetContext(e.Argument as BookmarksContext);
+        // The argument must be a BookmarksContext with both a document and a place, or the task fails.
         if (GetContext() == null || GetContext().GetDocument() == null || GetContext().GetPlace() == null) { throw new ArgumentNullException(); }
         if (GetContext().GetPlace().TypeSortOrder == SortTypeKind.None
             && GetContext().GetPlace().BookmarkSortOrder == SortItemKind.None

@@ -92,7 +92,7 @@ internal sealed class BookmarkSync : BackupWorker {
 	/// </summary>
 	protected override void AfterConnectionCheck() {
 		// get start values for calculation
-		this.SetTotalSteps(this.GetJob().GetRoot().GetContent().CountOfType(typeof(Bookmark)));
+		this.SetTotalSteps(this.GetJob().GetDocument().GetChildren().CountOfType(typeof(Bookmark)));
 	}
 
 	/// <summary>
@@ -103,7 +103,7 @@ internal sealed class BookmarkSync : BackupWorker {
 	/// check throws it again.
 	/// </summary>
 	private void mexpFolder(Folder bxf) {
-		if (this.GetJob().GetTask() != null && this.GetJob().GetTask().IsCancellationPending())
+		if (this.GetJob().GetPorter() != null && this.GetJob().GetPorter().IsCancellationPending())
 			throw new TaskCancelException();
 			
 		if (bxf.IsPinned()) {
@@ -113,8 +113,8 @@ internal sealed class BookmarkSync : BackupWorker {
 				// long.Parse as its parent id.
 				this.mexpFolder(bxf, bxf.GetParent());
 				
-				foreach (IBookmarkItem bxfItem in bxf.GetContent()) {
-					if (this.GetJob().GetTask() != null && this.GetJob().GetTask().IsCancellationPending())
+				foreach (IBookmarkItem bxfItem in bxf.GetChildren()) {
+					if (this.GetJob().GetPorter() != null && this.GetJob().GetPorter().IsCancellationPending())
 						throw new TaskCancelException();
 				
 					try {
@@ -132,8 +132,8 @@ internal sealed class BookmarkSync : BackupWorker {
 				// one below, and child folders go through mexpFolder with their own action.
 				this.mdelFolder(bxf);
 				
-				foreach (IBookmarkItem bxfItem in bxf.GetContent()) {
-					if (this.GetJob().GetTask() != null && this.GetJob().GetTask().IsCancellationPending())
+				foreach (IBookmarkItem bxfItem in bxf.GetChildren()) {
+					if (this.GetJob().GetPorter() != null && this.GetJob().GetPorter().IsCancellationPending())
 						throw new TaskCancelException();
 				
 					try {
@@ -147,8 +147,8 @@ internal sealed class BookmarkSync : BackupWorker {
 				}
 			}
 			else if (bxf.GetAction() != ModificationAction.Detach) {
-				foreach (IBookmarkItem bxfItem in bxf.GetContent()) {
-					if (this.GetJob().GetTask() != null && this.GetJob().GetTask().IsCancellationPending())
+				foreach (IBookmarkItem bxfItem in bxf.GetChildren()) {
+					if (this.GetJob().GetPorter() != null && this.GetJob().GetPorter().IsCancellationPending())
 						throw new TaskCancelException();
 				
 					if (bxfItem is Folder)
@@ -824,7 +824,7 @@ internal sealed class BookmarkSync : BackupWorker {
 
 		// get original file content
 		if (this.ShouldBackup()) {
-			using (FileStream fosFile = File.OpenRead(this.GetJob().GetTransfer().Path)) {
+			using (FileStream fosFile = File.OpenRead(this.GetJob().GetPlace().Path)) {
 				using (BinaryReader breFile = new BinaryReader(fosFile)) {
 					// The length is cast to int, so this read only handles files under 2 GB.
 					arrFileOriginal = breFile.ReadBytes((int)fosFile.Length);
@@ -837,7 +837,7 @@ internal sealed class BookmarkSync : BackupWorker {
 			this.CreateDatabaseFromResource();
 		}
 
-		using (SQLiteConnection conSqlite = new SQLiteConnection(StringLookup.GetString(-1911977257) + this.GetJob().GetTransfer().Path + StringLookup.GetString(-1911977269))) {
+		using (SQLiteConnection conSqlite = new SQLiteConnection(StringLookup.GetString(-1911977257) + this.GetJob().GetPlace().Path + StringLookup.GetString(-1911977269))) {
 			conSqlite.Open();
 			using (SQLiteTransaction trnSqlite = conSqlite.BeginTransaction()) {
 				SQLiteCommand comSqlite, comSqlite1, comSqlite2;
@@ -902,11 +902,11 @@ internal sealed class BookmarkSync : BackupWorker {
 					// would make the cast throw.
 					if (ofound != null) {
 						long liKey = (long)ofound;
-						if (this.GetJob().GetRoot().GetOrganizeBar() != null) {
-							this.GetJob().GetRoot().GetOrganizeBar().SetName(liKey.ToString());
+						if (this.GetJob().GetDocument().GetToolbarFolder() != null) {
+							this.GetJob().GetDocument().GetToolbarFolder().SetName(liKey.ToString());
 
-							if (this.GetJob().GetRoot().GetOrganizeBar().GetAction() == ModificationAction.Create)
-								this.GetJob().GetRoot().GetOrganizeBar().SetAction(ModificationAction.Use);
+							if (this.GetJob().GetDocument().GetToolbarFolder().GetAction() == ModificationAction.Create)
+								this.GetJob().GetDocument().GetToolbarFolder().SetAction(ModificationAction.Use);
 						}
 					}
 
@@ -918,11 +918,11 @@ internal sealed class BookmarkSync : BackupWorker {
 					}
 					if (ofound != null) {
 						long liKey = (long)ofound;
-						if (this.GetJob().GetRoot().GetOrganizeMenu() != null) {
-							this.GetJob().GetRoot().GetOrganizeMenu().SetName(liKey.ToString());
+						if (this.GetJob().GetDocument().GetMenuFolder() != null) {
+							this.GetJob().GetDocument().GetMenuFolder().SetName(liKey.ToString());
 
-							if (this.GetJob().GetRoot().GetOrganizeMenu().GetAction() == ModificationAction.Create)
-								this.GetJob().GetRoot().GetOrganizeMenu().SetAction(ModificationAction.Use);
+							if (this.GetJob().GetDocument().GetMenuFolder().GetAction() == ModificationAction.Create)
+								this.GetJob().GetDocument().GetMenuFolder().SetAction(ModificationAction.Use);
 						}
 					}
 
@@ -934,21 +934,21 @@ internal sealed class BookmarkSync : BackupWorker {
 					}
 					if (ofound != null) {
 						long liKey = (long)ofound;
-						if (this.GetJob().GetRoot().GetOrganizeOther() != null) {
-							this.GetJob().GetRoot().GetOrganizeOther().SetName(liKey.ToString());
+						if (this.GetJob().GetDocument().GetOtherFolder() != null) {
+							this.GetJob().GetDocument().GetOtherFolder().SetName(liKey.ToString());
 
-							if (this.GetJob().GetRoot().GetOrganizeOther().GetAction() == ModificationAction.Create)
-								this.GetJob().GetRoot().GetOrganizeOther().SetAction(ModificationAction.Use);
+							if (this.GetJob().GetDocument().GetOtherFolder().GetAction() == ModificationAction.Create)
+								this.GetJob().GetDocument().GetOtherFolder().SetAction(ModificationAction.Use);
 						}
 					}
 
 					// export stuff
-					if (this.GetJob().GetRoot().GetOrganizeBar() != null)
-						mexpFolder(this.GetJob().GetRoot().GetOrganizeBar());
-					if (this.GetJob().GetRoot().GetOrganizeMenu() != null)
-						mexpFolder(this.GetJob().GetRoot().GetOrganizeMenu());
-					if (this.GetJob().GetRoot().GetOrganizeOther() != null)
-						mexpFolder(this.GetJob().GetRoot().GetOrganizeOther());
+					if (this.GetJob().GetDocument().GetToolbarFolder() != null)
+						mexpFolder(this.GetJob().GetDocument().GetToolbarFolder());
+					if (this.GetJob().GetDocument().GetMenuFolder() != null)
+						mexpFolder(this.GetJob().GetDocument().GetMenuFolder());
+					if (this.GetJob().GetDocument().GetOtherFolder() != null)
+						mexpFolder(this.GetJob().GetDocument().GetOtherFolder());
 
 					// save stuff
 					DbAdapterSegments.Update(dtbSegments);
@@ -998,16 +998,16 @@ internal sealed class BookmarkSync : BackupWorker {
 	protected bool NeedsDatabaseCreation() {
 		try {
 			Uri uriTest = null;
-			if (Uri.TryCreate(this.GetJob().GetTransfer().Path, UriKind.RelativeOrAbsolute, out uriTest) && uriTest.Scheme == Uri.UriSchemeFile) {
-				if (!File.Exists(this.GetJob().GetTransfer().Path)) {
-					if (!this.GetJob().GetTransfer().Create)
-						throw new FileNotFoundException(this.GetJob().GetTransfer().Path);
+			if (Uri.TryCreate(this.GetJob().GetPlace().Path, UriKind.RelativeOrAbsolute, out uriTest) && uriTest.Scheme == Uri.UriSchemeFile) {
+				if (!File.Exists(this.GetJob().GetPlace().Path)) {
+					if (!this.GetJob().GetPlace().Create)
+						throw new FileNotFoundException(this.GetJob().GetPlace().Path);
 
 					return true;
 				}
 				
 				// With Overwrite set, an existing file is replaced by the template.
-				if (this.GetJob().GetTransfer().Overwrite)
+				if (this.GetJob().GetPlace().Overwrite)
 					return true;
 					
 				return false;
@@ -1029,7 +1029,7 @@ internal sealed class BookmarkSync : BackupWorker {
 			arrDatabaseOriginal = ireDatabase.ReadBytes((int)stmDatabase.Length);
 		}
 
-		UriTransfer.UploadBytes(arrDatabaseOriginal, new Uri(this.GetJob().GetTransfer().Path), null);
+		UriTransfer.UploadBytes(arrDatabaseOriginal, new Uri(this.GetJob().GetPlace().Path), null);
 	}
 	/// <summary>
 	/// The user info is split into at most two parts at the first separator, and any later
@@ -1037,7 +1037,7 @@ internal sealed class BookmarkSync : BackupWorker {
 	/// strings.
 	/// </summary>
 	protected void mimpWriteEncryptedFile(byte[] arrStreamEncrypted) {
-		Uri uriPath = this.mimpGetUriPath();
+		Uri uriPath = this.GetBackupUri();
 
 		string strUser = string.Empty;
 		string strPass = string.Empty;
@@ -1066,11 +1066,11 @@ internal sealed class BookmarkSync : BackupWorker {
 		this.ReadArgument(e);
 		this.ValidateJob();
 
-		if (this.GetJob().GetRoot().IsPinned()) {
+		if (this.GetJob().GetDocument().IsPinned()) {
 			this.SyncDatabase();
 		}
 		else if (this.ShouldBackup()) {
-			this.mimpWriteEncryptedFile();
+			this.mimpWriteEncryptedFile(File.ReadAllBytes(this.GetJob().GetPlace().Path));
 		}
 
 		this.UpdateProgressTo(100);

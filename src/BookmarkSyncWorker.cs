@@ -1065,7 +1065,7 @@ internal sealed class BookmarkSyncWorker : BackgroundTaskBase
 				}
 			}
 		}
-		else if (place.PlacementKind == BookmarkPlacementKind.AddToMenu)
+		else if (place.PlacementKind == BookmarkPlacementKind.NewFolder)
 		{
 			if (rootNode.GetIncomingFolder() != null)
 			{

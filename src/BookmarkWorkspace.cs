@@ -434,7 +434,7 @@ internal sealed class BookmarkWorkspace : IBookmarkSyncClient
         this.Cancel();
         this.SetBookmarkTree(new Document());
         this.SetFormat(BookmarkHandlerRegistry.GetInstance().GetHandlers()[name]);
-        BookmarkFileTask task = this.GetWorkspace().CreateFileTask();
+        BookmarkFileTask task = this.GetWorkspace().Container();
 
         if (task == null)
             throw new Exception();
@@ -463,7 +463,7 @@ internal sealed class BookmarkWorkspace : IBookmarkSyncClient
             place.Password = cred.Password;
         }
 
-        BookmarkSession method = new BookmarkSession(place, this.GetDocument(), null);
+        BookmarkContext method = new BookmarkContext(place, this.GetDocument(), null);
 
         // Blocks the calling thread until the task completes.
         RunWorkerCompletedEventArgs results = task.RunSynchronously(method);
@@ -502,7 +502,7 @@ internal sealed class BookmarkWorkspace : IBookmarkSyncClient
         // file is read into the current document, which is null after Cancel. The handler is
         // replaced even if the read then fails.
         this.SetFormat(BookmarkHandlerRegistry.GetInstance().GetHandlers()[name]);
-        BackupWorker worker = this.GetWorkspace().CreateBackupWorker();
+        BackupWorker worker = this.GetWorkspace().Category();
         if (worker == null)
             throw new Exception();
 
@@ -557,7 +557,15 @@ internal sealed class BookmarkWorkspace : IBookmarkSyncClient
     {
         // Needs a handler. GetWorkspace() is null until a load or download has set one, and then
         // this throws NullReferenceException.
-        this.SyncBookmarks(this.GetWorkspace().GetUrl(), this.GetAddress(), this.GetCredentials());
+        this.SyncBookmarks(this.GetWorkspace().StorageKey(), this.GetAddress(), this.GetCredentials());
+    }
+
+    /// <summary>
+    /// Opens the current bookmarks file again
+    /// </summary>
+    public void Reload()
+    {
+        this.UploadBookmarks(this.GetWorkspace().StorageKey(), this.GetAddress(), this.GetCredentials());
     }
 
     /// <summary>
@@ -951,7 +959,7 @@ internal sealed class BookmarkWorkspace : IBookmarkSyncClient
             return true;
         }
 
-        return true;
+        return false;
     }
 
     private bool ModifyPropertiesOfValidationAttempted(Node node, object value)
@@ -1358,7 +1366,7 @@ internal sealed class BookmarkWorkspace : IBookmarkSyncClient
     /// </summary>
     /// <param name="source">Nodes to remove</param>
     /// <param name="options">Additional parameters</param>
-    public void RemoveNodes(List<Node> source, QueryOptions options)
+    public void ApplyOptionsToNodes(List<Node> source, QueryOptions options)
     {
         // A failure throws partway through the list. Nodes removed earlier in the list stay
         // removed.
@@ -1397,7 +1405,7 @@ internal sealed class BookmarkWorkspace : IBookmarkSyncClient
     /// <param name="entries">Items to process</param>
     /// <param name="options">Additional parameters</param>
     /// <returns>List of processed items</returns>
-    public IList<IBookmarkItem> ImportItems(ParentNode parent, IList<IBookmarkItem> entries, QueryOptions options)
+    public IList<IBookmarkItem> ApplyOptionsToItems(ParentNode parent, IList<IBookmarkItem> entries, QueryOptions options)
     {
         IList<IBookmarkItem> results = NodeOperations.ImportItems(parent, entries);
         for (int i = 0; i < results.Count; i++)
@@ -1486,14 +1494,14 @@ internal sealed class BookmarkWorkspace : IBookmarkSyncClient
     /// Each capability forwards to the current handler and throws NullReferenceException before any
     /// handler is set.
     /// </summary>
-    public bool CanRename()
+    public bool CanUpload()
     {
         return this.GetWorkspace().CanRename();
     }
 
-    public bool CanSort()
+    public bool CanDownload()
     {
-        return this.GetWorkspace().CanSort();
+        return this.GetWorkspace().CanCopy();
     }
 
     public bool CanExport()
@@ -1541,7 +1549,7 @@ internal sealed class BookmarkWorkspace : IBookmarkSyncClient
         return this.GetWorkspace().IsEncrypted();
     }
 
-    public bool IsShared()
+    public bool CanRedo()
     {
         return this.GetWorkspace().IsShared();
     }

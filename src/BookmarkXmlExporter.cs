@@ -92,7 +92,7 @@ internal class BookmarkXmlExporter : BackupWorker
 	protected override void AfterConnectionCheck()
 	{
 		// Only bookmarks are counted, so progress reflects bookmarks written, not folders.
-		this.SetTotalCount(GetJob().GetBookmarkTree().GetChildren().CountOfType(typeof(Bookmark)));
+		this.SetTotalCount(GetJob().GetDocument().GetChildren().CountOfType(typeof(Bookmark)));
 
 		this.SetDocument(new XmlDocument());
 		// Set before WriteXmlHeader adds the document type, whose system identifier is the first
@@ -106,21 +106,21 @@ internal class BookmarkXmlExporter : BackupWorker
 		// Finds the root element created by WriteXmlHeader; the same name is used there for the
 		// root element.
 		XmlNode folder = GetDocument().SelectSingleNode(StringLookup.GetString(-1911974667));
-		if (GetJob().GetBookmarkTree().GetRootFolder() != null)
-			WriteFolderNode(GetJob().GetBookmarkTree().GetRootFolder(), folder, true);
+		if (GetJob().GetDocument().GetRootFolder() != null)
+			WriteFolderNode(GetJob().GetDocument().GetRootFolder(), folder, true);
 	}
 
 	protected override void AfterBackupCheck()
 	{
 		// This is the only place the document is written to disk.
-		GetDocument().Save(GetJob().GetBookmarkFile().Path);
+		GetDocument().Save(GetJob().GetPlace().Path);
 	}
 
 	private void WriteFolderNode(Folder folder, XmlNode parent, bool root)
 	{
 		// Cancellation is checked before each folder and before each child, and stops the walk by
 		// throwing.
-		if (GetJob().GetTask() != null && GetJob().GetTask().IsCancellationPending())
+		if (GetJob().GetPorter() != null && GetJob().GetPorter().IsCancellationPending())
 			throw new TaskCancelException();
 
 		XmlNode _folder = parent;
@@ -128,7 +128,7 @@ internal class BookmarkXmlExporter : BackupWorker
 			_folder = WriteTitledNode(folder, parent);
 		foreach (IBookmarkItem node in folder.GetChildren())
 		{
-			if (GetJob().GetTask() != null && GetJob().GetTask().IsCancellationPending())
+			if (GetJob().GetPorter() != null && GetJob().GetPorter().IsCancellationPending())
 				throw new TaskCancelException();
 
 			// Each child is written in its own try, so an error on one child does not stop its

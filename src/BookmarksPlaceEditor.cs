@@ -275,9 +275,8 @@ internal sealed class BookmarksPlaceEditor : UserControl
             place.PlacementKind = BookmarkPlacementKind.RootFolder;
         }
 
-        // Requires a selected handler. With none, the cast yields null and GetHandlerKey throws
-        // NullReferenceException.
-        place.BookmarkHandler = ((HandlerMenuItem)this.providerButton.GetSelectedItem()).GetHandlerKey();
+        // With no handler selected the place stays unset.
+        place.BookmarkHandler = ((HandlerMenuItem)this.providerButton.GetSelectedItem())?.GetHandlerKey();
         place.Path = this.filePicker.GetPath().Replace("Text_MainMenu_File", string.Empty).Trim();
         place.Username = this.usernameTextBox.Text;
         place.Password = this.passwordTextBox.Text;
@@ -634,10 +633,10 @@ internal sealed class BookmarksPlaceEditor : UserControl
         foreach (BookmarkHandler handler in BookmarkHandlerRegistry.GetInstance().GetHandlers().Values)
         {
             HandlerMenuItem item = new HandlerMenuItem();
-            item.SetHandlerKey(handler.GetKey());
-            item.Image = handler.GetImage();
-            item.Name = "Text_MainMenu_Bookmarks" + handler.GetKey() + "Text_MenuItem";
-            item.Text = handler.GetDisplayName();
+            item.SetHandlerKey(handler.StorageKey());
+            item.Image = handler.Thumbnail();
+            item.Name = "Text_MainMenu_Bookmarks" + handler.StorageKey() + "Text_MenuItem";
+            item.Text = handler.MissingMessage();
             this.handlerContextMenuStrip.Items.Add((ToolStripItem) item);
         }
 
@@ -649,8 +648,7 @@ internal sealed class BookmarksPlaceEditor : UserControl
     {
         // Clearing the stored place makes the next ReadPlace build a new BookmarksPlace instead of
         // updating the old one. ApplyHandler is called directly, so the output, backup and path
-        // controls match the selected handler even when the selection did not change. A handler
-        // must be selected here; a null item throws in the call.
+        // controls match the selected handler even when the selection did not change.
         this.SetBookmarksPlace(null);
         this.ApplyHandler(this.providerButton.GetSelectedItem());
     }
@@ -719,7 +717,12 @@ internal sealed class BookmarksPlaceEditor : UserControl
 
     private void ApplyHandler(ToolStripItem item)
     {
-        // The key stored on the menu item must be registered, or the registry lookup fails.
+        // No item (a place naming a handler that is not registered) leaves the place shown unset.
+        if (item == null)
+        {
+            return;
+        }
+
         this.ApplyHandler(BookmarkHandlerRegistry.GetInstance().GetHandlers()[((HandlerMenuItem) item).GetHandlerKey()]);
     }
 
@@ -731,7 +734,7 @@ internal sealed class BookmarksPlaceEditor : UserControl
     /// </summary>
     private void ApplyHandler(BookmarkHandler handler)
     {
-        if (handler.CanWrite())
+        if (handler.CanExport())
         {
             this.overwriteCheckBox.Enabled = true;
             this.createCheckBox.Enabled = true;
@@ -742,7 +745,7 @@ internal sealed class BookmarksPlaceEditor : UserControl
             this.overwriteCheckBox.Enabled = false;
         }
 
-        if (handler.CanBackup())
+        if (handler.CanImport())
         {
             this.backupCheckBox.Enabled = true;
         }
@@ -751,28 +754,28 @@ internal sealed class BookmarksPlaceEditor : UserControl
             this.backupCheckBox.Enabled = false;
         }
 
-        if (handler.GetKind() == HandlerKind.OpenFile)
+        if (handler.Kind() == HandlerKind.File)
         {
             this.filePicker.Enabled = true;
-            this.filePicker.SetPickerMode(PickerMode.Open);
+            this.filePicker.SetPickerMode(PickerMode.File);
         }
-        else if (handler.GetKind() == HandlerKind.SaveFile)
+        else if (handler.Kind() == HandlerKind.Folder)
         {
             this.filePicker.Enabled = true;
-            this.filePicker.SetPickerMode(PickerMode.Save);
+            this.filePicker.SetPickerMode(PickerMode.SaveFile);
         }
         else
         {
             this.filePicker.Enabled = false;
-            this.filePicker.SetPickerMode(PickerMode.Save);
+            this.filePicker.SetPickerMode(PickerMode.SaveFile);
             this.filePicker.SetPath(string.Empty);
             this.loginGroupBox.SetIsCollapsed(false);
         }
 
-        this.filePicker.SetButtonTooltip(handler.GetBrowseTooltip());
-        this.filePicker.SetDialogTitle(handler.GetDialogTitle());
-        this.filePicker.SetFilter(handler.GetFileFilter());
-        this.filePicker.SetInitialDirectory(handler.GetInitialDirectory());
+        this.filePicker.SetButtonTooltip(handler.Tooltip());
+        this.filePicker.SetDialogTitle(handler.StatusText());
+        this.filePicker.SetFilter(handler.Extension());
+        this.filePicker.SetInitialDirectory(handler.Description());
         this.PopulatePathSuggestions(handler, true);
     }
 
@@ -786,7 +789,7 @@ internal sealed class BookmarksPlaceEditor : UserControl
         this.filePicker.GetPathBox().BeginUpdate();
         this.filePicker.GetPathBox().Items.Clear();
         this.filePicker.GetPathBox().Text = string.Empty;
-        List<string> list = handler.GetSuggestedPaths();
+        List<string> list = handler.GetPaths();
         if (list != null)
         {
             foreach (string item in list)
@@ -1553,7 +1556,7 @@ internal sealed class BookmarksPlaceEditor : UserControl
         this.backupPathPicker.AutoSizeMode = AutoSizeMode.GrowAndShrink;
         this.backupPathPicker.SetButtonImage(((Image) resources.GetObject("cabinetPathBrowsePicker.InitialImage")));
         this.backupPathPicker.Location = new Point(60, 0x1a);
-        this.backupPathPicker.SetPickerMode(PickerMode.Save);
+        this.backupPathPicker.SetPickerMode(PickerMode.SaveFile);
         this.backupPathPicker.Name = "cabinetPathBrowsePicker";
         this.backupPathPicker.SetOverwritePrompt(false);
         this.backupPathPicker.Size = new Size(0x1c3, 0x17);

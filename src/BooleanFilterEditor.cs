@@ -23,7 +23,7 @@ sealed class BooleanFilterEditor : UserControl, IExpressionEditor
 		comboBoxLabelValueComparisonKind.SelectedIndex = 0;
 	}
 
-	public Expression ToExpression()
+	public Expression BuildExpression()
 	{
 		var result = new Expression();
 		result.RightValueKind = Expression.ValueKind.Boolean;

@@ -42,7 +42,7 @@ internal sealed class BrowserSource : ItemDescriptor
         return string.Format(Localizer.Translate(StringLookup.GetString(-1911949138)), this.Caption());
     }
 
-    public override string __nc1ef5f1525d59cbecd5926a5()
+    public override string Description()
     {
         return null;
     }
@@ -62,7 +62,7 @@ internal sealed class BrowserSource : ItemDescriptor
         return category;
     }
 
-    public override string __n80c7092af5d4c0f12badf4e6()
+    public override string MissingMessage()
     {
         string path = string.Format(StringLookup.GetString(-1911974435), this.Caption(), Localizer.Translate(StringLookup.GetString(-1911949176)));
         return path;
@@ -70,15 +70,15 @@ internal sealed class BrowserSource : ItemDescriptor
 
     public override HandlerKind Kind()
     {
-        return HandlerKind.nonespecified;
+        return HandlerKind.File;
     }
 
-    public override bool __n854c0a7b9fabc47f038a6b7d()
+    public override bool CanExport()
     {
         return true;
     }
 
-    public override bool __n064fffe7d44416f38aaefdb6()
+    public override bool CanImport()
     {
         return true;
     }
@@ -138,7 +138,7 @@ internal sealed class BrowserSource : ItemDescriptor
         return false;
     }
 
-    public override bool __n361abed5941f0741f7457ac1()
+    public override bool CanCopy()
     {
         return false;
     }
@@ -153,7 +153,7 @@ internal sealed class BrowserSource : ItemDescriptor
         return true;
     }
 
-    public override bool __n2552a466eca167d244b1ddce()
+    public override bool IsFileBased()
     {
         return false;
     }

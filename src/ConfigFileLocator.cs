@@ -42,7 +42,7 @@ sealed class ConfigFileLocator : ItemDescriptor
     return string.Format(Localizer.Translate(StringLookup.GetString(-1911949138)), this.Caption());
   }
   
-  public override string DownloadUrl()
+  public override string Description()
   {
     return null;
   }
@@ -62,14 +62,14 @@ sealed class ConfigFileLocator : ItemDescriptor
     return m_category;
   }
   
-  public override string Description()
+  public override string MissingMessage()
   {
     return string.Format(StringLookup.GetString(-1911978868), this.Caption(), Localizer.Translate(StringLookup.GetString(-1911949176)));
   }
   
   public override HandlerKind Kind()
   {
-    return HandlerKind.Default;
+    return HandlerKind.File;
   }
   
   public override bool CanImport()
@@ -97,7 +97,7 @@ sealed class ConfigFileLocator : ItemDescriptor
     return false;
   }
   
-  public override bool CanBrowse()
+  public override bool CanCopy()
   {
     return false;
   }
@@ -112,7 +112,7 @@ sealed class ConfigFileLocator : ItemDescriptor
     return true;
   }
   
-  public override bool CanCopy()
+  public override bool IsFileBased()
   {
     return false;
   }

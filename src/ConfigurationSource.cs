@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// </summary>
 internal sealed class ConfigurationSource : ItemDescriptor {
     private BookmarkFileTask containerTask = new ImportTask();
-    private BackupWorker categoryWorker = new XmlDocumentWriter();
+    private BackupWorker categoryWorker = new BookmarkXmlExporter();
     public ConfigurationSource() {
     }
     [System.Runtime.CompilerServices.SpecialName]
@@ -21,7 +21,7 @@ internal sealed class ConfigurationSource : ItemDescriptor {
     }
     [System.Runtime.CompilerServices.SpecialName]
     public override string Caption() {
-        // Tooltip, StatusText and Description all build on Caption, so changing Title or this
+        // Tooltip, StatusText and MissingMessage all build on Caption, so changing Title or this
         // format changes all of them.
         return string.Format(Localizer.Translate(StringLookup.GetString(-1911949126)), Title());
     }
@@ -34,7 +34,7 @@ internal sealed class ConfigurationSource : ItemDescriptor {
         return string.Format(Localizer.Translate(StringLookup.GetString(-1911949138)), Caption());
     }
     [System.Runtime.CompilerServices.SpecialName]
-    public override string IconPath() {
+    public override string Description() {
         return null;
     }
     [System.Runtime.CompilerServices.SpecialName]
@@ -50,13 +50,13 @@ internal sealed class ConfigurationSource : ItemDescriptor {
         return categoryWorker;
     }
     [System.Runtime.CompilerServices.SpecialName]
-    public override string Description() {
+    public override string MissingMessage() {
         // The unlocalized outer format combines Caption with a separately localized fragment.
         return string.Format(StringLookup.GetString(-1911974005), Caption(), Localizer.Translate(StringLookup.GetString(-1911949176)));
     }
     [System.Runtime.CompilerServices.SpecialName]
     public override HandlerKind Kind() {
-        return HandlerKind.Default;
+        return HandlerKind.File;
     }
     [System.Runtime.CompilerServices.SpecialName]
     public override bool CanImport() {
@@ -79,7 +79,7 @@ internal sealed class ConfigurationSource : ItemDescriptor {
         return true;
     }
     [System.Runtime.CompilerServices.SpecialName]
-    public override bool CanSort() {
+    public override bool CanCopy() {
         return false;
     }
     [System.Runtime.CompilerServices.SpecialName]
@@ -91,7 +91,7 @@ internal sealed class ConfigurationSource : ItemDescriptor {
         return true;
     }
     [System.Runtime.CompilerServices.SpecialName]
-    public override bool CanSync() {
+    public override bool IsFileBased() {
         return false;
     }
     [System.Runtime.CompilerServices.SpecialName]

@@ -10,7 +10,7 @@ using PrileDex.Transmute.Bookmarks.Structure;
 /// </summary>
 internal sealed class DuplicateRemovalWorker : BackgroundTaskBase
 {
-	private BookmarkContext2 context;
+	private BookmarksContext context;
 
 	/// <summary>
 	/// Used only in RemoveAll mode. It lives for the whole run, so only the first bookmark met for
@@ -24,18 +24,18 @@ internal sealed class DuplicateRemovalWorker : BackgroundTaskBase
 
 	}
 
-	public DuplicateRemovalWorker(BookmarkContext2 argument)
+	public DuplicateRemovalWorker(BookmarksContext argument)
 	: this()
 	{
 		context = argument;
 	}
 
-	protected BookmarkContext2 GetContext()
+	protected BookmarksContext GetContext()
 	{
 		return context;
 	}
 
-	protected void SetContext(BookmarkContext2 value)
+	protected void SetContext(BookmarksContext value)
 	{
 		context = value;
 	}
@@ -52,14 +52,14 @@ internal sealed class DuplicateRemovalWorker : BackgroundTaskBase
 
 	protected override void OnDoWork(object sender, DoWorkEventArgs e)
 	{
-		SetContext(e.Argument as BookmarkContext2);
+		SetContext(e.Argument as BookmarksContext);
 		if (GetContext() == null || GetContext().GetDocument() == null || GetContext().GetPlace() == null)
 		{
 			throw new ArgumentNullException();
 		}
 		// With no duplicate mode and no empty-folder removal there is nothing to do, so the tree
 		// is left untouched.
-		if (GetContext().GetPlace().DuplicateRemoveKind == DuplicateSearchKind.Unspecified &&
+		if (GetContext().GetPlace().DuplicateRemoveKind == DuplicateSearchKind.RemoveNone &&
 			!GetContext().GetPlace().RemoveEmptyFolders)
 		{
 			return;

@@ -93,14 +93,14 @@ public static class ErrorReportBuilder
 		            feedback.AppendLine(StringLookup.GetString(-1911973733));
 		        else if (trEx.Activity.Source.PlacementKind == BookmarkPlacementKind.SpecifiedFolder)
 		            feedback.AppendLine(StringLookup.GetString(-1911996261));
-		        else if (trEx.Activity.Source.PlacementKind == BookmarkPlacementKind.RootAndSpecifiedFolder)
+		        else if (trEx.Activity.Source.PlacementKind == BookmarkPlacementKind.NewFolder)
 		            feedback.AppendLine(StringLookup.GetString(-1911996278));
 
 		        feedback.Append(StringLookup.GetString(-1911996304))
 		            .AppendLine(trEx.Activity.Source.Overwrite.ToString());
 
 		        feedback.Append(StringLookup.GetString(-1911996314));
-		        if (trEx.Activity.Source.DuplicateRemoveKind == DuplicateSearchKind.Automatic)
+		        if (trEx.Activity.Source.DuplicateRemoveKind == DuplicateSearchKind.RemoveNone)
 		            feedback.AppendLine(StringLookup.GetString(-1911996324));
 		        else if (trEx.Activity.Source.DuplicateRemoveKind == DuplicateSearchKind.RemoveAll)
 		            feedback.AppendLine(StringLookup.GetString(-1911996341));
@@ -119,14 +119,14 @@ public static class ErrorReportBuilder
 		            feedback.AppendLine(StringLookup.GetString(-1911973733));
 		        else if (trEx.Activity.Target.PlacementKind == BookmarkPlacementKind.SpecifiedFolder)
 		            feedback.AppendLine(StringLookup.GetString(-1911996261));
-		        else if (trEx.Activity.Target.PlacementKind == BookmarkPlacementKind.RootAndSpecifiedFolder)
+		        else if (trEx.Activity.Target.PlacementKind == BookmarkPlacementKind.NewFolder)
 		            feedback.AppendLine(StringLookup.GetString(-1911996278));
 
 		        feedback.Append(StringLookup.GetString(-1911996304))
 		            .AppendLine(trEx.Activity.Target.Overwrite.ToString());
 
 		        feedback.Append(StringLookup.GetString(-1911996314));
-		        if (trEx.Activity.Target.DuplicateRemoveKind == DuplicateSearchKind.Automatic)
+		        if (trEx.Activity.Target.DuplicateRemoveKind == DuplicateSearchKind.RemoveNone)
 		            feedback.AppendLine(StringLookup.GetString(-1911996324));
 		        else if (trEx.Activity.Target.DuplicateRemoveKind == DuplicateSearchKind.RemoveAll)
 		            feedback.AppendLine(StringLookup.GetString(-1911996341));

@@ -100,11 +100,11 @@ internal static class ExceptionReporter
 				detailsBuilder.Append("Placement: ");
 				if (transmuterException.Activity.Source.PlacementKind == BookmarkPlacementKind.RootFolder) detailsBuilder.AppendLine("Root folder");
 				else if (transmuterException.Activity.Source.PlacementKind == BookmarkPlacementKind.SpecifiedFolder) detailsBuilder.AppendLine("Specified folder");
-				else if (transmuterException.Activity.Source.PlacementKind == BookmarkPlacementKind.Undefined) detailsBuilder.AppendLine("Undefined");
+				else if (transmuterException.Activity.Source.PlacementKind == BookmarkPlacementKind.NewFolder) detailsBuilder.AppendLine("Undefined");
 				detailsBuilder.Append("Overwrite: ");
 				detailsBuilder.AppendLine(transmuterException.Activity.Source.Overwrite.ToString());
 				detailsBuilder.Append("Duplicate kind: ");
-				if (transmuterException.Activity.Source.DuplicateRemoveKind == DuplicateSearchKind.Undefined) detailsBuilder.AppendLine("Undefined");
+				if (transmuterException.Activity.Source.DuplicateRemoveKind == DuplicateSearchKind.RemoveNone) detailsBuilder.AppendLine("Undefined");
 				else if (transmuterException.Activity.Source.DuplicateRemoveKind == DuplicateSearchKind.RemoveAll) detailsBuilder.AppendLine("Search complete");
 				else if (transmuterException.Activity.Source.DuplicateRemoveKind == DuplicateSearchKind.RemovePerFolder) detailsBuilder.AppendLine("Remove by folder");
 				detailsBuilder.Append("Remove empty folders: ");
@@ -117,11 +117,11 @@ internal static class ExceptionReporter
 				detailsBuilder.Append("Placement: ");
 				if (transmuterException.Activity.Target.PlacementKind == BookmarkPlacementKind.RootFolder) detailsBuilder.AppendLine("Root folder");
 				else if (transmuterException.Activity.Target.PlacementKind == BookmarkPlacementKind.SpecifiedFolder) detailsBuilder.AppendLine("Specified folder");
-				else if (transmuterException.Activity.Target.PlacementKind == BookmarkPlacementKind.Undefined) detailsBuilder.AppendLine("Undefined");
+				else if (transmuterException.Activity.Target.PlacementKind == BookmarkPlacementKind.NewFolder) detailsBuilder.AppendLine("Undefined");
 				detailsBuilder.Append("Overwrite: ");
 				detailsBuilder.AppendLine(transmuterException.Activity.Target.Overwrite.ToString());
 				detailsBuilder.Append("Duplicate kind: ");
-				if (transmuterException.Activity.Target.DuplicateRemoveKind == DuplicateSearchKind.Undefined) detailsBuilder.AppendLine("Undefined");
+				if (transmuterException.Activity.Target.DuplicateRemoveKind == DuplicateSearchKind.RemoveNone) detailsBuilder.AppendLine("Undefined");
 				else if (transmuterException.Activity.Target.DuplicateRemoveKind == DuplicateSearchKind.RemoveAll) detailsBuilder.AppendLine("Search complete");
 				else if (transmuterException.Activity.Target.DuplicateRemoveKind == DuplicateSearchKind.RemovePerFolder) detailsBuilder.AppendLine("Remove by folder");
 				detailsBuilder.Append("Remove empty folders: ");

@@ -57,8 +57,8 @@ internal sealed class ExportTask : BackupWorker
 	/// </summary>
 	protected override void OnBeforeRun()
 	{
-		this.GetProgressTracker().GetSteps().Clear();
-		this.GetProgressTracker().GetSteps().Add(ExportProgressKey.Export.ToString(), new ProgressTracker(100.0f));
+		this.GetProgressTracker().GetEntries().Clear();
+		this.GetProgressTracker().GetEntries().Add(ExportProgressKey.Export.ToString(), new ProgressTracker(100.0f));
 	}
 
 	#endregion
@@ -187,7 +187,7 @@ internal sealed class ExportTask : BackupWorker
 
 	private void SaveText(string aText)
 	{
-		using (StreamWriter writer = FileHelper.CreateWriter(this.GetJob().GetFile().Path))
+		using (StreamWriter writer = FileHelper.CreateText(this.GetJob().GetPlace().Path))
 		{
 			writer.Write(aText);
 		}
@@ -204,7 +204,7 @@ internal sealed class ExportTask : BackupWorker
 	private void WriteFolder(Folder aFolder, XmlNode parentNode, bool isTopLevel, FolderFlags flags)
 	{
 		// this can take a while, so check for a user cancellation
-		if (this.GetJob().GetWorker() != null && this.GetJob().GetWorker().IsCancellationPending())
+		if (this.GetJob().GetPorter() != null && this.GetJob().GetPorter().IsCancellationPending())
 		{
 			throw new TaskCancelException();
 		}
@@ -228,7 +228,7 @@ internal sealed class ExportTask : BackupWorker
 		foreach (IBookmarkItem item in aFolder.GetChildren())
 		{
 			// Cancellation is also checked before each child, not only on entry to the folder.
-			if (this.GetJob().GetWorker() != null && this.GetJob().GetWorker().IsCancellationPending())
+			if (this.GetJob().GetPorter() != null && this.GetJob().GetPorter().IsCancellationPending())
 			{
 				throw new TaskCancelException();
 			}

@@ -46,7 +46,7 @@ sealed class FavoritesBookmarkSource : ItemDescriptor
 	}
 
 	[SpecialName]
-	public override string GetDefaultFolder()
+	public override string Description()
 	{
 		return Environment.GetFolderPath(Environment.SpecialFolder.Favorites);
 	}
@@ -70,7 +70,7 @@ sealed class FavoritesBookmarkSource : ItemDescriptor
 	}
 
 	[SpecialName]
-	public override string GetPortingKey()
+	public override string MissingMessage()
 	{
 		return string.Format("{0} ({1})", Caption(), Localizer.Translate("Invariant_UnifiedBookmarksTable"));
 	}
@@ -82,13 +82,13 @@ sealed class FavoritesBookmarkSource : ItemDescriptor
 	}
 
 	[SpecialName]
-	public override bool CanCreateNewProfileFile()
+	public override bool CanExport()
 	{
 		return true;
 	}
 
 	[SpecialName]
-	public override bool CanReadProfileFile()
+	public override bool CanImport()
 	{
 		return false;
 	}
@@ -147,7 +147,7 @@ sealed class FavoritesBookmarkSource : ItemDescriptor
 	}
 
 	[SpecialName]
-	public override bool SupportsMergeMode()
+	public override bool CanCopy()
 	{
 		return false;
 	}
@@ -165,7 +165,7 @@ sealed class FavoritesBookmarkSource : ItemDescriptor
 	}
 
 	[SpecialName]
-	public override bool SupportsSplittingBookmarks()
+	public override bool IsFileBased()
 	{
 		return false;
 	}

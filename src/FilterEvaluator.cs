@@ -10,8 +10,9 @@ using PrileDex.Transmute.Bookmarks.Filtering;
 internal sealed class FilterEvaluator
 {
     /// <summary>
-    /// A null or empty expression list matches every item. The first in-scope expression that fails
-    /// makes the result false, and the remaining expressions are not evaluated.
+    /// A null or empty expression list matches every item. Expressions whose scope does not cover
+    /// the item are skipped. The first in-scope expression that fails makes the result false, and
+    /// the remaining expressions are not evaluated.
     /// </summary>
     public static bool MatchesFilters(IBookmarkItem bookmarkItem, IList<Expression> expressions)
     {
@@ -37,8 +38,8 @@ internal sealed class FilterEvaluator
                 // type and the value read from the item.
                 if (ConverterRegistry.GetInstance().GetConverters().ContainsKey(expression.LeftValue))
                 {
-                    itemValueDataType = ConverterRegistry.GetInstance().GetConverters()[expression.LeftValue].DataType;
-                    itemValue = ConverterRegistry.GetInstance().GetConverters()[expression.LeftValue].PropertyValue(bookmarkItem);
+                    itemValueDataType = ConverterRegistry.GetInstance().GetConverters()[expression.LeftValue].ValueType();
+                    itemValue = ConverterRegistry.GetInstance().GetConverters()[expression.LeftValue].ReadValue(bookmarkItem);
                 }
                 else
                 {
@@ -47,7 +48,7 @@ internal sealed class FilterEvaluator
                     throw new Exception(StringLookup.GetString(-1911948523) + expression.LeftValue + StringLookup.GetString(-1911949085));
                 }
 
-                // Only string, nullable DateTime and bool data types are evaluated. The cast must
+                // Only string, nullable DateTime, bool and int data types are evaluated. The cast must
                 // agree with the converter's declared type, or it throws.
                 if (itemValueDataType == typeof(string))
                 {
@@ -63,15 +64,15 @@ internal sealed class FilterEvaluator
                 {
                     match = IsMatch<bool>((bool)itemValue, expression);
                 }
+                else if (itemValueDataType == typeof(int))
+                {
+                    match = IsMatch<int>((int)itemValue, expression);
+                }
 
                 if (match == false)
                 {
                     return false;
                 }
-            }
-            else
-            {
-                return true;
             }
         }
         return true;
@@ -80,10 +81,19 @@ internal sealed class FilterEvaluator
     /// <summary>
     /// The comparison style is chosen by the kind of the right-hand value, not by the property's
     /// data type, so a text property can be compared as a number or a date. Any unlisted kind falls
-    /// back to text comparison.
+    /// back to text comparison. Exists and NotExists only test for a value; otherwise an item
+    /// without a value is a non-match.
     /// </summary>
     private static bool IsMatch<T>(T propertyValue, Expression expression)
     {
+        if (expression.ComparisonOperator == ComparisonOperator.Exists || expression.ComparisonOperator == ComparisonOperator.NotExists)
+        {
+            return (propertyValue != null) == (expression.ComparisonOperator == ComparisonOperator.Exists);
+        }
+        if (propertyValue == null)
+        {
+            return false;
+        }
         if (expression.RightValueKind == Expression.ValueKind.Boolean)
         {
             return IsMatchBoolean(propertyValue, expression);

@@ -28,9 +28,9 @@ internal class FolderScanTask : BookmarkFileTask {
     }
 
     protected override void OnPrepare() {
-        this.GetProgressTracker().atr().Clear();
+        this.GetProgressTracker().GetEntries().Clear();
         // A single tracker with a maximum of 100; ImportBookmarks feeds it a percentage.
-        this.GetProgressTracker().atr().Add(ProgressKey.Import.ToString(), new ProgressTracker(100));
+        this.GetProgressTracker().GetEntries().Add(ProgressKey.Import.ToString(), new ProgressTracker(100));
     }
 
     private int _fileCounter = 0;
@@ -77,10 +77,10 @@ internal class FolderScanTask : BookmarkFileTask {
         // Reset before the scan because every created folder and bookmark adds to the count that
         // ImportBookmarks divides by.
         SetFileCount(0);
-        ScanFolder(this.GetArguments().ws().dsz(),
-        this.GetArguments().wq().Path, true, true);
+        ScanFolder(this.GetArguments().GetDocument().GetRootFolder(),
+        this.GetArguments().GetPlace().Path, true, true);
         // Runs after the scan so the count is final before percentages are computed.
-        ImportBookmarks(this.GetArguments().ws().dsz());
+        ImportBookmarks(this.GetArguments().GetDocument().GetRootFolder());
     }
 
     /// <summary>
@@ -90,8 +90,8 @@ internal class FolderScanTask : BookmarkFileTask {
     private static string markerFolderNameOption = StringLookup.GetString(-1911974277);
 
     protected override void OnCreate() {
-        if (!string.IsNullOrEmpty(this.GetArguments().wq().Options)) {
-            using (StringReader reader = new StringReader(this.GetArguments().wq().Options)) {
+        if (!string.IsNullOrEmpty(this.GetArguments().GetPlace().Options)) {
+            using (StringReader reader = new StringReader(this.GetArguments().GetPlace().Options)) {
                 string line = null;
                 string[] parts = null;
 
@@ -120,18 +120,18 @@ internal class FolderScanTask : BookmarkFileTask {
         }
         SetFileCount(0);
         // Creates the target folder so the scan below has something to enumerate.
-        if (!Directory.Exists(this.GetArguments().wq().Path)) {
-            Directory.CreateDirectory(this.GetArguments().wq().Path);
+        if (!Directory.Exists(this.GetArguments().GetPlace().Path)) {
+            Directory.CreateDirectory(this.GetArguments().GetPlace().Path);
         }
-        this.GetArguments().ws().dsu(this.GetArguments().ws().dsz());
-        ScanFolder(this.GetArguments().ws().dsz(), this.GetArguments().wq().Path,
+        this.GetArguments().GetDocument().SetMenuFolder(this.GetArguments().GetDocument().GetRootFolder());
+        ScanFolder(this.GetArguments().GetDocument().GetRootFolder(), this.GetArguments().GetPlace().Path,
         true, true);
     }
 
     protected virtual List<string> ScanFolder(Folder parent, string path,
     bool isRoot, bool recurse) {
         // Checked on entry to every folder, including recursive calls.
-        if (this.GetArguments().ww() != null && this.GetArguments().ww().IsCancellationPending()) {
+        if (this.GetArguments().GetPorter() != null && this.GetArguments().GetPorter().IsCancellationPending()) {
             throw new TaskCancelException();
         }
         List<string> ret = new List<string>();
@@ -139,7 +139,7 @@ internal class FolderScanTask : BookmarkFileTask {
         // checked.
         parent.SetIsSelected(!isRoot);
         parent.SetIsChecked(!isRoot);
-        parent.__n158dec853b82c59a606ebf3a(!isRoot);
+        parent.SetIsExpanded(!isRoot);
 
         string[] happyFiles = Directory.GetFiles(path, StringLookup.GetString(-1911974317));
         ret.AddRange(happyFiles);
@@ -165,7 +165,7 @@ internal class FolderScanTask : BookmarkFileTask {
                 if (_placeInRoot && isRoot && string.Equals(Path.GetFileName(folder),
                 ResolveMarkerFolderName(), StringComparison.CurrentCultureIgnoreCase)) {
                     foundNamedFolder = true;
-                    this.GetArguments().ws().dss(f);
+                    this.GetArguments().GetDocument().SetToolbarFolder(f);
                 }
                 if (recurse) {
                     ScanFolder(f, folder, false, true);
@@ -177,7 +177,7 @@ internal class FolderScanTask : BookmarkFileTask {
 
         // A marker folder is created only when none was found among the root's subfolders.
         if (_placeInRoot && isRoot && (!foundNamedFolder)) {
-            this.GetArguments().ws().dss(CreateMarkerFolder(parent, path));
+            this.GetArguments().GetDocument().SetToolbarFolder(CreateMarkerFolder(parent, path));
         }
 
         return ret;
@@ -188,11 +188,11 @@ internal class FolderScanTask : BookmarkFileTask {
         // Name holds the full path and Url holds the leaf directory name. Bookmarks below copy
         // that Url as their originating folder.
         f.SetName(path);
-        f.__n7be7a64affe6e7cfdb9eca4f(parent);
+        f.SetParent(parent);
         f.SetUrl(di.Name);
         f.SetCreated(di.CreationTimeUtc);
         f.SetModified(di.LastWriteTimeUtc);
-        parent.__n5d13d1d3a14348d02a255eca().Add(f);
+        parent.GetChildren().Add(f);
         // Folders count toward the progress total as well.
         int filesFound = GetFileCount();
         SetFileCount(filesFound + 1);
@@ -206,7 +206,7 @@ internal class FolderScanTask : BookmarkFileTask {
         try {
             string dir = Path.Combine(path, ResolveMarkerFolderName());
             string file = Path.Combine(dir, StringLookup.GetString(-1911974305));
-            using (StreamWriter writer = FileHelper.bvg(file)) {
+            using (StreamWriter writer = FileHelper.CreateText(file)) {
                 writer.WriteLine(StringLookup.GetString(-1911974323));
                 writer.WriteLine(StringLookup.GetString(-1911974363));
             }
@@ -234,13 +234,13 @@ internal class FolderScanTask : BookmarkFileTask {
         // Name keeps the full file path so LoadBookmarkDetails can read the file later. Url holds
         // the file name without extension.
         bm.SetName(path);
-        bm.__n7be7a64affe6e7cfdb9eca4f(parent);
+        bm.SetParent(parent);
         if (parent != null && parent is Folder) {
             bm.SetOriginatingFolder(((Folder)(parent)).GetUrl());
         }
         bm.SetUrl(Path.GetFileNameWithoutExtension(fi.Name));
         bm.SetCreated(fi.CreationTimeUtc);
-        parent.__n5d13d1d3a14348d02a255eca().Add(bm);
+        parent.GetChildren().Add(bm);
         int filesFound = GetFileCount();
         SetFileCount(filesFound + 1);
         return bm;
@@ -317,7 +317,7 @@ internal class FolderScanTask : BookmarkFileTask {
         stack.Push(root);
 
         while (stack.Count > 0) {
-            if (this.GetArguments().ww() != null && this.GetArguments().ww().IsCancellationPending()) {
+            if (this.GetArguments().GetPorter() != null && this.GetArguments().GetPorter().IsCancellationPending()) {
                 throw new TaskCancelException();
             }
 
@@ -331,7 +331,7 @@ internal class FolderScanTask : BookmarkFileTask {
             if (item is Folder) {
                 if (item.GetAction() == null || item.GetAction() == ModificationAction.NoChange
                 || item.GetAction() == ModificationAction.Replace || item.GetAction() == ModificationAction.Use) {
-                    foreach (IBookmarkItem child in ((Folder)(item)).__n5d13d1d3a14348d02a255eca()) {
+                    foreach (IBookmarkItem child in ((Folder)(item)).GetChildren()) {
                         stack.Push(child);
                     }
                 }

@@ -31,8 +31,8 @@ internal sealed class ImportTask : BookmarkFileTask
 	/// </summary>
 	protected override void OnPrepare()
 	{
-		this.GetProgressTracker().GetSteps().Clear();
-		this.GetProgressTracker().GetSteps().Add(ImportProgressKey.Import.ToString(), new ProgressTracker(100.0f));
+		this.GetProgressTracker().GetEntries().Clear();
+		this.GetProgressTracker().GetEntries().Add(ImportProgressKey.Import.ToString(), new ProgressTracker(100.0f));
 	}
 
 	/// <summary>
@@ -46,7 +46,7 @@ internal sealed class ImportTask : BookmarkFileTask
 		// The resolver is assigned before Load, so any reference resolved while the file is parsed
 		// goes through EmbeddedResourceResolver instead of the default resolver.
 		sourceDocument.XmlResolver = new EmbeddedResourceResolver(StringLookup.GetString(-1911973298), StringLookup.GetString(-1911973369));
-		sourceDocument.Load(this.GetArguments().GetFile().Path);
+		sourceDocument.Load(this.GetArguments().GetPlace().Path);
 
 		// find the root
 		XmlNode sourceRoot = sourceDocument.SelectSingleNode(StringLookup.GetString(-1911974667));
@@ -69,7 +69,7 @@ internal sealed class ImportTask : BookmarkFileTask
 	private void MoveProviderBookmarks(ParentNode aFolder, XmlNode sourceRoot, bool recursive)
 	{
 		// this can take a while, so check for a user cancellation
-		if (this.GetArguments().GetWorker() != null && this.GetArguments().GetWorker().IsCancellationPending())
+		if (this.GetArguments().GetPorter() != null && this.GetArguments().GetPorter().IsCancellationPending())
 		{
 			throw new TaskCancelException();
 		}

@@ -144,8 +144,8 @@ abstract class ItemDescriptor : BookmarkHandler
 	}
 
 	/// <summary>
-	/// Availability rules. CanCheck false means unavailable. PsInstalled needs the first path to be
-	/// an existing directory, and PsError needs it to be an existing file. Only paths[0] is looked
+	/// Availability rules. CanCheck false means unavailable. Folder needs the first path to be
+	/// an existing directory, and File needs it to be an existing file. Only paths[0] is looked
 	/// at. Every other kind is unavailable.
 	/// </summary>
 	[System.Runtime.CompilerServices.SpecialName]
@@ -154,7 +154,7 @@ abstract class ItemDescriptor : BookmarkHandler
 			return false;
 		}
 		try {
-			if (Kind() == HandlerKind.PsInstalled) {
+			if (Kind() == HandlerKind.Folder) {
 				List<string> paths = GetPaths();
 				if (paths == null) return false;
 				if (paths.Count == 0) return false;
@@ -165,7 +165,7 @@ abstract class ItemDescriptor : BookmarkHandler
 					return false;
 				}
 			}
-			else if (Kind() == HandlerKind.PsError) 
+			else if (Kind() == HandlerKind.File) 
 			{
 				List<string> paths = GetPaths();
 				if (paths == null) return false;
@@ -177,7 +177,7 @@ abstract class ItemDescriptor : BookmarkHandler
 					return false;
 				}
 			}
-			else if (Kind() == HandlerKind.PsNotInstalled) {
+			else if (Kind() == HandlerKind.HardCode) {
 				return false;
 			}
 		}
@@ -207,10 +207,24 @@ abstract class ItemDescriptor : BookmarkHandler
 	#endregion
 
 	/// <summary>
-	/// Returns an empty list by default, so PsInstalled and PsError places are unavailable unless a
+	/// Returns an empty list by default, so Folder and File places are unavailable unless a
 	/// subclass overrides this.
 	/// </summary>
 	public virtual List<string> GetPaths() {
 		return new List<string>();
 	}
+
+	#region Editing State
+
+	public virtual bool CanEmptyFolderTitle() { return true; }
+	public virtual bool IsDirty() { return false; }
+	public virtual bool IsEmpty() { return false; }
+	public virtual bool HasChanges() { return false; }
+	public virtual bool HasFolders() { return false; }
+	public virtual bool HasBookmarks() { return false; }
+	public virtual bool IsEncrypted() { return false; }
+	public virtual bool IsShared() { return false; }
+	public virtual bool CanUndo() { return false; }
+	public virtual bool IsAuthenticated() { return false; }
+	#endregion
 }

@@ -80,11 +80,11 @@ internal sealed class ItemPackage
                     reader.ReadBytes(4);
                     uint isFolder = reader.ReadUInt32();
                     var node = new BookmarkNode();
-                    node.cwd(target);
-                    node.cwf(description);
-                    node.cwh(time);
+                    node.SetTarget(target);
+                    node.SetDescription(description);
+                    node.SetTime(time);
                     // Only exactly 1 marks a folder.
-                    node.cwj(isFolder == 1);
+                    node.SetIsFolder(isFolder == 1);
                     Entries().Add(node);
                 }
                 // Trailing bytes after the last entry are rejected. A truncated uint32 field
@@ -117,7 +117,7 @@ internal sealed class ItemPackage
         body = new List<byte>();
         for (i = 0; i < Entries().Count; i++)
         {
-            var entryBytes = Entries()[i].cwk();
+            var entryBytes = Entries()[i].Serialize();
             body.AddRange(entryBytes);
         }
         bodyBytes = body.ToArray();

@@ -27,10 +27,10 @@ internal sealed class JsonBookmarkImporter : BookmarkFileTask
     protected override void OnOverwrite()
     {
         // The file is read fully into memory before parsing.
-        Folder root = this.GetArguments().ws().dsz();
+        Folder root = this.GetArguments().GetDocument().GetRootFolder();
 
         string chromeData = string.Empty;
-        using (StreamReader reader = File.OpenText(this.GetArguments().wq().Path))
+        using (StreamReader reader = File.OpenText(this.GetArguments().GetPlace().Path))
         {
             chromeData = reader.ReadToEnd();
         }
@@ -44,7 +44,7 @@ internal sealed class JsonBookmarkImporter : BookmarkFileTask
             using (JsonReader JSONStreamReader = new JsonReader(stringReader))
             {
                 JsonDeserializer JSONReader = new JsonDeserializer();
-                Root = JSONReader.cws(JSONStreamReader) as JsonObject;
+                Root = JSONReader.Deserialize(JSONStreamReader) as JsonObject;
                 // The root must be an object with at least two entries, including a key that
                 // matches the expected value case-insensitively. A missing or wrong-typed part
                 // throws with a localized message.
@@ -117,13 +117,13 @@ internal sealed class JsonBookmarkImporter : BookmarkFileTask
 
     protected override void OnCreate()
     {
-        this.GetArguments().ws().dss(this.GetArguments().ws().dsz().dso(StringLookup.GetString(-1911978271)));
+        this.GetArguments().GetDocument().SetToolbarFolder(this.GetArguments().GetDocument().GetRootFolder().FindFolder(StringLookup.GetString(-1911978271)));
 
-        this.GetArguments().ws().dsu(this.GetArguments().ws().dsz().dso(StringLookup.GetString(-1911978296)));
+        this.GetArguments().GetDocument().SetMenuFolder(this.GetArguments().GetDocument().GetRootFolder().FindFolder(StringLookup.GetString(-1911978296)));
 
-        this.GetArguments().ws().dsw(this.GetArguments().ws().dsz().dso(StringLookup.GetString(-1911978322)));
+        this.GetArguments().GetDocument().SetOtherFolder(this.GetArguments().GetDocument().GetRootFolder().FindFolder(StringLookup.GetString(-1911978322)));
 
-        this.GetArguments().ws().dsq(this.GetArguments().ws().dst());
+        this.GetArguments().GetDocument().SetIncomingFolder(this.GetArguments().GetDocument().GetMenuFolder());
     }
 
     /// <summary>
@@ -131,7 +131,7 @@ internal sealed class JsonBookmarkImporter : BookmarkFileTask
     /// </summary>
     private void LoadFolder(ParentNode parentFolder, JsonObject children, bool isRoot, bool addSpecialFolders, FolderFlags specialFolder)
     {
-        if (this.GetArguments().ww() != null && this.GetArguments().ww().IsCancellationPending())
+        if (this.GetArguments().GetPorter() != null && this.GetArguments().GetPorter().IsCancellationPending())
         {
             throw new TaskCancelException();
         }
@@ -150,25 +150,25 @@ internal sealed class JsonBookmarkImporter : BookmarkFileTask
         // and checked.
         addedFolder.SetIsSelected(!addSpecialFolders);
         addedFolder.SetIsChecked(!addSpecialFolders);
-        addedFolder.__n158dec853b82c59a606ebf3a(!addSpecialFolders);
+        addedFolder.SetIsExpanded(!addSpecialFolders);
 
         // Flag bits are tested independently, so a combined value maps the folder to several
         // roles.
         if (Convert.ToBoolean(specialFolder & FolderFlags.ToolbarFolder))
         {
-            this.GetArguments().ws().dss(addedFolder);
+            this.GetArguments().GetDocument().SetToolbarFolder(addedFolder);
         }
 
         if (Convert.ToBoolean(specialFolder & FolderFlags.MenuFolder))
         {
-            this.GetArguments().ws().dsu(addedFolder);
+            this.GetArguments().GetDocument().SetMenuFolder(addedFolder);
             // A menu folder fills both the dsu and dsq roles.
-            this.GetArguments().ws().dsq(addedFolder);
+            this.GetArguments().GetDocument().SetIncomingFolder(addedFolder);
         }
 
         if (Convert.ToBoolean(specialFolder & FolderFlags.OtherFolder))
         {
-            this.GetArguments().ws().dsw(addedFolder);
+            this.GetArguments().GetDocument().SetOtherFolder(addedFolder);
         }
 
         // Non-object children and children without a type are skipped. A failing child is
@@ -233,7 +233,7 @@ internal sealed class JsonBookmarkImporter : BookmarkFileTask
 
         Folder folder = new Folder();
         folder.SetName(null);
-        folder.__n7be7a64affe6e7cfdb9eca4f(parentFolder);
+        folder.SetParent(parentFolder);
         folder.SetUrl(name);
         // An empty date or the skip value leaves the date unset. A non-numeric value throws
         // FormatException from long.Parse.
@@ -246,7 +246,7 @@ internal sealed class JsonBookmarkImporter : BookmarkFileTask
         }
 
         // Add to parent folder.
-        parentFolder.__n5d13d1d3a14348d02a255eca().Add(folder);
+        parentFolder.GetChildren().Add(folder);
 
         return folder;
     }
@@ -275,7 +275,7 @@ internal sealed class JsonBookmarkImporter : BookmarkFileTask
 
         Bookmark bookmark = new Bookmark();
         bookmark.SetName(null);
-        bookmark.__n7be7a64affe6e7cfdb9eca4f(parentFolder);
+        bookmark.SetParent(parentFolder);
         if (parentFolder != null && parentFolder is Folder)
         {
             bookmark.SetOriginatingFolder(((Folder)parentFolder).GetUrl());
@@ -296,7 +296,7 @@ internal sealed class JsonBookmarkImporter : BookmarkFileTask
         }
 
         // Add to parent folder.
-        parentFolder.__n5d13d1d3a14348d02a255eca().Add(bookmark);
+        parentFolder.GetChildren().Add(bookmark);
 
         return bookmark;
     }

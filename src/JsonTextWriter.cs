@@ -403,11 +403,11 @@ internal sealed class JsonTextWriter : IDisposable {
 	}
 
 	public void WriteNull() {
-		WriteValueInternal(TicksConverter.aax, JsonToken.Null);
+		WriteValueInternal(TicksConverter.Null, JsonToken.Null);
 	}
 
 	public void WriteUndefined() {
-		WriteValueInternal(TicksConverter.aay, JsonToken.Undefined);
+		WriteValueInternal(TicksConverter.Undefined, JsonToken.Undefined);
 	}
 
 	/// <summary>
@@ -418,63 +418,63 @@ internal sealed class JsonTextWriter : IDisposable {
 	}
 
 	public void WriteValue(string value) {
-		WriteValueInternal(TicksConverter.abb(value, quoteChar), JsonToken.String);
+		WriteValueInternal(TicksConverter.ToString(value, quoteChar), JsonToken.String);
 	}
 
 	public void WriteValue(int value) {
-		WriteValueInternal(TicksConverter.abb(value), JsonToken.Integer);
+		WriteValueInternal(TicksConverter.ToString(value), JsonToken.Integer);
 	}
 
 	public void WriteValue(uint value) {
-		WriteValueInternal(TicksConverter.abb(value), JsonToken.Integer);
+		WriteValueInternal(TicksConverter.ToString(value), JsonToken.Integer);
 	}
 
 	public void WriteValue(long value) {
-		WriteValueInternal(TicksConverter.abb(value), JsonToken.Integer);
+		WriteValueInternal(TicksConverter.ToString(value), JsonToken.Integer);
 	}
 
 	public void WriteValue(ulong value) {
-		WriteValueInternal(TicksConverter.abb(value), JsonToken.Integer);
+		WriteValueInternal(TicksConverter.ToString(value), JsonToken.Integer);
 	}
 
 	public void WriteValue(float value) {
-		WriteValueInternal(TicksConverter.abb(value), JsonToken.Float);
+		WriteValueInternal(TicksConverter.ToString(value), JsonToken.Float);
 	}
 
 	public void WriteValue(double value) {
-		WriteValueInternal(TicksConverter.abb(value), JsonToken.Float);
+		WriteValueInternal(TicksConverter.ToString(value), JsonToken.Float);
 	}
 
 	public void WriteValue(bool value) {
-		WriteValueInternal(TicksConverter.abb(value), JsonToken.Boolean);
+		WriteValueInternal(TicksConverter.ToString(value), JsonToken.Boolean);
 	}
 
 	public void WriteValue(short value) {
-		WriteValueInternal(TicksConverter.abb(value), JsonToken.Integer);
+		WriteValueInternal(TicksConverter.ToString(value), JsonToken.Integer);
 	}
 
 	public void WriteValue(ushort value) {
-		WriteValueInternal(TicksConverter.abb(value), JsonToken.Integer);
+		WriteValueInternal(TicksConverter.ToString(value), JsonToken.Integer);
 	}
 
 	public void WriteValue(char value) {
-		WriteValueInternal(TicksConverter.abb(value), JsonToken.Integer);
+		WriteValueInternal(TicksConverter.ToString(value), JsonToken.Integer);
 	}
 
 	public void WriteValue(byte value) {
-		WriteValueInternal(TicksConverter.abb(value), JsonToken.Integer);
+		WriteValueInternal(TicksConverter.ToString(value), JsonToken.Integer);
 	}
 
 	public void WriteValue(sbyte value) {
-		WriteValueInternal(TicksConverter.abb(value), JsonToken.Integer);
+		WriteValueInternal(TicksConverter.ToString(value), JsonToken.Integer);
 	}
 
 	public void WriteValue(decimal value) {
-		WriteValueInternal(TicksConverter.abb(value), JsonToken.Float);
+		WriteValueInternal(TicksConverter.ToString(value), JsonToken.Float);
 	}
 
 	public void WriteValue(DateTime value) {
-		WriteValueInternal(TicksConverter.abb(value), JsonToken.Date);
+		WriteValueInternal(TicksConverter.ToString(value), JsonToken.Date);
 	}
 
 	public void WriteComment(string text) {

@@ -746,8 +746,8 @@ public sealed partial class MainForm : Form
 		this.m_HeaderPanel.ColumnStyles.Add(new ColumnStyle());
 		this.m_HeaderPanel.ColumnStyles.Add(new ColumnStyle());
 		this.m_HeaderPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
-		this.m_HeaderPanel.Controls.Add(this.m_MenuStrip, 0, 0);
-		this.m_HeaderPanel.Controls.Add(this.llTransmute, 0, 0);
+		this.m_HeaderPanel.Controls.Add(this.m_MenuStrip, 2, 0);
+		this.m_HeaderPanel.Controls.Add(this.llTransmute, 1, 0);
 		this.m_HeaderPanel.Controls.Add(this.piclogo, 0, 0);
 		this.m_HeaderPanel.Dock = DockStyle.Top;
 		this.m_HeaderPanel.Location = new Point(0, 0);

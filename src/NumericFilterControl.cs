@@ -6,7 +6,7 @@ using System;
 /// <summary>
 /// Combo index maps to operator: 0 Less, 1 LessOrEqual, 2 Equal, 3 NotEqual, 4 GreaterOrEqual, 5
 /// Greater, 6 BetweenInc, 7 BetweenNonInc. LoadOperators, OnOperatorChanged, BuildExpression and
-/// ApplyExpression all rely on this order.
+/// LoadExpression all rely on this order.
 /// </summary>
 internal sealed class NumericFilterControl : UserControl, IExpressionEditor {
     private IContainer components;
@@ -106,7 +106,7 @@ internal sealed class NumericFilterControl : UserControl, IExpressionEditor {
     /// Expressions that are not of kind Number, or that use other operators, leave the control
     /// unchanged.
     /// </summary>
-    public void ApplyExpression(Expression expression) {
+    public void LoadExpression(Expression expression) {
         if (expression.RightValueKind == Expression.ValueKind.Number && expression.ComparisonOperator == ComparisonOperator.Less) {
             operatorComboBox.SelectedIndex = 0;
             firstValueTextBox.Text = expression.RightValue1;

@@ -14,7 +14,7 @@ internal abstract class ObjectSerializer {
 
     public virtual void Serialize(JsonTextWriter writer, object value) {
         JsonDeserializer serializer = new JsonDeserializer();
-        serializer.cxc(writer, value);
+        serializer.Serialize(writer, value);
     }
 
     /// <summary>

@@ -31,10 +31,10 @@ internal sealed partial class OperaImporter : BookmarkFileTask {
 	}
 
 	protected override void OnPrepare() {
-		this.GetProgressTracker().GetTrackers().Clear();
+		this.GetProgressTracker().GetEntries().Clear();
 
 		// A single tracker, measured in percent of the file read.
-		this.GetProgressTracker().GetTrackers().Add(ProgressKey.Import.ToString(), new ProgressTracker(100F));
+		this.GetProgressTracker().GetEntries().Add(ProgressKey.Import.ToString(), new ProgressTracker(100F));
 	}
 
 	protected ParseState GetParseState() {
@@ -54,20 +54,20 @@ internal sealed partial class OperaImporter : BookmarkFileTask {
 	}
 
 	protected override void OnOverwrite() {
-		ParentNode folder = this.GetArguments().GetStructure().GetRoot();
-		this.GetArguments().GetStructure().SetCurrentFolder(this.GetArguments().GetStructure().GetRoot());
+		ParentNode folder = this.GetArguments().GetDocument().GetRootFolder();
+		this.GetArguments().GetDocument().SetIncomingFolder(this.GetArguments().GetDocument().GetRootFolder());
 
 		Dictionary<string, string> values = new Dictionary<string, string>();
 
 		this.GetProgressTracker()[ProgressKey.Import.ToString()].SetCurrentValue(0F);
 		this.UpdateProgress();
 
-		using ( StreamReader sr = File.OpenText(this.GetArguments().GetCurrentFile().Path) ) {
+		using ( StreamReader sr = File.OpenText(this.GetArguments().GetPlace().Path) ) {
 			string line = null;
 			while ( ( line = sr.ReadLine() ) != null ) {
 				// Checked before each line so cancelling stops mid-file. Items parsed so far stay
 				// in the structure.
-				if ( this.GetArguments().GetWorker() != null && this.GetArguments().GetWorker().IsCancellationPending() ) {
+				if ( this.GetArguments().GetPorter() != null && this.GetArguments().GetPorter().IsCancellationPending() ) {
 					throw new TaskCancelException();
 				}
 
@@ -88,9 +88,9 @@ internal sealed partial class OperaImporter : BookmarkFileTask {
 					// root.
 					if (String.Compare(StringLookup.GetString(-1911963274), line, false) == 0) {
 						values.Clear();
-						if (folder != this.GetArguments().GetStructure().GetRoot()) {
+						if (folder != this.GetArguments().GetDocument().GetRootFolder()) {
 							if (folder.GetParent() == null) {
-								folder = this.GetArguments().GetStructure().GetRoot();
+								folder = this.GetArguments().GetDocument().GetRootFolder();
 							} else {
 								folder = folder.GetParent();
 							}
@@ -206,12 +206,12 @@ internal sealed partial class OperaImporter : BookmarkFileTask {
 		if (!String.IsNullOrEmpty(trash) && String.Equals(trash, StringLookup.GetString(-1911974967), StringComparison.InvariantCultureIgnoreCase)) {
 			folder.SetIsTrashFolder(true);
 			// A later trash folder replaces an earlier one as the structure's trash folder.
-			this.GetArguments().GetStructure().SetTrashFolder(folder);
+			this.GetArguments().GetDocument().SetTrashFolder(folder);
 		} else {
 			folder.SetIsTrashFolder(false);
 		}
 
-		parent.GetItems().Add(folder);
+		parent.GetChildren().Add(folder);
 		return folder;
 	}
 
@@ -292,7 +292,7 @@ internal sealed partial class OperaImporter : BookmarkFileTask {
 
 		bookmark.SetDescription(GetValue(values, StringLookup.GetString(-1911980010)));
 
-		parent.GetItems().Add(bookmark);
+		parent.GetChildren().Add(bookmark);
 		return bookmark;
 	}
 

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using PrileDex.Transmute.Bookmarks.Porting;
 using PrileDex.Transmute.Bookmarks.Structure;
 using System.ComponentModel;
+using PrileDex.Transmute.Properties;
 
 /// <summary>
 /// Modal dialog showing two bookmark documents side by side, each under its source name. The caller

@@ -28,7 +28,7 @@ sealed class PluginDescriptor : ItemDescriptor
 	public override BookmarkFileTask Container { get { return container; } }
 	public override BackupWorker Category { get { return category; } }
 	public override string DisplayName { get { return string.Format(StringLookup.GetString(-1911973264), Caption, Localizer.Translate(StringLookup.GetString(-1911949176))); } }
-	public override HandlerKind Kind { get { return HandlerKind.Default; } }
+	public override HandlerKind Kind { get { return HandlerKind.File; } }
 	public override bool IsEnabled { get { return true; } }
 	public override bool IsVisible { get { return true; } }
 	public override bool CanEdit { get { return true; } }

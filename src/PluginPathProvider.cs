@@ -58,14 +58,14 @@ internal sealed class PluginPathProvider : ItemDescriptor
 		return exportWorker;
 	}
 
-	public override string Description()
+	public override string MissingMessage()
 	{
         return string.Format("{0} {1}", Caption(), Localizer.Translate("479"));
 	}
 
 	public override HandlerKind Kind()
 	{
-		return HandlerKind.Certain;
+		return HandlerKind.File;
 	}
 
 	public override bool CanImport()

@@ -3,6 +3,6 @@ using System;
 /// <summary>
 /// Has no message or data of its own, so callers can tell it apart only by its type.
 /// </summary>
-internal sealed class ProcessingException : Exception
+internal sealed partial class ProcessingException : Exception
 {
 }

@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// An exception type with the three usual constructors and no extra state.
 /// </summary>
-internal sealed class ProcessingException : Exception
+internal sealed partial class ProcessingException : Exception
 {
     public ProcessingException() { }
     public ProcessingException(string message) : base(message) { }

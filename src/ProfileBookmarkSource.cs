@@ -46,7 +46,7 @@ sealed class ProfileBookmarkSource : ItemDescriptor
 	}
 
 	[SpecialName]
-	public override string GetDefaultFolder()
+	public override string Description()
 	{
 		return null;
 	}
@@ -70,7 +70,7 @@ sealed class ProfileBookmarkSource : ItemDescriptor
 	}
 
 	[SpecialName]
-	public override string GetPortingKey()
+	public override string MissingMessage()
 	{
 		return string.Format("{0}; {1}", Caption(), Localizer.Translate("Invariant_UnifiedBookmarksTable"));
 	}
@@ -78,17 +78,17 @@ sealed class ProfileBookmarkSource : ItemDescriptor
 	[SpecialName]
 	public override HandlerKind Kind()
 	{
-		return HandlerKind.Prompt;
+		return HandlerKind.File;
 	}
 
 	[SpecialName]
-	public override bool CanCreateNewProfileFile()
+	public override bool CanExport()
 	{
 		return true;
 	}
 
 	[SpecialName]
-	public override bool CanReadProfileFile()
+	public override bool CanImport()
 	{
 		return true;
 	}
@@ -153,7 +153,7 @@ sealed class ProfileBookmarkSource : ItemDescriptor
 	}
 
 	[SpecialName]
-	public override bool SupportsMergeMode()
+	public override bool CanCopy()
 	{
 		return false;
 	}
@@ -171,7 +171,7 @@ sealed class ProfileBookmarkSource : ItemDescriptor
 	}
 
 	[SpecialName]
-	public override bool SupportsSplittingBookmarks()
+	public override bool IsFileBased()
 	{
 		return false;
 	}

@@ -93,11 +93,11 @@ sealed class RegistryBookmarkLoader : FolderScanTask
 		}
 
 		private bool MatchesFirst(BookmarkNode e) {
-			return e.cwi() == (firstItem is Folder) && e.cwe() == firstItem.GetUrl();
+			return e.IsFolder() == (firstItem is Folder) && e.GetDescription() == firstItem.GetUrl();
 		}
 
 		private bool MatchesSecond(BookmarkNode e) {
-			return e.cwi() == (secondItem is Folder) && e.cwe() == secondItem.GetUrl();
+			return e.IsFolder() == (secondItem is Folder) && e.GetDescription() == secondItem.GetUrl();
 		}
 	}
 

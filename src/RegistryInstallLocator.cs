@@ -43,7 +43,7 @@ sealed class RegistryInstallLocator : ItemDescriptor
     return string.Format(Localizer.Translate(StringLookup.GetString(-1911949138)), this.Caption());
   }
   
-  public override string DownloadUrl()
+  public override string Description()
   {
     return null;
   }
@@ -63,14 +63,14 @@ sealed class RegistryInstallLocator : ItemDescriptor
     return m_category;
   }
   
-  public override string Description()
+  public override string MissingMessage()
   {
     return string.Format(StringLookup.GetString(-1911976152), this.Caption(), Localizer.Translate(StringLookup.GetString(-1911949176)));
   }
   
   public override HandlerKind Kind()
   {
-    return HandlerKind.Default;
+    return HandlerKind.File;
   }
   
   public override bool CanImport()
@@ -142,7 +142,7 @@ sealed class RegistryInstallLocator : ItemDescriptor
     return false;
   }
   
-  public override bool CanBrowse()
+  public override bool CanCopy()
   {
     return true;
   }
@@ -157,7 +157,7 @@ sealed class RegistryInstallLocator : ItemDescriptor
     return true;
   }
   
-  public override bool CanCopy()
+  public override bool IsFileBased()
   {
     return false;
   }

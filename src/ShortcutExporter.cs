@@ -25,11 +25,11 @@ internal sealed class ShortcutExporter : BookmarkExporter2
             // If a directory is at the path, or a file is there that the bookmark is not set to
             // replace, a unique name is used instead of overwriting.
             if (Directory.Exists(path) || (File.Exists(path) &&
-                                           bookmark.__n1711b5fd4b0ae19ca3b92350() != ModificationAction.Replace))
+                                           bookmark.GetAction() != ModificationAction.Replace))
             {
                 targetPath = GetUniquePath(path, false, BookmarkExporter2.UniquenessTargets.UniqueFromDirectores | BookmarkExporter2.UniquenessTargets.UniqueFromFiles);
             }
-            bookmark.__nff00fd76e4be58b1f534932e(targetPath);
+            bookmark.SetName(targetPath);
             using (var writer = File.CreateText(targetPath))
             {
                 writer.WriteLine(StringLookup.GetString(-1911978206));
@@ -74,7 +74,7 @@ internal sealed class ShortcutExporter : BookmarkExporter2
         // 8 gives 37.
         if (GetTotalCount() > 0)
         {
-            GetProgressTracker()[BookmarkExporter2.ProgressKey.Export.ToString()].dha((int) ((GetProcessedCount() * 100f)/GetTotalCount()));
+            GetProgressTracker()[BookmarkExporter2.ProgressKey.Export.ToString()].SetCurrentValue((int) ((GetProcessedCount() * 100f)/GetTotalCount()));
             UpdateProgress();
         }
     }
@@ -138,14 +138,14 @@ internal sealed class ShortcutExporter : BookmarkExporter2
         // Depth below the root in path segments, so "Work\Tools" gives 2. Every entry gets the
         // same value.
         var segmentCount = (uint) relativePath.Split(System.IO.Path.DirectorySeparatorChar).Length;
-        for (i = 0; i < folder.__n5d13d1d3a14348d02a255eca().Count; i++)
+        for (i = 0; i < folder.GetChildren().Count; i++)
         {
             node = new BookmarkNode();
-            node.cwh(segmentCount);
-            node.cwj(folder.__n5d13d1d3a14348d02a255eca()[i] is Folder);
-            node.cwf(folder.__n5d13d1d3a14348d02a255eca()[i].__n2748a1129d49b3aed470209b());
+            node.SetTime(segmentCount);
+            node.SetIsFolder(folder.GetChildren()[i] is Folder);
+            node.SetDescription(folder.GetChildren()[i].GetUrl());
             // Only the child's file name is kept, placed under the folder's relative path.
-            node.cwd(System.IO.Path.Combine(relativePath, System.IO.Path.GetFileName(folder.__n5d13d1d3a14348d02a255eca()[i].__n396d2376e8055d4ea82b5b02())));
+            node.SetTarget(System.IO.Path.Combine(relativePath, System.IO.Path.GetFileName(folder.GetChildren()[i].GetName())));
             package.Entries().Add(node);
         }
         return package;

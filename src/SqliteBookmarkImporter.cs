@@ -61,12 +61,12 @@ internal sealed class SqliteBookmarkImporter : BookmarkFileTask
     /// </summary>
     protected override void OnOverwrite()
     {
-        Folder root = GetArguments().ws().GetRootFolder();
-        root.dts(false);
+        Folder root = GetArguments().GetDocument().GetRootFolder();
+        root.SetCanContainOnlyBookmarkChildren(false);
         root.SetIsFavorite(false);
-        root.dto(false);
+        root.SetCanContainAnyChildren(false);
         // The connection is disposed in the finally block even when a query or import step throws.
-        SQLiteConnection connection = new SQLiteConnection(StringLookup.GetString(-1911977257) + GetArguments().wq().Path + StringLookup.GetString(-1911977269));
+        SQLiteConnection connection = new SQLiteConnection(StringLookup.GetString(-1911977257) + GetArguments().GetPlace().Path + StringLookup.GetString(-1911977269));
         try
         {
             connection.Open();
@@ -180,24 +180,24 @@ internal sealed class SqliteBookmarkImporter : BookmarkFileTask
     {
         // The titles searched at these three places are the same lookup strings that
         // EnsureRootFolders writes as titles when it creates missing roots.
-        GetArguments().ws().SetToolbarFolder(GetArguments().ws().GetRootFolder().FindFolder(StringLookup.GetString(-1911976324)));
-        GetArguments().ws().GetToolbarFolder().SetIsSelected(false);
-        GetArguments().ws().GetToolbarFolder().__n158dec853b82c59a606ebf3a(false);
-        GetArguments().ws().GetToolbarFolder().SetIsChecked(false);
-        GetArguments().ws().GetToolbarFolder().SetAction(PrileDex.Transmute.Bookmarks.Porting.ModificationAction.Use);
-        GetArguments().ws().SetMenuFolder(GetArguments().ws().GetRootFolder().FindFolder(StringLookup.GetString(-1911976244)));
-        GetArguments().ws().GetMenuFolder().SetIsSelected(false);
-        GetArguments().ws().GetMenuFolder().__n158dec853b82c59a606ebf3a(false);
-        GetArguments().ws().GetMenuFolder().SetIsChecked(false);
-        GetArguments().ws().GetMenuFolder().SetAction(PrileDex.Transmute.Bookmarks.Porting.ModificationAction.Use);
-        GetArguments().ws().SetOtherFolder(GetArguments().ws().GetRootFolder().FindFolder(StringLookup.GetString(-1911976407)));
-        GetArguments().ws().GetOtherFolder().SetIsSelected(false);
-        GetArguments().ws().GetOtherFolder().__n158dec853b82c59a606ebf3a(false);
-        GetArguments().ws().GetOtherFolder().SetIsChecked(false);
-        GetArguments().ws().GetOtherFolder().SetAction(PrileDex.Transmute.Bookmarks.Porting.ModificationAction.Use);
+        GetArguments().GetDocument().SetToolbarFolder(GetArguments().GetDocument().GetRootFolder().FindFolder(StringLookup.GetString(-1911976324)));
+        GetArguments().GetDocument().GetToolbarFolder().SetIsSelected(false);
+        GetArguments().GetDocument().GetToolbarFolder().SetIsExpanded(false);
+        GetArguments().GetDocument().GetToolbarFolder().SetIsChecked(false);
+        GetArguments().GetDocument().GetToolbarFolder().SetAction(PrileDex.Transmute.Bookmarks.Porting.ModificationAction.Use);
+        GetArguments().GetDocument().SetMenuFolder(GetArguments().GetDocument().GetRootFolder().FindFolder(StringLookup.GetString(-1911976244)));
+        GetArguments().GetDocument().GetMenuFolder().SetIsSelected(false);
+        GetArguments().GetDocument().GetMenuFolder().SetIsExpanded(false);
+        GetArguments().GetDocument().GetMenuFolder().SetIsChecked(false);
+        GetArguments().GetDocument().GetMenuFolder().SetAction(PrileDex.Transmute.Bookmarks.Porting.ModificationAction.Use);
+        GetArguments().GetDocument().SetOtherFolder(GetArguments().GetDocument().GetRootFolder().FindFolder(StringLookup.GetString(-1911976407)));
+        GetArguments().GetDocument().GetOtherFolder().SetIsSelected(false);
+        GetArguments().GetDocument().GetOtherFolder().SetIsExpanded(false);
+        GetArguments().GetDocument().GetOtherFolder().SetIsChecked(false);
+        GetArguments().GetDocument().GetOtherFolder().SetAction(PrileDex.Transmute.Bookmarks.Porting.ModificationAction.Use);
         // The incoming folder is aliased to the menu folder, matching OnOverwrite, where the menu
         // carries IncomingFolder.
-        GetArguments().ws().SetIncomingFolder(GetArguments().ws().GetMenuFolder());
+        GetArguments().GetDocument().SetIncomingFolder(GetArguments().GetDocument().GetMenuFolder());
     }
     /// <summary>
     /// A linear scan over all rows on every call. Returns null when no row has the id.
@@ -215,7 +215,7 @@ internal sealed class SqliteBookmarkImporter : BookmarkFileTask
     /// </summary>
     private void ImportFolder(Folder parent, long folderId, bool useParent, bool isRoot, FolderFlags flags)
     {
-        if (GetArguments().ww() != null && GetArguments().ww().IsCancellationPending())
+        if (GetArguments().GetPorter() != null && GetArguments().GetPorter().IsCancellationPending())
             throw new TaskCancelException();
         Folder folder = null;
         if (!useParent)
@@ -230,7 +230,7 @@ internal sealed class SqliteBookmarkImporter : BookmarkFileTask
         // checked.
         folder.SetIsSelected(!isRoot);
         folder.SetIsChecked(!isRoot);
-        folder.__n158dec853b82c59a606ebf3a(!isRoot);
+        folder.SetIsExpanded(!isRoot);
         long childId = 0L, childType = 0L;
         string filter = string.Format(StringLookup.GetString(-1911977566), ((long)folderId).ToString());
         string sort = StringLookup.GetString(-1911977577);
@@ -300,11 +300,11 @@ internal sealed class SqliteBookmarkImporter : BookmarkFileTask
         Folder folder = new Folder();
         // The name holds the database id as text. For example, id 5 becomes "5".
         folder.SetName(id.ToString());
-        folder.__n7be7a64affe6e7cfdb9eca4f(parent);
+        folder.SetParent(parent);
         folder.SetUrl(title);
         if (GetFlaggedIds().Contains(id))
         {
-            folder.dtg(true);
+            folder.SetIsReadOnly(true);
         }
         if (dateAdded != 0)
         {
@@ -318,23 +318,23 @@ internal sealed class SqliteBookmarkImporter : BookmarkFileTask
         // the same folder in both.
         if (Convert.ToBoolean(flags & FolderFlags.IncomingFolder))
         {
-            GetArguments().ws().SetIncomingFolder(folder);
+            GetArguments().GetDocument().SetIncomingFolder(folder);
         }
         if (Convert.ToBoolean(flags & FolderFlags.MenuFolder))
         {
-            GetArguments().ws().SetMenuFolder(folder);
+            GetArguments().GetDocument().SetMenuFolder(folder);
         }
         if (Convert.ToBoolean(flags & FolderFlags.ToolbarFolder))
         {
-            GetArguments().ws().SetToolbarFolder(folder);
+            GetArguments().GetDocument().SetToolbarFolder(folder);
         }
         if (Convert.ToBoolean(flags & FolderFlags.OtherFolder))
         {
-            GetArguments().ws().SetOtherFolder(folder);
+            GetArguments().GetDocument().SetOtherFolder(folder);
         }
         if (Convert.ToBoolean(flags & FolderFlags.RootFolder))
         {
-            GetArguments().ws().SetRootFolder(folder);
+            GetArguments().GetDocument().SetRootFolder(folder);
         }
         parent.GetChildren().Add(folder);
         int done = GetProgressDone();
@@ -515,7 +515,7 @@ internal sealed class SqliteBookmarkImporter : BookmarkFileTask
             throw new Exception();
         PrileDex.Transmute.Bookmarks.Structure.Bookmark bookmark = new PrileDex.Transmute.Bookmarks.Structure.Bookmark();
         bookmark.SetName(id.ToString());
-        bookmark.__n7be7a64affe6e7cfdb9eca4f(parent);
+        bookmark.SetParent(parent);
         // The originating folder records the value the parent folder holds through SetUrl, which
         // is the title its row supplied.
         if (parent != null && parent is PrileDex.Transmute.Bookmarks.Structure.Folder)

@@ -364,10 +364,10 @@ static class TextHelpers
 
 		// Splits the 16-bit char into four 4-bit groups, most significant first. For example, 0x41
 		// gives 0, 0, 4, 1.
-		char ch = HexConverter.mi((c >> 12) & 0xf);
-		char c2 = HexConverter.mi((c >> 8) & 0xf);
-		char c3 = HexConverter.mi((c >> 4) & 0xf);
-		char c4 = HexConverter.mi(c & 0xf);
+		char ch = HexConverter.ToHexDigit((c >> 12) & 0xf);
+		char c2 = HexConverter.ToHexDigit((c >> 8) & 0xf);
+		char c3 = HexConverter.ToHexDigit((c >> 4) & 0xf);
+		char c4 = HexConverter.ToHexDigit(c & 0xf);
 
 		writer.Write('\\');
 		writer.Write('u');

@@ -64,7 +64,7 @@ internal sealed class TransmuteWorker : BackgroundTaskBase
 	{
 		Document doc = new Document();
 
-		var handler = BookmarkHandlerRegistry.GetInstance().GetHandlers()[place.BookmarkHandler].CreateImportTask();
+		var handler = BookmarkHandlerRegistry.GetInstance().GetHandlers()[place.BookmarkHandler].Container();
 		if (handler == null)
 		{
 			throw new ArgumentNullException();
@@ -77,8 +77,8 @@ internal sealed class TransmuteWorker : BackgroundTaskBase
 		handler.AddProgressChangedHandler(navigator_ProgressChanged);
 		handler.AddCompletedHandler(navigator_RunWorkerCompleted);
 
-		BookmarkSession taskArgs = new BookmarkSession(place, doc, this);
-		taskArgs.SetIsActive(Convert.ToBoolean(GetSettings().GetContext() & ActivityContext.ExecutedFromCommandLine));
+		BookmarkContext taskArgs = new BookmarkContext(place, doc, this);
+		taskArgs.SetBusy(Convert.ToBoolean(GetSettings().GetContext() & ActivityContext.ExecutedFromCommandLine));
 		handler.RunAsync(taskArgs);
 
 		ProcessWaitHandle.WaitOne();
@@ -134,7 +134,7 @@ internal sealed class TransmuteWorker : BackgroundTaskBase
 
 	private void ExportDocument(BookmarksPlace place, Document document)
 	{
-		var handler = BookmarkHandlerRegistry.GetInstance().GetHandlers()[place.BookmarkHandler].CreateExportTask();
+		var handler = BookmarkHandlerRegistry.GetInstance().GetHandlers()[place.BookmarkHandler].Category();
 		if (handler == null)
 		{
 			throw new ArgumentNullException();
@@ -175,7 +175,7 @@ internal sealed class TransmuteWorker : BackgroundTaskBase
 		ProcessWaitHandle.Reset();
 		sorter.AddProgressChangedHandler(navigator_ProgressChanged);
 		sorter.AddCompletedHandler(navigator_RunWorkerCompleted);
-		sorter.RunAsync(new PlaceContext(place, document, this));
+		sorter.RunAsync(new BookmarksContext(place, document, this));
 		ProcessWaitHandle.WaitOne();
 
 		sorter.RemoveCompletedHandler(navigator_RunWorkerCompleted);
@@ -229,7 +229,7 @@ internal sealed class TransmuteWorker : BackgroundTaskBase
 		ProcessWaitHandle.Reset();
 		optimizer.AddProgressChangedHandler(navigator_ProgressChanged);
 		optimizer.AddCompletedHandler(navigator_RunWorkerCompleted);
-		optimizer.RunAsync(new BookmarkContext2(place, document, this));
+		optimizer.RunAsync(new BookmarksContext(place, document, this));
 		ProcessWaitHandle.WaitOne();
 
 		optimizer.RemoveCompletedHandler(navigator_RunWorkerCompleted);
@@ -359,21 +359,29 @@ internal sealed class TransmuteWorker : BackgroundTaskBase
 				// the remaining tasks.
 				if (isUserConfirm)
 				{
-					PlaceComparisonDialog confirmForm = new PlaceComparisonDialog(task.Source, sourceDoc, task.Target, targetDoc);
-					try
+					// The review runs on the UI thread, owned by the main window the run was started
+					// from.
+					Form owner = Application.OpenForms[0];
+					DialogResult answer = DialogResult.None;
+					owner.Invoke(new MethodInvoker(delegate
 					{
-						if (confirmForm.ShowDialog() != DialogResult.OK)
+						PlaceComparisonDialog confirmForm = new PlaceComparisonDialog(task.Source, sourceDoc, task.Target, targetDoc);
+						try
 						{
-							throw new TaskCancelException();
+							answer = confirmForm.ShowDialog(owner);
+							if (answer == DialogResult.OK && confirmForm.GetOptionChecked())
+							{
+								isUserConfirm = false;
+							}
 						}
-						else if (confirmForm.GetOptionChecked())
+						finally
 						{
-							isUserConfirm = false;
+							confirmForm.Dispose();
 						}
-					}
-					finally
+					}));
+					if (answer != DialogResult.OK)
 					{
-						confirmForm.Dispose();
+						throw new TaskCancelException();
 					}
 				}
 
@@ -423,22 +431,22 @@ internal sealed class TransmuteWorker : BackgroundTaskBase
 
 	private void SubscribeAllImporters()
 	{
-		GetProgressTracker().LockedWrite();
+		GetProgressTracker().ClearEntries();
 		// Each task's weights add up to 520: the two imports make 200 of them and the two saves
 		// 160. The keys must be built exactly as in OnDoWork.
 		for (int x = 0; x < GetSettings().GetActivities().Count; x++)
 		{
-			GetProgressTracker().GetItems().Add(String.Format(StringLookup.GetString(-1911969889), x, ProgressStep.ImportSource), new ProgressTracker(100f));
-			GetProgressTracker().GetItems().Add(String.Format(StringLookup.GetString(-1911969889), x, ProgressStep.ImportTarget), new ProgressTracker(100f));
-			GetProgressTracker().GetItems().Add(String.Format(StringLookup.GetString(-1911969889), x, ProgressStep.ResolveChanges), new ProgressTracker(20f));
-			GetProgressTracker().GetItems().Add(String.Format(StringLookup.GetString(-1911969889), x, ProgressStep.OptimizeSource), new ProgressTracker(10f));
-			GetProgressTracker().GetItems().Add(String.Format(StringLookup.GetString(-1911969889), x, ProgressStep.OptimizeTarget), new ProgressTracker(10f));
-			GetProgressTracker().GetItems().Add(String.Format(StringLookup.GetString(-1911969889), x, ProgressStep.ValidateSource), new ProgressTracker(50f));
-			GetProgressTracker().GetItems().Add(String.Format(StringLookup.GetString(-1911969889), x, ProgressStep.ValidateTarget), new ProgressTracker(50f));
-			GetProgressTracker().GetItems().Add(String.Format(StringLookup.GetString(-1911969889), x, ProgressStep.SortSource), new ProgressTracker(10f));
-			GetProgressTracker().GetItems().Add(String.Format(StringLookup.GetString(-1911969889), x, ProgressStep.SortTarget), new ProgressTracker(10f));
-			GetProgressTracker().GetItems().Add(String.Format(StringLookup.GetString(-1911969889), x, ProgressStep.ExportSource), new ProgressTracker(80f));
-			GetProgressTracker().GetItems().Add(String.Format(StringLookup.GetString(-1911969889), x, ProgressStep.ExportTarget), new ProgressTracker(80f));
+			GetProgressTracker().GetEntries().Add(String.Format(StringLookup.GetString(-1911969889), x, ProgressStep.ImportSource), new ProgressTracker(100f));
+			GetProgressTracker().GetEntries().Add(String.Format(StringLookup.GetString(-1911969889), x, ProgressStep.ImportTarget), new ProgressTracker(100f));
+			GetProgressTracker().GetEntries().Add(String.Format(StringLookup.GetString(-1911969889), x, ProgressStep.ResolveChanges), new ProgressTracker(20f));
+			GetProgressTracker().GetEntries().Add(String.Format(StringLookup.GetString(-1911969889), x, ProgressStep.OptimizeSource), new ProgressTracker(10f));
+			GetProgressTracker().GetEntries().Add(String.Format(StringLookup.GetString(-1911969889), x, ProgressStep.OptimizeTarget), new ProgressTracker(10f));
+			GetProgressTracker().GetEntries().Add(String.Format(StringLookup.GetString(-1911969889), x, ProgressStep.ValidateSource), new ProgressTracker(50f));
+			GetProgressTracker().GetEntries().Add(String.Format(StringLookup.GetString(-1911969889), x, ProgressStep.ValidateTarget), new ProgressTracker(50f));
+			GetProgressTracker().GetEntries().Add(String.Format(StringLookup.GetString(-1911969889), x, ProgressStep.SortSource), new ProgressTracker(10f));
+			GetProgressTracker().GetEntries().Add(String.Format(StringLookup.GetString(-1911969889), x, ProgressStep.SortTarget), new ProgressTracker(10f));
+			GetProgressTracker().GetEntries().Add(String.Format(StringLookup.GetString(-1911969889), x, ProgressStep.ExportSource), new ProgressTracker(80f));
+			GetProgressTracker().GetEntries().Add(String.Format(StringLookup.GetString(-1911969889), x, ProgressStep.ExportTarget), new ProgressTracker(80f));
 		}
 	}
 
@@ -473,9 +481,9 @@ internal sealed class TransmuteWorker : BackgroundTaskBase
 			if (String.IsNullOrEmpty(task.Source.Path))
 			{
 				var fileMan = BookmarkHandlerRegistry.GetInstance().GetHandlers()[task.Source.BookmarkHandler];
-				if (fileMan.GetKind() != HandlerKind.HardCode)
+				if (fileMan.Kind() != HandlerKind.HardCode)
 				{
-					var fileNames = fileMan.GetBookmarkFiles();
+					var fileNames = fileMan.GetPaths();
 					if (fileNames.Count == 0)
 					{
 						// One handler with no files fails the whole check, which ends the run with
@@ -493,9 +501,9 @@ internal sealed class TransmuteWorker : BackgroundTaskBase
 			{
 				var fileMan = BookmarkHandlerRegistry.GetInstance().GetHandlers()[task.Target.BookmarkHandler];
 
-				if (fileMan.GetKind() != HandlerKind.HardCode)
+				if (fileMan.Kind() != HandlerKind.HardCode)
 				{
-					var fileNames = fileMan.GetBookmarkFiles();
+					var fileNames = fileMan.GetPaths();
 					if (fileNames.Count == 0)
 					{
 						return false;

@@ -27,6 +27,7 @@ internal sealed class UpdateSettingsForm : System.Windows.Forms.Form {
 	/// </summary>
 	public UpdateSettingsForm() {
 		InitializeComponent();
+		Localize();
 		LoadSettings();
 	}
 

@@ -77,7 +77,7 @@ internal sealed class ValidateWorker : BackgroundTaskBase
     private void CollectBookmarks(Folder folder)
     {
         ModificationAction? nullable;
-        foreach (IBookmarkItem item in folder.GetItems())
+        foreach (IBookmarkItem item in folder.GetChildren())
         {
             Bookmark bookmark = item as Bookmark;
             if (bookmark != null)
@@ -105,7 +105,7 @@ internal sealed class ValidateWorker : BackgroundTaskBase
                 }
             }
         }
-        foreach (IBookmarkItem item2 in folder.GetItems())
+        foreach (IBookmarkItem item2 in folder.GetChildren())
         {
             Folder subFolder = item2 as Folder;
             if (subFolder != null)
@@ -161,7 +161,7 @@ internal sealed class ValidateWorker : BackgroundTaskBase
                                     Bookmark bookmark = item as Bookmark;
                                     if (((bookmark != null) && (bookmark.GetParent() != null)) && ((bookmark.GetParent() as Folder) != null))
                                     {
-                                        (bookmark.GetParent() as Folder).RemoveItem(bookmark);
+                                        (bookmark.GetParent() as Folder).RemoveChild(bookmark);
                                     }
                                 }
                             }

@@ -34,47 +34,47 @@ internal sealed class XmlBookmarkImporter : BookmarkFileTask
         document.XmlResolver = new EmbeddedResourceResolver(StringLookup.GetString(-1911972036), StringLookup.GetString(-1911972623));
         // Binary files get a declaration and a document type first, then LoadAsXml fills the rest
         // of the same document.
-        if (BinaryXmlReader.IsBinaryXmlFile(this.GetArguments().wq().Path))
+        if (BinaryXmlReader.IsBinaryXmlFile(this.GetArguments().GetPlace().Path))
         {
             XmlDeclaration xmlDecl = document.CreateXmlDeclaration(StringLookup.GetString(-1911960306), StringLookup.GetString(-1911974135), null);
             document.AppendChild(xmlDecl);
             XmlDocumentType docType = document.CreateDocumentType(StringLookup.GetString(-1911975793), StringLookup.GetString(-1911972420), StringLookup.GetString(-1911972036), null);
             document.AppendChild(docType);
             BinaryXmlReader reader = new BinaryXmlReader();
-            reader.LoadAsXml(this.GetArguments().wq().Path, document);
+            reader.LoadAsXml(this.GetArguments().GetPlace().Path, document);
         }
         else
         {
-            document.Load(this.GetArguments().wq().Path);
+            document.Load(this.GetArguments().GetPlace().Path);
         }
         XmlNode root = document.SelectSingleNode(StringLookup.GetString(-1911973134));
         // Only this top-level call may map special folders; recursive calls pass false.
-        this.LoadFolder(this.GetArguments().ws().dsz(), root, true, true);
+        this.LoadFolder(this.GetArguments().GetDocument().GetRootFolder(), root, true, true);
     }
 
     protected override void OnCreate()
     {
         // Looks up two folders by name, clears their selected and checked flags, and assigns them.
-        this.GetArguments().ws().dss(this.GetArguments().ws().dsz().dso(StringLookup.GetString(-1911972498)));
-        this.GetArguments().ws().dsr().SetIsSelected(false);
-        this.GetArguments().ws().dsr().SetIsChecked(false);
-        this.GetArguments().ws().dsr().__n158dec853b82c59a606ebf3a(false);
+        this.GetArguments().GetDocument().SetToolbarFolder(this.GetArguments().GetDocument().GetRootFolder().FindFolder(StringLookup.GetString(-1911972498)));
+        this.GetArguments().GetDocument().GetToolbarFolder().SetIsSelected(false);
+        this.GetArguments().GetDocument().GetToolbarFolder().SetIsChecked(false);
+        this.GetArguments().GetDocument().GetToolbarFolder().SetIsExpanded(false);
 
-        this.GetArguments().ws().dsu(this.GetArguments().ws().dsz().dso(StringLookup.GetString(-1911972515)));
-        this.GetArguments().ws().dst().SetIsSelected(false);
-        this.GetArguments().ws().dst().SetIsChecked(false);
-        this.GetArguments().ws().dst().__n158dec853b82c59a606ebf3a(false);
+        this.GetArguments().GetDocument().SetMenuFolder(this.GetArguments().GetDocument().GetRootFolder().FindFolder(StringLookup.GetString(-1911972515)));
+        this.GetArguments().GetDocument().GetMenuFolder().SetIsSelected(false);
+        this.GetArguments().GetDocument().GetMenuFolder().SetIsChecked(false);
+        this.GetArguments().GetDocument().GetMenuFolder().SetIsExpanded(false);
 
         // dsw receives the root itself, not a named child.
-        this.GetArguments().ws().dsw(this.GetArguments().ws().dsz());
+        this.GetArguments().GetDocument().SetOtherFolder(this.GetArguments().GetDocument().GetRootFolder());
         // This must follow the dsu call, since its argument is read from dst().
-        this.GetArguments().ws().dsq(this.GetArguments().ws().dst());
+        this.GetArguments().GetDocument().SetIncomingFolder(this.GetArguments().GetDocument().GetMenuFolder());
     }
 
     private void LoadFolder(ParentNode parentFolder, XmlNode parentNode, bool loadSubfolders, bool addSpecialFolders)
     {
         // Checked once per folder level, so cancellation also takes effect in deep trees.
-        if (this.GetArguments().ww() != null && this.GetArguments().ww().IsCancellationPending())
+        if (this.GetArguments().GetPorter() != null && this.GetArguments().GetPorter().IsCancellationPending())
         {
             throw new TaskCancelException();
         }
@@ -102,20 +102,20 @@ internal sealed class XmlBookmarkImporter : BookmarkFileTask
                         Folder addedFolder = this.AddFolder(parentFolder, child);
                         if (addSpecialFolders && string.Compare(addedFolder.GetUrl(), StringLookup.GetString(-1911972498), true) == 0)
                         {
-                            this.GetArguments().ws().dss(addedFolder);
+                            this.GetArguments().GetDocument().SetToolbarFolder(addedFolder);
                             addedFolder.SetIsSelected(false);
                             addedFolder.SetIsChecked(false);
-                            addedFolder.__n158dec853b82c59a606ebf3a(false);
+                            addedFolder.SetIsExpanded(false);
                         }
                         if (addSpecialFolders && string.Compare(addedFolder.GetUrl(), StringLookup.GetString(-1911972515), true) == 0)
                         {
-                            this.GetArguments().ws().dsu(addedFolder);
+                            this.GetArguments().GetDocument().SetMenuFolder(addedFolder);
                             addedFolder.SetIsSelected(false);
                             addedFolder.SetIsChecked(false);
-                            addedFolder.__n158dec853b82c59a606ebf3a(false);
+                            addedFolder.SetIsExpanded(false);
                             // dsq is fed from dst() only after dsu has been called, in the same
                             // order as in OnCreate.
-                            this.GetArguments().ws().dsq(this.GetArguments().ws().dst());
+                            this.GetArguments().GetDocument().SetIncomingFolder(this.GetArguments().GetDocument().GetMenuFolder());
                         }
                         if (loadSubfolders)
                         {
@@ -162,14 +162,14 @@ internal sealed class XmlBookmarkImporter : BookmarkFileTask
             }
         }
 
-        bookmark.__n7be7a64affe6e7cfdb9eca4f(parentFolder);
+        bookmark.SetParent(parentFolder);
         if (parentFolder != null && parentFolder is Folder)
         {
             bookmark.SetOriginatingFolder(((Folder)parentFolder).GetUrl());
         }
 
         // Add to parent folder.
-        parentFolder.__n5d13d1d3a14348d02a255eca().Add(bookmark);
+        parentFolder.GetChildren().Add(bookmark);
 
         return bookmark;
     }
@@ -190,10 +190,10 @@ internal sealed class XmlBookmarkImporter : BookmarkFileTask
             folder.SetUrl(idNode.InnerText);
         }
 
-        folder.__n7be7a64affe6e7cfdb9eca4f(parentFolder);
+        folder.SetParent(parentFolder);
 
         // Add to parent folder.
-        parentFolder.__n5d13d1d3a14348d02a255eca().Add(folder);
+        parentFolder.GetChildren().Add(folder);
 
         return folder;
     }

@@ -2,7 +2,7 @@ namespace PrileDex.Transmute.Bookmarks.Filtering {
 /// <summary>
 /// Members through NotEqual come in pairs, each followed by its negated form.
 /// </summary>
-internal enum ComparisonOperator {
+public enum ComparisonOperator {
     Contains, NotContains, MatchesWildcard, NotMatchesWildcard,
     MatchesRegEx, NotMatchesRegEx, BeginsWith, NotBeginsWith,
     EndsWith, NotEndsWith, Exists, NotExists, Equal, NotEqual,

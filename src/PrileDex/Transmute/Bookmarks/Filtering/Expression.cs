@@ -4,7 +4,7 @@ namespace PrileDex.Transmute.Bookmarks.Filtering {
     /// Defines a filter expression with which to filter a node in a tree.
     /// </summary>
     [Serializable]
-    class Expression {
+    public class Expression {
         #region Variables
 
         /// <summary>

@@ -8,7 +8,7 @@ namespace PrileDex.Transmute.Bookmarks.Porting {
 	/// Describes the modification action to take for entries that appear in both the source and the target.
 	/// </summary>
 	[Serializable]
-	class ActionPartition {
+	public class ActionPartition {
 		/// <summary>
 		/// Each action holds the default value of ModificationAction until a setter assigns it.
 		/// </summary>
@@ -126,7 +126,7 @@ namespace PrileDex.Transmute.Bookmarks.Porting {
 	}
 
 	[Serializable]
-	class Activity : ICloneable {
+	public class Activity : ICloneable {
 		/// <summary>
 		/// The three parts start non-null, but the setters accept null. Clone and Copy read them
 		/// without checks and would then throw NullReferenceException.
@@ -200,7 +200,7 @@ namespace PrileDex.Transmute.Bookmarks.Porting {
 	}
 
 	[Serializable]
-	class BookmarksPlace : ICloneable {
+	public class BookmarksPlace : ICloneable {
 		string _path;
 		/// <summary>
 		/// Starts as RootFolder. Create, Backup, BackupOnlyWhenChanged, BackupAppendTimestamp and
@@ -582,8 +582,8 @@ namespace PrileDex.Transmute.Bookmarks.Porting {
 			// handlers of kind Bookmarks. Anything else yields an empty string, never null.
 			if (!string.IsNullOrEmpty(Path)) {
 				return Path;
-			} else if (handler != null && handler.GetKind() == HandlerKind.Bookmarks) {
-				return handler.GetDefaultFileName();
+			} else if (handler != null && handler.Kind() == HandlerKind.HardCode) {
+				return handler.Subtitle();
 			} else {
 				return string.Empty;
 			}

@@ -1,10 +1,10 @@
 namespace PrileDex.Transmute.Bookmarks.Porting {
-internal enum BookmarkPlacementKind { NewFolder, SpecifiedFolder, RootFolder }
-internal enum DuplicateSearchKind { RemoveNone, RemoveAll, RemovePerFolder }
+public enum BookmarkPlacementKind { NewFolder, SpecifiedFolder, RootFolder }
+public enum DuplicateSearchKind { RemoveNone, RemoveAll, RemovePerFolder }
 /// <summary>
 /// NoChange is first, so a default ModificationAction value is NoChange.
 /// </summary>
-internal enum ModificationAction { NoChange, Create, Replace, Delete, Detach, Use }
-internal enum SortItemKind { None, Name, LastModified, Created, Reversed }
-internal enum SortTypeKind { None, FoldersFirst, BookmarksFirst }
+public enum ModificationAction { NoChange, Create, Replace, Delete, Detach, Use }
+public enum SortItemKind { None, Name, LastModified, Created, Reversed }
+public enum SortTypeKind { None, FoldersFirst, BookmarksFirst }
 }

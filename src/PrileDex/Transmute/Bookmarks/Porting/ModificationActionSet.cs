@@ -13,7 +13,7 @@ namespace PrileDex.Transmute.Bookmarks.Porting
 	/// preset.
 	/// </summary>
 	[Serializable()]
-	class ModificationActionSet : IEquatable<ModificationActionSet>, ICloneable
+	public class ModificationActionSet : IEquatable<ModificationActionSet>, ICloneable
 	{
 		#region Constructors
 		/// <summary>

@@ -99,7 +99,7 @@ namespace PrileDex.Transmute.Bookmarks.Structure
 					{
 						// A container marked for removal is taken out of its parent, and its
 						// subtree is never visited.
-						iterationNode.GetContainer().GetChildren().Remove((IBookmarkItem)iterationNode);
+						iterationNode.GetParent().GetChildren().Remove((IBookmarkItem)iterationNode);
 						continue;
 					}
 

@@ -1,0 +1,10 @@
+using System;
+
+/// <summary>
+/// How a run was started.
+/// </summary>
+[Flags]
+internal enum ActivityContext {
+    None = 0,
+    ExecutedFromCommandLine = 1
+}

@@ -1,0 +1,51 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// A bookmark place kind as the registry and the run engine see it. ItemDescriptor implements it;
+/// BookmarkHandlerRegistry finds the implementations by this interface.
+/// </summary>
+internal interface BookmarkHandler {
+    string StorageKey();
+    string Title();
+    BookmarkFileTask Container();
+    BackupWorker Category();
+    HandlerKind Kind();
+    string Caption();
+    string Tooltip();
+    string StatusText();
+    string Description();
+    System.Drawing.Image Thumbnail();
+    string MissingMessage();
+    bool CanExport();
+    bool CanImport();
+    bool IsReadOnly();
+    string Subtitle();
+    bool IsHidden();
+    string Extension();
+    bool IsDefault();
+    bool CanOpen();
+    bool CanEdit();
+    bool CanDelete();
+    bool CanMove();
+    bool CanCopy();
+    bool CanRename();
+    bool CanCheck();
+    bool IsAvailable();
+    bool IsFileBased();
+    bool HasChildren();
+    bool IsLinked();
+    List<string> GetPaths();
+    /// <summary>
+    /// Editing state queries forwarded by BookmarkWorkspace.
+    /// </summary>
+    bool CanEmptyFolderTitle();
+    bool IsDirty();
+    bool IsEmpty();
+    bool HasChanges();
+    bool HasFolders();
+    bool HasBookmarks();
+    bool IsEncrypted();
+    bool IsShared();
+    bool CanUndo();
+    bool IsAuthenticated();
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The running task a context hands to its step, polled for cancellation.
+/// </summary>
+internal interface BookmarkPorter {
+    bool IsCancellationPending();
+}

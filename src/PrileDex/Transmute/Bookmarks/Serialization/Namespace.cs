@@ -1,0 +1,3 @@
+// Imported by BookmarkExporter; holds no types.
+namespace PrileDex.Transmute.Bookmarks.Serialization {
+}
