@@ -728,8 +728,8 @@ internal sealed class BookmarksPlaceEditor : UserControl
 
     /// <summary>
     /// Enables or disables the output, backup and path controls to fit the handler, then refills
-    /// the suggested paths. For a handler that neither opens nor saves a file, the picker is
-    /// disabled, its path cleared and the login details expanded. File handlers leave the login
+    /// the suggested paths. For a handler of neither a file nor a folder, the picker is
+    /// disabled, its path cleared and the login details expanded. File and folder handlers leave the login
     /// group as it was.
     /// </summary>
     private void ApplyHandler(BookmarkHandler handler)
@@ -762,7 +762,7 @@ internal sealed class BookmarksPlaceEditor : UserControl
         else if (handler.Kind() == HandlerKind.Folder)
         {
             this.filePicker.Enabled = true;
-            this.filePicker.SetPickerMode(PickerMode.SaveFile);
+            this.filePicker.SetPickerMode(PickerMode.Directory);
         }
         else
         {
