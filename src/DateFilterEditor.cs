@@ -175,6 +175,7 @@ internal sealed class DateFilterEditor : UserControl, IExpressionEditor
 				ReadValues(expression, true);
 				break;
 		}
+		OperatorComboBox_SelectionChangeCommitted(this, EventArgs.Empty);
 	}
 
 	/// <summary>

@@ -71,7 +71,7 @@ internal sealed class DefaultImportOptions : BackupWorker
 				Bookmark bookmark = (Bookmark)child;
 				this.output.AppendLine(StringLookup.GetString(-1911975012));
 				this.WriteValue(StringLookup.GetString(-1911979961), bookmark.GetUrl());
-				this.WriteValue(StringLookup.GetString(-1911948480), bookmark.GetRawAddress());
+				this.WriteValue(StringLookup.GetString(-1911948480), bookmark.GetAddress() != null ? Bookmark.UriToString(bookmark.GetAddress()) : bookmark.GetRawAddress());
 				this.WriteValue(StringLookup.GetString(-1911975408), this.FormatDate(bookmark.GetCreated()));
 				this.WriteValue(StringLookup.GetString(-1911975029), this.FormatDate(bookmark.GetVisited()));
 				this.WriteValue(StringLookup.GetString(-1911980010), bookmark.GetDescription());

@@ -356,6 +356,7 @@ sealed partial class FilterExpressionEditor : UserControl, IExpressionEditor
 		}
 					
 		chkCaseSensitive.Checked = e.CaseSensitive;
+		UpdateColumns();
 	}
 
 	// overridden

@@ -141,12 +141,14 @@ internal sealed class NumericFilterControl : UserControl, IExpressionEditor {
             operatorComboBox.SelectedIndex = 6;
             firstValueTextBox.Text = expression.RightValue1;
             secondValueTextBox.Text = expression.RightValue2;
+            OnOperatorChanged(this, EventArgs.Empty);
             return;
         }
         if (expression.RightValueKind == Expression.ValueKind.Number && expression.ComparisonOperator == ComparisonOperator.BetweenNonInc) {
             operatorComboBox.SelectedIndex = 7;
             firstValueTextBox.Text = expression.RightValue1;
             secondValueTextBox.Text = expression.RightValue2;
+            OnOperatorChanged(this, EventArgs.Empty);
         }
     }
     protected override void Dispose(bool disposing) {
