@@ -16,12 +16,11 @@ internal static class Localizer
 	}
 
 	/// <summary>
-	/// The neutral culture and every culture a satellite resource folder exists for.
+	/// Every culture a satellite resource folder exists for.
 	/// </summary>
 	public static List<string> GetSupportedCultures()
 	{
 		List<string> cultures = new List<string>();
-		cultures.Add("en");
 		string resourceFile = Path.GetFileNameWithoutExtension(Application.ExecutablePath) + ".resources.dll";
 		foreach (string directory in Directory.GetDirectories(Application.StartupPath))
 		{

@@ -65,28 +65,8 @@ internal static class StringLookup
 		{ -1911949126, 1 },
 	};
 
-	// ids whose text a framework API parses: the settings file's XML declaration and XPaths
-	// (XmlSettingsProvider), the SettingsContext keys it reads, and a culture name (MainForm's
-	// language menu; the invariant culture, which is never listed). Their stand-ins are values
-	// those APIs accept, built from the stand-in names the writer uses, so the file
-	// XmlSettingsProvider writes is read back.
-	private static readonly Dictionary<int, string> syntaxTexts = new Dictionary<int, string>
-	{
-		{ -1911960258, "GroupName" },
-		{ -1911960274, "SettingsKey" },
-		{ -1911960306, "1.0" },
-		{ -1911960844, "utf-8" },
-		{ -1911960864, "" },
-		{ -1911960850, "s1911960944/{0}/s1911960990[@s1911960980='{1}']/s1911961015" },
-		{ -1911960953, "s1911960990[@s1911960980='{0}']" },
-		{ -1911971280, "" },
-	};
-
 	public static string GetString(int id)
 	{
-		string syntaxText;
-		if (syntaxTexts.TryGetValue(id, out syntaxText))
-			return syntaxText;
 		StringBuilder text = new StringBuilder("s").Append(id.ToString().TrimStart('-'));
 		int count;
 		if (formatArguments.TryGetValue(id, out count))

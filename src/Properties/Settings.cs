@@ -6,10 +6,8 @@ using System.Windows.Forms;
 namespace PrileDex.TransmutePlus.Properties
 {
 	/// <summary>
-	/// User settings of the main window and the update check, kept in one XML file by
-	/// XmlSettingsProvider.
+	/// User settings of the main window and the update check.
 	/// </summary>
-	[SettingsProvider(typeof(XmlSettingsProvider))]
 	internal sealed class Settings : ApplicationSettingsBase
 	{
 		private static Settings defaultInstance = (Settings)Synchronized(new Settings());

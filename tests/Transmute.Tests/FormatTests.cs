@@ -200,7 +200,7 @@ public class FormatTests
 
     // ConfigurationSource: XML bookmark file (ImportTask / BookmarkXmlExporter).
     [Fact]
-    public void XmlFileReadsNestedItemsAndExportLooksForTheDtdInTheCurrentFolder()
+    public void XmlFileReadsNestedItemsAndExportStopsAtTheXmlDeclaration()
     {
         string path = Path.Combine(TempDir(), "bookmarks.xml");
         File.WriteAllText(path, "<s1911974667><s1911948986><s1911979744>F</s1911979744>"
@@ -215,16 +215,15 @@ public class FormatTests
         Assert.Equal("d", Child(f, "A").GetDescription());
         Assert.Same(document.GetRootFolder(), document.GetMenuFolder());
 
-        // The document type's system id is a hidden string: its stand-in is a relative name, which
-        // the resolver does not map to the embedded DTD, so it is looked for in the current folder.
-        Assert.IsType<FileNotFoundException>(Export(new BookmarkXmlExporter(), "s1911973989", Path.Combine(TempDir(), "out.xml"), Sample()));
-        // Under the id as written, the DTD comes from the assembly.
+        // The XML declaration's version is a hidden string, which XmlDocument refuses under the stand-in.
+        Assert.IsType<ArgumentException>(Export(new BookmarkXmlExporter(), "s1911973989", Path.Combine(TempDir(), "out.xml"), Sample()));
+        // The document type's DTD comes from the assembly.
         Assert.NotNull(new EmbeddedResourceResolver("s1911973298", "s1911973369").GetEntity(new Uri("s1911973298", UriKind.Relative), null, typeof(Stream)));
     }
 
     // ProfileBookmarkSource: property list (XmlBookmarkImporter / ExportTask).
     [Fact]
-    public void PropertyListReadsKeyedElementsAndExportLooksForTheDtdInTheCurrentFolder()
+    public void PropertyListReadsKeyedElementsAndExportStopsAtTheXmlDeclaration()
     {
         // Under the stand-in, a key lookup finds an element named after the formatted key text.
         string path = Path.Combine(TempDir(), "bookmarks.plist");
@@ -240,7 +239,7 @@ public class FormatTests
         Assert.Same(document.GetRootFolder().GetChildren()[0], toolbar);
         Assert.Equal(new Uri("http://a.example/"), Child(toolbar, "A").GetAddress());
 
-        Assert.IsType<FileNotFoundException>(Export(new ExportTask(), "Firefox", Path.Combine(TempDir(), "out.plist"), Sample()));
+        Assert.IsType<ArgumentException>(Export(new ExportTask(), "Firefox", Path.Combine(TempDir(), "out.plist"), Sample()));
         Assert.NotNull(new EmbeddedResourceResolver("s1911972036", "s1911972623").GetEntity(new Uri("s1911972036", UriKind.Relative), null, typeof(Stream)));
     }
 
@@ -259,8 +258,8 @@ public class FormatTests
         Assert.Equal("k126", dict.ChildNodes[252].InnerText);
         Assert.Equal("v126", dict.ChildNodes[253].InnerText);
 
-        // The importer puts a document type before it, whose DTD is looked for as in the export.
-        Assert.Throws<FileNotFoundException>(() => Import(new XmlBookmarkImporter(), "Firefox", path));
+        // The importer puts an XML declaration before it, refused as in the export.
+        Assert.Throws<ArgumentException>(() => Import(new XmlBookmarkImporter(), "Firefox", path));
     }
 
     /// <summary>

@@ -1,0 +1,250 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using PrileDex.Transmute.Bookmarks.Filtering;
+using PrileDex.Transmute.Bookmarks.Porting;
+using Xunit;
+
+// Runs share the handlers' task objects (BookmarkHandlerRegistry) and the forms' message loops, so
+// the test classes run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class EditorTests
+{
+    // ConfigurationSource: an XML file read by ImportTask (element names are the stand-in's texts).
+    private const string XmlHandler = "s1911973989";
+
+    private static string XmlFile(string title, string address)
+    {
+        string path = Path.GetTempFileName();
+        File.WriteAllText(path, "<s1911974667><s1911974676 s1911972936=\"" + address + "\"><s1911979744>" + title + "</s1911979744></s1911974676></s1911974667>");
+        return path;
+    }
+
+    private static T Field<T>(object owner, string name)
+    {
+        return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+    }
+
+    private static T Find<T>(Control root) where T : Control
+    {
+        foreach (Control control in root.Controls)
+        {
+            T found = control as T ?? Find<T>(control);
+            if (found != null)
+                return found;
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// Runs the action on the UI thread once a form of type T is shown (modal dialogs included).
+    /// </summary>
+    private static void WhenShown<T>(Action<T> action) where T : Form
+    {
+        Timer timer = new Timer { Interval = 100 };
+        timer.Tick += delegate
+        {
+            T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+            if (form == null)
+                return;
+            timer.Dispose();
+            try
+            {
+                action(form);
+            }
+            catch (Exception)
+            {
+                // closed, so the test goes on and fails on its asserts instead of waiting
+                form.Close();
+            }
+        };
+        timer.Start();
+    }
+
+    private static void PumpUntil(Func<bool> done)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        while (!done() && watch.Elapsed.TotalSeconds < 30)
+        {
+            Application.DoEvents();
+            System.Threading.Thread.Sleep(10);
+        }
+        Assert.True(done());
+    }
+
+    private static ProfileEditor ShowEditor(Form main)
+    {
+        ProfileEditor editor = new ProfileEditor();
+        editor.Dock = DockStyle.Fill;
+        main.Controls.Add(editor);
+        main.Show();
+        return editor;
+    }
+
+    /// <summary>
+    /// Adds an activity through the editor's Add button and the ActivityDialog; edit runs inside
+    /// the dialog before OK.
+    /// </summary>
+    private static void AddActivity(ProfileEditor editor, string source, string target, Action<ActivityDialog> edit)
+    {
+        WhenShown<ActivityDialog>(dialog =>
+        {
+            Activity activity = new Activity();
+            activity.Source.BookmarkHandler = XmlHandler;
+            activity.Source.Path = source;
+            activity.Target.BookmarkHandler = XmlHandler;
+            activity.Target.Path = target;
+            dialog.GetEditor().SetActivity(activity);
+            edit?.Invoke(dialog);
+            Field<Button>(dialog, "okButton").PerformClick();
+        });
+        Field<ToolStripButton>(editor, "btnAdd").PerformClick();
+    }
+
+    private static void SaveAndReopen(ProfileEditor editor, string file)
+    {
+        Assert.True(editor.SaveProfile(file));
+        editor.OpenProfile(file);
+    }
+
+    [Fact]
+    public void AddedActivityIsSavedAndReopenedEqual()
+    {
+        using (Form main = new Form())
+        {
+            ProfileEditor editor = ShowEditor(main);
+            string source = XmlFile("A", "http://a.example/");
+            string target = XmlFile("B", "http://b.example/");
+            AddActivity(editor, source, target, null);
+            string file = Path.GetTempFileName();
+
+            SaveAndReopen(editor, file);
+
+            Activity activity = editor.GetActivities().Single();
+            Assert.Equal(new[] { XmlHandler, source, XmlHandler, target },
+                new[] { activity.Source.BookmarkHandler, activity.Source.Path, activity.Target.BookmarkHandler, activity.Target.Path });
+            string again = Path.GetTempFileName();
+            Assert.True(editor.SaveProfile(again));
+            Assert.Equal(File.ReadAllText(file), File.ReadAllText(again));
+        }
+    }
+
+    [Fact]
+    public void FilterRowSetInTheDialogComesBackFromTheSavedProfile()
+    {
+        using (Form main = new Form())
+        {
+            ProfileEditor editor = ShowEditor(main);
+            string label = null;
+            AddActivity(editor, XmlFile("A", "http://a.example/"), XmlFile("B", "http://b.example/"), dialog =>
+            {
+                BookmarksPlaceEditor place = Field<BookmarksPlaceEditor>(dialog.GetEditor(), "sourcePlaceEditor");
+                Field<TabControl>(place, "mainTabControl").SelectedTab = Field<TabPage>(place, "filteringTabPage");
+                Find<Button>(Find<RowEditorPanel>(place)).PerformClick();
+                FilterRowControl row = Find<FilterRowControl>(place);
+                ComboBox property = Find<ComboBox>(row);
+                IPropertyDescriptor text = property.Items.Cast<IPropertyDescriptor>().First(d => d.ValueType() == typeof(string));
+                property.SelectedItem = text;
+                label = text.Label();
+                Find<TextBox>(Find<FilterExpressionEditor>(row)).Text = "example";
+            });
+
+            SaveAndReopen(editor, Path.GetTempFileName());
+
+            Expression filter = editor.GetActivities().Single().Source.FilterExpressions.Single();
+            Assert.Equal(new object[] { label, ComparisonOperator.Contains, "example" },
+                new object[] { filter.LeftValue, filter.ComparisonOperator, filter.RightValue1 });
+        }
+    }
+
+    [Fact]
+    public void RunReachesTheReviewDialogAndEnds()
+    {
+        LicenseStore.SetLicense(new TypeLicense(typeof(TransmuteWorker), LicenseUsageMode.Runtime));
+        using (Form main = new Form())
+        {
+            ProfileEditor editor = ShowEditor(main);
+            AddActivity(editor, XmlFile("A", "http://a.example/"), XmlFile("B", "http://b.example/"), null);
+            Form owner = null;
+            WhenShown<PlaceComparisonDialog>(dialog =>
+            {
+                owner = dialog.Owner;
+                Field<Button>(dialog, "okButton").PerformClick();
+            });
+
+            Field<ToolStripButton>(editor, "btnStart").PerformClick();
+
+            PumpUntil(() => Field<ToolStripStatusLabel>(editor, "lblStatus").Text == "frmMain_StatusSuccess");
+            Assert.Same(main, owner);
+        }
+    }
+
+    [Fact]
+    public void CancelEndsTheRunAndTheEditorLeavesItsRunningState()
+    {
+        LicenseStore.SetLicense(new TypeLicense(typeof(TransmuteWorker), LicenseUsageMode.Runtime));
+        using (Form main = new Form())
+        {
+            ProfileEditor editor = ShowEditor(main);
+            AddActivity(editor, XmlFile("A", "http://a.example/"), XmlFile("B", "http://b.example/"), null);
+            ToolStripButton start = Field<ToolStripButton>(editor, "btnStart");
+            ToolStripButton cancel = Field<ToolStripButton>(editor, "btnCancel");
+            // Cancel is clicked once the source is read, before the target is.
+            BookmarkFileTask importer = BookmarkHandlerRegistry.GetInstance().GetHandlers()[XmlHandler].Container();
+            RunWorkerCompletedEventHandler onImport = delegate { main.Invoke(new MethodInvoker(cancel.PerformClick)); };
+            importer.AddCompletedHandler(onImport);
+            try
+            {
+                start.PerformClick();
+                PumpUntil(() => Field<ToolStripStatusLabel>(editor, "lblStatus").Text == "frmMain_StatusCanceled");
+            }
+            finally
+            {
+                importer.RemoveCompletedHandler(onImport);
+            }
+
+            Assert.Equal(new object[] { true, false, "frmMain_btnStart" }, new object[] { start.Enabled, cancel.Enabled, start.Text });
+        }
+    }
+
+    [Fact]
+    public void PlaceNamingAnUnregisteredHandlerShowsUnset()
+    {
+        using (Form main = new Form())
+        {
+            ProfileEditor editor = ShowEditor(main);
+            ToolStripItem selected = new ToolStripButton();
+            AddActivity(editor, "a.xml", "b.xml", dialog =>
+            {
+                Activity activity = new Activity();
+                activity.Source.BookmarkHandler = "unregistered";
+                dialog.GetEditor().SetActivity(activity);
+                selected = Field<DropDownButton>(Field<BookmarksPlaceEditor>(dialog.GetEditor(), "sourcePlaceEditor"), "providerButton").GetSelectedItem();
+            });
+
+            Assert.Null(selected);
+            Assert.Null(editor.GetActivities().Single().Source.BookmarkHandler);
+        }
+    }
+
+    [Fact]
+    public void EditingAnActivityMarksTheProfileUnsaved()
+    {
+        using (Form main = new Form())
+        {
+            ProfileEditor editor = ShowEditor(main);
+            AddActivity(editor, "a.xml", "b.xml", null);
+            Assert.True(editor.SaveProfile(Path.GetTempFileName()));
+            WhenShown<ActivityDialog>(dialog => Field<Button>(dialog, "okButton").PerformClick());
+
+            Field<ToolStripButton>(editor, "btnClear").PerformClick();
+
+            Assert.True((bool)typeof(ProfileEditor).GetMethod("HasUnsavedChanges", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(editor, null));
+        }
+    }
+}
