@@ -217,7 +217,7 @@ sealed class BookmarkExporter : BackupWorker
 
 		datas.Add("datas", string.Empty);
 		datas.Add("maintaset", mk1);
-		datas.Add("cdat", 1);
+		datas.Add("cdat", "MyBookmark Bookmark List File");
 
 		return datas;
 	}

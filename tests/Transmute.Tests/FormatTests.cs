@@ -142,7 +142,7 @@ public class FormatTests
 
     // BookmarkExportPlugin: JSON file (JsonBookmarkImporter / BookmarkExporter).
     [Fact]
-    public void JsonFileReadsRootsAndExportFailsItsOwnHeaderCheck()
+    public void JsonFileReadsRootsAndExportWritesTheToolbar()
     {
         string path = Path.Combine(TempDir(), "Bookmarks.json");
         File.WriteAllText(path, "{\"s1911948917\":\"s1911948939\",\"s1911948966\":{"
@@ -159,8 +159,9 @@ public class FormatTests
         Assert.Equal("F", document.GetMenuFolder().GetUrl());
         Assert.Equal("s1911978322", document.GetOtherFolder().GetUrl());
 
-        // MakeHead stores "cdat" = 1, which the header check then rejects.
-        Assert.Equal("Not a MyBookmark Bookmark List file (incompatible)", Export(new BookmarkExporter(), "JsonBookmarks", Path.Combine(TempDir(), "out.json"), Sample()).Message);
+        string output = Path.Combine(TempDir(), "out.json");
+        Assert.Null(Export(new BookmarkExporter(), "JsonBookmarks", output, Sample()));
+        Assert.Contains("http://b.example/", File.ReadAllText(output));
     }
 
     // ConfigFileLocator: HTML bookmark file (BookmarkImporter2 / BookmarkHtmlWriter).
