@@ -6,11 +6,9 @@ using System.Collections.Generic;
 /// </summary>
 internal interface BookmarkHandler {
     string StorageKey();
-    string Title();
     BookmarkFileTask Container();
     BackupWorker Category();
     HandlerKind Kind();
-    string Caption();
     string Tooltip();
     string StatusText();
     string Description();
@@ -18,22 +16,10 @@ internal interface BookmarkHandler {
     string MissingMessage();
     bool CanExport();
     bool CanImport();
-    bool IsReadOnly();
     string Subtitle();
-    bool IsHidden();
     string Extension();
-    bool IsDefault();
-    bool CanOpen();
-    bool CanEdit();
-    bool CanDelete();
-    bool CanMove();
     bool CanCopy();
     bool CanRename();
-    bool CanCheck();
-    bool IsAvailable();
-    bool IsFileBased();
-    bool HasChildren();
-    bool IsLinked();
     List<string> GetPaths();
     /// <summary>
     /// Editing state queries forwarded by BookmarkWorkspace.

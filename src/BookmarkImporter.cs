@@ -9,10 +9,6 @@ using PrileDex.Transmute.Bookmarks.Structure;
 /// </summary>
 internal sealed class BookmarkImporter : BookmarkFileTask
 {
-    public BookmarkImporter()
-    {
-    }
-
     protected override void OnPrepare()
     {
         this.GetProgressTracker().GetEntries().Clear();

@@ -14,10 +14,6 @@ internal sealed class DefaultImportOptions : BackupWorker
 {
 	private StringBuilder output = new StringBuilder();
 
-	public DefaultImportOptions()
-	{
-	}
-
 	protected override void ReportStarting()
 	{
 		base.ReportStarting();
@@ -61,7 +57,6 @@ internal sealed class DefaultImportOptions : BackupWorker
 				this.output.AppendLine(StringLookup.GetString(-1911975264));
 				this.WriteValue(StringLookup.GetString(-1911979961), child.GetUrl());
 				this.WriteValue(StringLookup.GetString(-1911975408), this.FormatDate(((Folder)child).GetCreated()));
-				this.WriteValue(StringLookup.GetString(-1911980010), ((Folder)child).GetDescription());
 				this.output.AppendLine();
 				this.WriteChildren((Folder)child);
 				this.output.AppendLine(StringLookup.GetString(-1911963274));

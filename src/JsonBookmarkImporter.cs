@@ -162,7 +162,7 @@ internal sealed class JsonBookmarkImporter : BookmarkFileTask
         if (Convert.ToBoolean(specialFolder & FolderFlags.MenuFolder))
         {
             this.GetArguments().GetDocument().SetMenuFolder(addedFolder);
-            // A menu folder fills both the dsu and dsq roles.
+            // A menu folder is both the menu and the incoming folder.
             this.GetArguments().GetDocument().SetIncomingFolder(addedFolder);
         }
 

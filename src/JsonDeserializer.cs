@@ -55,14 +55,6 @@ internal sealed class JsonDeserializer {
 			foreach (object item in (IList)value)
 				Serialize(writer, item);
 			writer.WriteEndArray();
-		} else if (value is int) {
-			writer.WriteValue((int)value);
-		} else if (value is long) {
-			writer.WriteValue((long)value);
-		} else if (value is double) {
-			writer.WriteValue((double)value);
-		} else if (value is bool) {
-			writer.WriteValue((bool)value);
 		} else {
 			writer.WriteValue(value.ToString());
 		}

@@ -65,9 +65,9 @@ internal sealed class XmlBookmarkImporter : BookmarkFileTask
         this.GetArguments().GetDocument().GetMenuFolder().SetIsChecked(false);
         this.GetArguments().GetDocument().GetMenuFolder().SetIsExpanded(false);
 
-        // dsw receives the root itself, not a named child.
+        // The other folder is the root itself, not a named child.
         this.GetArguments().GetDocument().SetOtherFolder(this.GetArguments().GetDocument().GetRootFolder());
-        // This must follow the dsu call, since its argument is read from dst().
+        // This must follow SetMenuFolder, since its argument is read from GetMenuFolder().
         this.GetArguments().GetDocument().SetIncomingFolder(this.GetArguments().GetDocument().GetMenuFolder());
     }
 
@@ -113,8 +113,8 @@ internal sealed class XmlBookmarkImporter : BookmarkFileTask
                             addedFolder.SetIsSelected(false);
                             addedFolder.SetIsChecked(false);
                             addedFolder.SetIsExpanded(false);
-                            // dsq is fed from dst() only after dsu has been called, in the same
-                            // order as in OnCreate.
+                            // The incoming folder is fed from GetMenuFolder() only after SetMenuFolder,
+                            // in the same order as in OnCreate.
                             this.GetArguments().GetDocument().SetIncomingFolder(this.GetArguments().GetDocument().GetMenuFolder());
                         }
                         if (loadSubfolders)

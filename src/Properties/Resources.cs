@@ -30,8 +30,6 @@ namespace PrileDex.Transmute.Properties
 		internal static string SBetweenInclusive => "SBetweenInclusive";
 		internal static string SBetween => "SBetween";
 		internal static string SCaseSensitive => "SCaseSensitive";
-		internal static string SPrileDexColumnPlugin => "SPrileDexColumnPlugin_{0}";
-		internal static string SPrileDexColumnPluginLong => "SPrileDexColumnPluginLong_{0}";
 		internal static string TagsTextFormat => "TagsTextFormat_{0}";
 		internal static string AutoTagCheckText => "AutoTagCheckText";
 		internal static string LeftFileText => "LeftFileText";
