@@ -82,7 +82,11 @@ public sealed partial class MainForm : Form
 			{
 				if (Settings.Default.MainWindowLocation.IsEmpty == false)
 					if (Screen.GetWorkingArea(this).Contains(Settings.Default.MainWindowLocation))
+					{
+						// The saved location applies only with a manual start position.
+						this.StartPosition = FormStartPosition.Manual;
 						windowLocation = Settings.Default.MainWindowLocation;
+					}
 			}
 			catch (Exception)
 			{
@@ -961,6 +965,7 @@ public sealed partial class MainForm : Form
 		this.Controls.Add(this.m_MessageBar);
 		this.Controls.Add(this.m_HeaderPanel);
 		this.DoubleBuffered = true;
+		this.KeyPreview = true;
 		this.Icon = ((Icon)(resources.GetObject(StringLookup.GetString(-1911948718))));
 		this.Name = StringLookup.GetString(-1911986181);
 		this.Text = StringLookup.GetString(-1911971008);

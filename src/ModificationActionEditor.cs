@@ -651,7 +651,7 @@ internal sealed class ModificationActionEditor : UserControl
 		this.tableLayoutPanel_MotherTable.Name = "tableLayoutPanel_MotherTable";
 		this.tableLayoutPanel_MotherTable.RowCount = 2;
 		this.tableLayoutPanel_MotherTable.RowStyles.Add(new RowStyle());
-		this.tableLayoutPanel_MotherTable.RowStyles.Add(new RowStyle(SizeType.Absolute, 20F));
+		this.tableLayoutPanel_MotherTable.RowStyles.Add(new RowStyle(SizeType.Percent, 100F));
 		this.tableLayoutPanel_MotherTable.Size = new Size(689, 375);
 		this.tableLayoutPanel_MotherTable.TabIndex = 0;
 		// 
@@ -722,6 +722,7 @@ internal sealed class ModificationActionEditor : UserControl
 		this.tabPage_Source.Location = new Point(4, 22);
 		this.tabPage_Source.Name = "tabPage_Source";
 		this.tabPage_Source.Padding = new Padding(3);
+		this.tabPage_Source.AutoScroll = true;
 		this.tabPage_Source.Size = new Size(634, 267);
 		this.tabPage_Source.TabIndex = 0;
 		this.tabPage_Source.Text = "Source";
@@ -756,7 +757,7 @@ internal sealed class ModificationActionEditor : UserControl
 		this.tableLayoutPanel_Source.Controls.Add(this.comboBox_ModificationActionSet_TargetBookmarkNewerActions, 3, 1);
 		this.tableLayoutPanel_Source.Controls.Add(this.comboBox_ModificationActionSet_SourceBookmarkOlderActions, 1, 2);
 		this.tableLayoutPanel_Source.Controls.Add(this.comboBox_ModificationActionSet_TargetBookmarkOlderActions, 3, 2);
-		this.tableLayoutPanel_Source.Dock = DockStyle.Fill;
+		this.tableLayoutPanel_Source.Dock = DockStyle.None;
 		this.tableLayoutPanel_Source.Location = new Point(3, 3);
 		this.tableLayoutPanel_Source.Name = "tableLayoutPanel_Source";
 		this.tableLayoutPanel_Source.RowCount = 6;
@@ -976,6 +977,7 @@ internal sealed class ModificationActionEditor : UserControl
 		this.tabPage_Target.Location = new Point(4, 22);
 		this.tabPage_Target.Name = "tabPage_Target";
 		this.tabPage_Target.Padding = new Padding(3);
+		this.tabPage_Target.AutoScroll = true;
 		this.tabPage_Target.Size = new Size(634, 267);
 		this.tabPage_Target.TabIndex = 1;
 		this.tabPage_Target.Text = "Target";
@@ -1002,7 +1004,7 @@ internal sealed class ModificationActionEditor : UserControl
 		this.tableLayoutPanel_Target.Controls.Add(this.comboBox_ModificationActionSet_SourceFolderOnlyActions, 1, 2);
 		this.tableLayoutPanel_Target.Controls.Add(this.comboBox_ModificationActionSet_TargetFolderOnlyActions, 3, 2);
 		this.tableLayoutPanel_Target.Controls.Add(this.comboBox_ModificationActionSet_TargetFolderMissingActions, 3, 1);
-		this.tableLayoutPanel_Target.Dock = DockStyle.Fill;
+		this.tableLayoutPanel_Target.Dock = DockStyle.None;
 		this.tableLayoutPanel_Target.Location = new Point(3, 3);
 		this.tableLayoutPanel_Target.Name = "tableLayoutPanel_Target";
 		this.tableLayoutPanel_Target.RowCount = 4;

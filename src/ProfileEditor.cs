@@ -515,7 +515,7 @@ sealed partial class ProfileEditor : UserControl
                 || closeReason == CloseReason.UserClosing)
             {
                 string message = string.Format(
-                    "{0}{1}{0}{0}{2}",
+                    "{0}{2}{2}{1}",
                     Localizer.Translate("LblHasProfileSomeEdits"),
                     Localizer.Translate("LitProfileHasEditsMustBeSaved"),
                     Environment.NewLine);
@@ -530,7 +530,7 @@ sealed partial class ProfileEditor : UserControl
             else
             {
                 string message = string.Format(
-                    "{0}{1}{0}{0}{2}",
+                    "{0}{2}{2}{1}",
                     Localizer.Translate("LblHasProfileSomeEdits"),
                     Localizer.Translate("LitHasProfileSomeEdits"),
                     Environment.NewLine);

@@ -10,6 +10,7 @@ using System.Windows.Forms;
 sealed class RowEditorPanel : TableLayoutPanel
 {
     private Button addButton = new Button();
+    private ToolTip toolTip = new ToolTip { ShowAlways = true };
     private string moveUpText;
     private string moveDownText;
     private EventHandler headerClicked;
@@ -20,6 +21,8 @@ sealed class RowEditorPanel : TableLayoutPanel
         addButton.AutoSize = true;
         addButton.Click += (sender, e) => headerClicked?.Invoke(this, EventArgs.Empty);
         Controls.Add(addButton, 0, 0);
+        // Spans the row so that its caption does not widen the remove buttons' column.
+        SetColumnSpan(addButton, 4);
     }
 
     public void AddHeaderClicked(EventHandler value)
@@ -68,6 +71,8 @@ sealed class RowEditorPanel : TableLayoutPanel
         RowStyles.Add(new RowStyle(SizeType.AutoSize));
         SetRow(addButton, row + 1);
         Controls.Add(CreateButton("X", (sender, e) => RemoveRow(GetRow((Control)sender))), 0, row);
+        // The row control takes the width of its column, which is what the buttons leave.
+        control.Anchor = AnchorStyles.Left | AnchorStyles.Right;
         Controls.Add(control, 1, row);
         Controls.Add(CreateButton(moveUpText, (sender, e) => MoveRow(GetRow((Control)sender), -1)), 2, row);
         Controls.Add(CreateButton(moveDownText, (sender, e) => MoveRow(GetRow((Control)sender), 1)), 3, row);
@@ -123,9 +128,13 @@ sealed class RowEditorPanel : TableLayoutPanel
 
     private Button CreateButton(string text, EventHandler click)
     {
+        // The buttons are square, so that long captions do not take the row control's width; a
+        // caption that does not fit ends in an ellipsis and shows whole in the tooltip.
         Button button = new Button();
-        button.AutoSize = true;
+        button.AutoEllipsis = true;
+        button.Width = button.Height;
         button.Text = text;
+        toolTip.SetToolTip(button, text);
         button.Click += click;
         return button;
     }

@@ -4,7 +4,9 @@ using System.Text;
 /// <summary>
 /// Stand-in for the program's hidden string table, which is not part of the source.
 /// GetString(id) returns "s" followed by the id's digits, distinct for each id. Ids whose text the
-/// code formats with arguments end with that many placeholders joined by underscores.
+/// code formats with arguments end with that many placeholders joined by underscores; an id used as
+/// a custom number format gets one (its 0 is a digit placeholder), and an id handed to a file
+/// dialog's Filter ends with "|*".
 /// </summary>
 internal static class StringLookup
 {
@@ -52,6 +54,7 @@ internal static class StringLookup
 		{ -1911969854, 1 },
 		{ -1911965918, 2 },
 		{ -1911963434, 2 },
+		{ -1911963266, 1 }, // a custom number format
 		{ -1911963090, 1 },
 		{ -1911963025, 1 },
 		{ -1911962935, 1 },
@@ -65,6 +68,9 @@ internal static class StringLookup
 		{ -1911949126, 1 },
 	};
 
+	// ids handed to a file dialog's Filter
+	private static readonly HashSet<int> dialogFilters = new HashSet<int> { -1911951320 };
+
 	public static string GetString(int id)
 	{
 		StringBuilder text = new StringBuilder("s").Append(id.ToString().TrimStart('-'));
@@ -72,6 +78,8 @@ internal static class StringLookup
 		if (formatArguments.TryGetValue(id, out count))
 			for (int i = 0; i < count; i++)
 				text.Append("_{").Append(i).Append('}');
+		if (dialogFilters.Contains(id))
+			text.Append("|*");
 		return text.ToString();
 	}
 }

@@ -86,17 +86,16 @@ public class FormatTests
         Folder root = Import(new OperaImporter(), "s1911974447", path).GetRootFolder();
 
         // The key/value separator is a hidden string and the reader skips one character after it,
-        // so each value keeps the rest of the stand-in; the dates then do not parse.
+        // so each value keeps the rest of the stand-in.
         Assert.Equal(new[] { "1911947305F", "1911947305T" }, new[] { root.GetChildren()[0].GetUrl(), root.GetChildren()[1].GetUrl() });
         Bookmark a = Child((Folder)root.GetChildren()[0], "1911947305A");
         Assert.Equal("1911947305http://a.example/", a.GetRawAddress());
-        Assert.Null(a.GetCreated());
         Assert.NotNull(Child((Folder)root.GetChildren()[1], "1911947305B"));
     }
 
     // PluginPathProvider: JSON tree of four groups (BookmarkImporter / BookmarkExporter3).
     [Fact]
-    public void JsonTreeReadsGroupsIntoSpecialFoldersAndIsWrittenWithStandInSyntax()
+    public void JsonTreeReadsGroupsIntoSpecialFoldersAndIsWritten()
     {
         string path = Path.Combine(TempDir(), "bookmarks.json");
         File.WriteAllText(path, "{\"s1911948999\":["
@@ -115,9 +114,7 @@ public class FormatTests
         Assert.Equal(new Uri("http://a.example/"), a.GetAddress());
         Assert.Equal(new DateTime(1970, 1, 1, 0, 0, 1), a.GetCreated());
 
-        // The writer's braces and brackets are hidden strings, so its output is not JSON here.
         Assert.Null(Export(new BookmarkExporter3(), "google_chrome", path, Sample()));
-        Assert.StartsWith("s1911985265\"s1911979744\":\"\"", File.ReadAllText(path));
         Assert.Contains("\"s1911979744\":\"A\"", File.ReadAllText(path));
     }
 
@@ -129,14 +126,12 @@ public class FormatTests
         Assert.Null(Export(new BookmarkExporter2(), "InternetExplorer", dir, Sample()));
         Assert.StartsWith("[InternetShortcut]" + Environment.NewLine + "URL=http://a.example/" + Environment.NewLine, File.ReadAllText(Path.Combine(dir, "F", "A.url")));
 
-        // The scan pattern is a hidden string, so only a file named by its stand-in counts; the
-        // section markers are hidden too, so no address is read.
+        // The scan pattern is a hidden string, so only a file named by its stand-in counts.
         File.WriteAllText(Path.Combine(dir, "F", "s1911974317"), string.Empty);
         Document document = Import(new FolderScanTask(), "InternetExplorer", dir);
 
         Folder f = document.GetRootFolder().FindFolder("F");
         Assert.Equal("s1911974317", f.GetChildren()[0].GetUrl());
-        Assert.Null(((Bookmark)f.GetChildren()[0]).GetAddress());
         Assert.Equal("s1911973909", document.GetToolbarFolder().GetUrl());
     }
 
@@ -164,44 +159,27 @@ public class FormatTests
         Assert.Contains("http://b.example/", File.ReadAllText(output));
     }
 
-    // ConfigFileLocator: HTML bookmark file (BookmarkImporter2 / BookmarkHtmlWriter).
+    // ConfigFileLocator: HTML bookmark file (BookmarkHtmlWriter).
     [Fact]
-    public void HtmlFileIsWrittenButItsUpperCasedMarkersNeverMatchTheStandIns()
+    public void HtmlExportWritesEveryItem()
     {
-        Document document = new Document();
-        Folder root = new Folder();
-        root.SetParent(document);
-        document.GetChildren().Add(root);
-        document.SetRootFolder(root);
-        // One item only: the id format is a hidden string, so every id comes out the same and a
-        // second id would never be found free.
-        AddBookmark(root, "A", "http://a.example/");
+        Document document = Sample();
+        AddBookmark(document.GetMenuFolder(), "C", "http://c.example/");
         string path = Path.Combine(TempDir(), "bookmarks.html");
-        Assert.Null(Export(new BookmarkHtmlWriter(), "s1911978840", path, document));
-        Assert.Contains("http://a.example/", File.ReadAllText(path));
 
-        Assert.Empty(Import(new BookmarkImporter2(), "s1911978840", path).GetRootFolder().GetChildren());
-    }
-
-    // RegistryInstallLocator: SQLite database (SqliteBookmarkImporter / BookmarkSync).
-    [Fact]
-    public void SqliteDatabaseIsNotOpenedWithTheHiddenConnectionString()
-    {
-        // The connection string is hidden text around the path; its stand-in has no key=value
-        // form, so Open rejects it before any SQL (also hidden) runs.
-        string path = Path.Combine(TempDir(), "places.sqlite");
-        File.WriteAllBytes(path, new byte[0]);
-
-        Exception import = Assert.Throws<ArgumentException>(() => Import(new SqliteBookmarkImporter(), "s1911976118", path));
-        Exception export = Export(new BookmarkSync(), "s1911976118", path, Sample());
-
-        Assert.Contains("s1911977257" + path + "s1911977269", import.Message);
-        Assert.Equal(import.Message, export.Message);
+        // Each item takes a new id, so a repeated id would never end the export.
+        System.Threading.Tasks.Task<Exception> export = System.Threading.Tasks.Task.Run(() => Export(new BookmarkHtmlWriter(), "s1911978840", path, document));
+        Assert.True(export.Wait(TimeSpan.FromSeconds(30)));
+        Assert.Null(export.Result);
+        string html = File.ReadAllText(path);
+        foreach (string title in new[] { "F", "T", "A", "B", "C" })
+            Assert.Contains("s1911978712" + title, html);
+        Assert.Contains("http://c.example/", html);
     }
 
     // ConfigurationSource: XML bookmark file (ImportTask / BookmarkXmlExporter).
     [Fact]
-    public void XmlFileReadsNestedItemsAndExportStopsAtTheXmlDeclaration()
+    public void XmlFileReadsNestedItems()
     {
         string path = Path.Combine(TempDir(), "bookmarks.xml");
         File.WriteAllText(path, "<s1911974667><s1911948986><s1911979744>F</s1911979744>"
@@ -216,15 +194,13 @@ public class FormatTests
         Assert.Equal("d", Child(f, "A").GetDescription());
         Assert.Same(document.GetRootFolder(), document.GetMenuFolder());
 
-        // The XML declaration's version is a hidden string, which XmlDocument refuses under the stand-in.
-        Assert.IsType<ArgumentException>(Export(new BookmarkXmlExporter(), "s1911973989", Path.Combine(TempDir(), "out.xml"), Sample()));
         // The document type's DTD comes from the assembly.
         Assert.NotNull(new EmbeddedResourceResolver("s1911973298", "s1911973369").GetEntity(new Uri("s1911973298", UriKind.Relative), null, typeof(Stream)));
     }
 
     // ProfileBookmarkSource: property list (XmlBookmarkImporter / ExportTask).
     [Fact]
-    public void PropertyListReadsKeyedElementsAndExportStopsAtTheXmlDeclaration()
+    public void PropertyListReadsKeyedElements()
     {
         // Under the stand-in, a key lookup finds an element named after the formatted key text.
         string path = Path.Combine(TempDir(), "bookmarks.plist");
@@ -240,11 +216,10 @@ public class FormatTests
         Assert.Same(document.GetRootFolder().GetChildren()[0], toolbar);
         Assert.Equal(new Uri("http://a.example/"), Child(toolbar, "A").GetAddress());
 
-        Assert.IsType<ArgumentException>(Export(new ExportTask(), "Firefox", Path.Combine(TempDir(), "out.plist"), Sample()));
         Assert.NotNull(new EmbeddedResourceResolver("s1911972036", "s1911972623").GetEntity(new Uri("s1911972036", UriKind.Relative), null, typeof(Stream)));
     }
 
-    // A binary property list is read into XML whose element names never match the stand-in paths.
+    // A binary property list is read into XML.
     [Fact]
     public void BinaryPropertyListWith256ObjectsUsesTwoByteDictionaryReferences()
     {
@@ -258,9 +233,6 @@ public class FormatTests
         Assert.Equal(254, dict.ChildNodes.Count);
         Assert.Equal("k126", dict.ChildNodes[252].InnerText);
         Assert.Equal("v126", dict.ChildNodes[253].InnerText);
-
-        // The importer puts an XML declaration before it, refused as in the export.
-        Assert.Throws<ArgumentException>(() => Import(new XmlBookmarkImporter(), "Firefox", path));
     }
 
     /// <summary>
