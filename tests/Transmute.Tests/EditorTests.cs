@@ -141,6 +141,7 @@ public class EditorTests
         {
             ProfileEditor editor = ShowEditor(main);
             string label = null;
+            int valueWidth = 0;
             AddActivity(editor, XmlFile("A", "http://a.example/"), XmlFile("B", "http://b.example/"), dialog =>
             {
                 BookmarksPlaceEditor place = Field<BookmarksPlaceEditor>(dialog.GetEditor(), "sourcePlaceEditor");
@@ -152,6 +153,7 @@ public class EditorTests
                 property.SelectedItem = text;
                 label = text.Label();
                 Find<TextBox>(Find<FilterExpressionEditor>(row)).Text = "example";
+                valueWidth = Find<TextBox>(Find<FilterExpressionEditor>(row)).Width;
             });
 
             SaveAndReopen(editor, Path.GetTempFileName());
@@ -159,6 +161,29 @@ public class EditorTests
             Expression filter = editor.GetActivities().Single().Source.FilterExpressions.Single();
             Assert.Equal(new object[] { label, ComparisonOperator.Contains, "example" },
                 new object[] { filter.LeftValue, filter.ComparisonOperator, filter.RightValue1 });
+            Assert.True(valueWidth >= 100, "value box " + valueWidth + " px wide");
+        }
+    }
+
+    [Fact]
+    public void ActionBoxesLieInsideTheirGroupAndTheChosenActionIsKept()
+    {
+        using (Form main = new Form())
+        {
+            ProfileEditor editor = ShowEditor(main);
+            System.Drawing.Rectangle group = System.Drawing.Rectangle.Empty, box = System.Drawing.Rectangle.Empty;
+            AddActivity(editor, "a.xml", "b.xml", dialog =>
+            {
+                ModificationActionEditor actions = Field<ModificationActionEditor>(dialog.GetEditor(), "actionSetEditor");
+                Control groupBox = Field<Control>(actions, "groupBox_ModificationActionSet");
+                ComboBox only = Field<ComboBox>(actions, "comboBox_ModificationActionSet_SourceBookmarkOnlyActions");
+                group = groupBox.RectangleToScreen(groupBox.ClientRectangle);
+                box = only.RectangleToScreen(only.ClientRectangle);
+                Field<ComboBox>(actions, "comboBox_ModificationActionSet_SourceBookmarkSameActions").SelectedIndex = 2;
+            });
+
+            Assert.True(group.Bottom >= box.Bottom, "group ends at " + group.Bottom + ", the last action box at " + box.Bottom);
+            Assert.Equal(ModificationAction.Delete, editor.GetActivities().Single().Actions.SourceActions.BookmarkSame);
         }
     }
 

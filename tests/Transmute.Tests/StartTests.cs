@@ -39,6 +39,37 @@ public class StartTests
 	}
 
 	[Fact]
+	public void MainWindowReopensAtItsSavedBoundsAndF1FromTheProfileEditorShowsHelp()
+	{
+		new TransmuteLauncher();
+		Settings.Default.UpdateCheckAutomatically = false;
+		Settings.Default.MainWindowState = FormWindowState.Normal;
+		Settings.Default.MainWindowLocation = new System.Drawing.Point(100, 80);
+		Settings.Default.MainWindowSize = new System.Drawing.Size(900, 600);
+		using (MainForm form = new MainForm())
+		{
+			form.Show();
+			Assert.Equal(new System.Drawing.Rectangle(100, 80, 900, 600), form.Bounds);
+
+			// F1 pressed while the profile editor's activity list has the focus.
+			ActivityListBox list = Field<ActivityListBox>(Field<ProfileEditor>(form, "m_Body"), "bookmarksList");
+			Message keyDown = Message.Create(list.Handle, 0x100, (IntPtr)Keys.F1, IntPtr.Zero);
+			MethodInfo processKey = typeof(Control).GetMethod("ProcessKeyMessage", BindingFlags.Instance | BindingFlags.NonPublic);
+			Assert.Equal(new[] { "s1911971008" }, CloseMessageBoxes(() => processKey.Invoke(list, new object[] { keyDown }), 1));
+			form.Close();
+		}
+	}
+
+	[Fact]
+	public void AboutShowsTheReleaseNotes()
+	{
+		using (AboutDialog dialog = new AboutDialog())
+		{
+			Assert.Contains(Application.ProductVersion, Field<TextBox>(dialog, "_txtReleaseNotes").Text);
+		}
+	}
+
+	[Fact]
 	public void CommandLineRunExitsWithZeroOrTwoOnMissingFile()
 	{
 		TransmuteLauncher launcher = new TransmuteLauncher();
