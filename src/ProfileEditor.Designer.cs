@@ -53,7 +53,7 @@ sealed partial class ProfileEditor : global::System.Windows.Forms.UserControl
         // 
         // statusStrip
         // 
-        this.statusStrip.BackColor = global::System.Drawing.Color.Transparent;
+        this.statusStrip.BackColor = global::System.Drawing.SystemColors.Control;
         this.statusStrip.Items.AddRange(new global::System.Windows.Forms.ToolStripItem[] {
         this.lblProfileFileName,
         this.barProgress,

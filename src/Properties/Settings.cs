@@ -106,9 +106,10 @@ namespace PrileDex.TransmutePlus.Properties
 
 		/// <summary>
 		/// Where UpdateService reads the latest version's text (file, http or ftp); the default is
-		/// the update server replacement in stubs/.
+		/// the update server replacement in stubs/. Application-scoped, so that saving the user
+		/// settings does not write it empty.
 		/// </summary>
-		[UserScopedSetting, DefaultSettingValue("http://127.0.0.1:8765/version.txt")]
+		[ApplicationScopedSetting, DefaultSettingValue("http://127.0.0.1:8765/version.txt")]
 		public string UpdateCheckAddress
 		{
 			get { return (string)this["UpdateCheckAddress"]; }

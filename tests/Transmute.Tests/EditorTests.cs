@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -206,6 +207,14 @@ public class EditorTests
 
             PumpUntil(() => Field<ToolStripStatusLabel>(editor, "lblStatus").Text == "frmMain_StatusSuccess");
             Assert.Same(main, owner);
+            // the outcome can be read: the status strip paints a light background behind its dark text
+            StatusStrip strip = Field<StatusStrip>(editor, "statusStrip");
+            using (Bitmap shot = new Bitmap(strip.Width, strip.Height))
+            {
+                strip.DrawToBitmap(shot, new Rectangle(Point.Empty, strip.Size));
+                Color back = shot.GetPixel(strip.Width - 2, strip.Height / 2);
+                Assert.True(back.A == 255 && back.GetBrightness() > 0.5f, "status strip background " + back);
+            }
         }
     }
 

@@ -150,6 +150,9 @@ public class StartTests
 			Assert.Equal(lastCompleted, Settings.Default.UpdateCheckLastCompleted);
 			form.Close();
 		}
+		// A second start reads the address from its default, not from the saved user settings.
+		Settings.Default.Reload();
+		Assert.Equal(Settings.Default.Properties["UpdateCheckAddress"].DefaultValue, Settings.Default.UpdateCheckAddress);
 	}
 
 	private static T Field<T>(object owner, string name)
