@@ -13,7 +13,7 @@ sealed partial class AboutDialog : Form
     private void FinishInitialization()
     {
         Text = String.Format(Localizer.Translate("CheckUpdateForm_Title"), LicenseStore.GetStoredValue());
-        _lblProductName.Text = String.Format("CheckUpdateForm_lblDescription",
+        _lblProductName.Text = String.Format(Localizer.Translate("CheckUpdateForm_lblDescription"),
                                              LicenseStore.GetStoredValue(), VersionString());
 
         // The designer text of _lblCopyright is the format string, so it needs a {0} placeholder
