@@ -232,6 +232,11 @@ internal class BookmarkExporter2 : BackupWorker
 		File.Delete(fullPath);
 	}
 
+	private int getDriveLength(string path)
+	{
+		return (path.Length >= 2 && path[1] == ':' && char.IsLetter(path[0])) ? 2 : 0;
+	}
+
 	private bool isDirectChild(string parentDir, string childPath)
 	{
 		// Trailing separators are trimmed first so that a path ending in a separator is not
@@ -395,7 +400,7 @@ internal class BookmarkExporter2 : BackupWorker
 	/// </summary>
 	/// <remarks>
 	/// All invalid chars are replaced by empty strings. Also
-	/// ':' and '?' are removed.
+	/// ':' and '?' are removed, all but a leading drive letter's ':'.
 	/// </remarks>
 	private string withoutIllegalPathChars(string unclean)
 	{
@@ -408,7 +413,8 @@ internal class BookmarkExporter2 : BackupWorker
 			{
 				clean = clean.Replace(clean[index].ToString(), string.Empty);
 			}
-			clean = clean.Replace(@":", string.Empty); // GetInvalidPathChars doesn't include ':'.
+			int driveLength = getDriveLength(clean);
+			clean = clean.Substring(0, driveLength) + clean.Substring(driveLength).Replace(@":", string.Empty); // GetInvalidPathChars doesn't include ':'.
 			clean = clean.Replace(@"?", string.Empty);
 		}
 		return clean;
