@@ -43,6 +43,7 @@ internal sealed class BookmarkSortWorker : BackgroundTaskBase
         // The argument must be a BookmarksContext with both a document and a place, or the task fails.
         if (GetContext() == null || GetContext().GetDocument() == null || GetContext().GetPlace() == null) { throw new ArgumentNullException(); }
         if (GetContext().GetPlace().TypeSortOrder == SortTypeKind.None
+            && GetContext().GetPlace().AllSortOrder == SortItemKind.None
             && GetContext().GetPlace().BookmarkSortOrder == SortItemKind.None
             && GetContext().GetPlace().FolderSortOrder == SortItemKind.None)
         {
@@ -105,8 +106,8 @@ internal sealed class BookmarkSortWorker : BackgroundTaskBase
         {
             GetItemIndexes()[right] = right.GetParent().GetChildren().IndexOf(right);
         }
-        // Only a pair in the wrong kind order returns here. Other pairs fall through to the item
-        // rules.
+        // A pair in the wrong kind order returns true here, and one in the right kind order
+        // returns false. Other pairs fall through to the item rules.
         if (left is Bookmark && right is Folder && GetContext().GetPlace().TypeSortOrder == SortTypeKind.FoldersFirst)
         {
             return true;
@@ -115,9 +116,14 @@ internal sealed class BookmarkSortWorker : BackgroundTaskBase
         {
             return true;
         }
+        if ((left is Folder && right is Bookmark && GetContext().GetPlace().TypeSortOrder == SortTypeKind.FoldersFirst)
+            || (left is Bookmark && right is Folder && GetContext().GetPlace().TypeSortOrder == SortTypeKind.BookmarksFirst))
+        {
+            return false;
+        }
 
-        // When set, this applies to every pair, mixed kinds included, and the per-kind orders are
-        // never reached.
+        // When set, this applies to every pair not settled by the type order, mixed kinds
+        // included, and the per-kind orders are never reached.
         if (GetContext().GetPlace().AllSortOrder != SortItemKind.None)
         {
             bool b = false;
