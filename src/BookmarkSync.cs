@@ -265,6 +265,9 @@ internal sealed class BookmarkSync : BackupWorker {
 	/// only added, never removed.
 	/// </summary>
 	private void mupdBookmark(Bookmark bxfToDelete, ParentNode dtmAdded) {
+		if (bxfToDelete.GetAddress() == null)
+			return ;
+
 		DataRow[] roaUpdate = this.GetDataSet().Tables[BookmarkSync.kslTabSegments].Select(StringLookup.GetString(-1911976882) + bxfToDelete.GetName(), null, DataViewRowState.CurrentRows);
 
 		if (roaUpdate.Length > 0) {
@@ -810,7 +813,7 @@ internal sealed class BookmarkSync : BackupWorker {
 	private long doConvertDateTimeToUnix(DateTime transferTime) {
 		long unixStart = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).Ticks;
 
-		return ((transferTime.Ticks - unixStart) / 10);
+		return ((transferTime.ToUniversalTime().Ticks - unixStart) / 10);
 	}
 
 	/// <summary>
