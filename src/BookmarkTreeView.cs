@@ -81,6 +81,10 @@ sealed class BookmarkTreeView : TreeView
 					AddBookmark(folderNode, (Bookmark)child, false);
 				}
 			}
+			if (isRoot)
+			{
+				folderNode.Expand();
+			}
 		}
 	}
 
