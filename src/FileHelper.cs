@@ -10,7 +10,8 @@ internal sealed class FileHelper
     public static void EnsureDirectory(string filePath)
     {
         // This creates the folder that contains filePath, not filePath itself.
-        string path = Path.GetFullPath(Path.GetDirectoryName(filePath));
+        string directory = Path.GetDirectoryName(filePath);
+        string path = string.IsNullOrEmpty(directory) ? null : Path.GetFullPath(directory);
         if ((path != null) && !Directory.Exists(path))
         {
             Directory.CreateDirectory(path);
