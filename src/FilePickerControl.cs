@@ -239,6 +239,7 @@ sealed class FilePickerControl : UserControl {
 			dlg.FilterIndex = _filterIndex;
 			dlg.InitialDirectory = _initialDirectory;
 			dlg.ValidateNames = _validateNames;
+			dlg.CheckFileExists = _checkFileExists;
 
 			if (dlg.ShowDialog() == DialogResult.OK) {
 				// When the text differs, SetPath raises TextUpdated through the combo box's
