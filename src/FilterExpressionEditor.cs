@@ -356,6 +356,8 @@ sealed partial class FilterExpressionEditor : UserControl, IExpressionEditor
 		}
 					
 		chkCaseSensitive.Checked = e.CaseSensitive;
+
+		// Setting SelectedIndex in code does not raise SelectionChangeCommitted, so apply the layout here.
 		UpdateColumns();
 	}
 
