@@ -171,6 +171,9 @@ internal class FolderScanTask : BookmarkFileTask {
                     ScanFolder(f, folder, false, true);
                 }
             }
+            catch (TaskCancelException) {
+                throw;
+            }
             catch (Exception) {
             }
         }
