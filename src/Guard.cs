@@ -158,7 +158,7 @@ internal static class Guard
 	{
 		// default(T) is zero for the numeric types. 0.0 and -1.5 throw, 0.5 passes because
 		// 0.5.CompareTo(0.0) is 1, and double.NaN compares below zero and also throws.
-		if (argumentValue.CompareTo(default(T)) != 1)
+		if (argumentValue.CompareTo(default(T)) <= 0)
 		{
 			throw new ArgumentOutOfRangeException(argumentName, argumentValue, "Value must be larger than zero.");
 		}
