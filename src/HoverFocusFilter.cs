@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
@@ -11,6 +12,9 @@ internal sealed class HoverFocusFilter : IMessageFilter
 
     [DllImport("user32.dll")]
     private static extern int SendMessage(int hWnd, int msg, int wParam, int lParam);
+
+    [DllImport("user32.dll")]
+    private static extern IntPtr SendMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
 
     public HoverFocusFilter(Control c)
     {
@@ -33,7 +37,7 @@ internal sealed class HoverFocusFilter : IMessageFilter
             if (cursor.X > bounds.X && cursor.X < bounds.X + bounds.Width
                               && cursor.Y > bounds.Y && cursor.Y < bounds.Y + bounds.Height)
             {
-                SendMessage((int) control.Handle, m.Msg, (int) m.WParam, (int) m.LParam);
+                SendMessage(control.Handle, m.Msg, m.WParam, m.LParam);
                 // Returning true swallows the original message, so the focused control doesn't
                 // scroll as well.
                 return true;
