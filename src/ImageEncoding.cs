@@ -27,10 +27,9 @@ internal sealed class ImageEncoding
     public static Image FromBase64(string text)
     {
         Image image = null;
-        using (MemoryStream stream = new MemoryStream(Convert.FromBase64String(text)))
-        {
-            image = Image.FromStream(stream);
-        }
+        // The stream must stay open for the lifetime of the image.
+        MemoryStream stream = new MemoryStream(Convert.FromBase64String(text));
+        image = Image.FromStream(stream);
         return image;
     }
 }
