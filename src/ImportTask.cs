@@ -97,6 +97,10 @@ internal sealed class ImportTask : BookmarkFileTask
 					}
 				}
 			}
+			catch (TaskCancelException)
+			{
+				throw;
+			}
 			catch (Exception)
 			{
 				// non-fatal
