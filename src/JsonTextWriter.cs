@@ -84,7 +84,7 @@ internal sealed class JsonTextWriter : IDisposable {
 		{ WriterState.ObjectStart, WriterState.ObjectStart, WriterState.Error, WriterState.Error, WriterState.ObjectStart, WriterState.ObjectStart, WriterState.Error, WriterState.Error },
 		{ WriterState.ArrayStart, WriterState.ArrayStart, WriterState.Error, WriterState.Error, WriterState.ArrayStart, WriterState.ArrayStart, WriterState.Error, WriterState.Error },
 		{ WriterState.Error, WriterState.Error, WriterState.Property, WriterState.Property, WriterState.Error, WriterState.Error, WriterState.Error, WriterState.Error },
-		{ WriterState.Error, WriterState.Property, WriterState.ObjectStart, WriterState.Object, WriterState.ArrayStart, WriterState.Array, WriterState.Error, WriterState.Error },
+		{ WriterState.Start, WriterState.Property, WriterState.ObjectStart, WriterState.Object, WriterState.ArrayStart, WriterState.Array, WriterState.Error, WriterState.Error },
 		{ WriterState.Error, WriterState.Object, WriterState.Error, WriterState.Error, WriterState.Array, WriterState.Array, WriterState.Error, WriterState.Error }
 	};
 
