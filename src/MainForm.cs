@@ -376,11 +376,11 @@ public sealed partial class MainForm : Form
 
 				if (PlatformChecks.IsMacOS() == true)
 				{
-					Process.Start(new ProcessStartInfo { FileName = StringLookup.GetString(-1911989425), Arguments = helpFileName, CreateNoWindow = true, ErrorDialog = false, UseShellExecute = false });
+					Process.Start(new ProcessStartInfo { FileName = StringLookup.GetString(-1911989425), Arguments = "\"" + helpFileName + "\"", CreateNoWindow = true, ErrorDialog = false, UseShellExecute = false });
 				}
 				else if (Environment.OSVersion.Platform == PlatformID.Unix)
 				{
-					Process.Start(new ProcessStartInfo { FileName = StringLookup.GetString(-1911989446), Arguments = helpFileName, CreateNoWindow = true, ErrorDialog = false, UseShellExecute = false });
+					Process.Start(new ProcessStartInfo { FileName = StringLookup.GetString(-1911989446), Arguments = "\"" + helpFileName + "\"", CreateNoWindow = true, ErrorDialog = false, UseShellExecute = false });
 				}
 				else
 				{
