@@ -2,7 +2,7 @@ using System.Windows.Forms;
 
 /// <summary>
 /// Each instance registers a filter with Application as soon as it is constructed. The filter
-/// applies to the message loop of the thread that built the panel until the finalizer removes it.
+/// applies to the message loop of the thread that built the panel until Dispose or the finalizer removes it.
 /// </summary>
 internal sealed class MessageFilterPanel : FlowLayoutPanel, FocusableHost
 {
@@ -21,6 +21,13 @@ internal sealed class MessageFilterPanel : FlowLayoutPanel, FocusableHost
     ~MessageFilterPanel()
     {
         DetachMessageFilter();
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+        if (disposing)
+            DetachMessageFilter();
+        base.Dispose(disposing);
     }
 
     #endregion
