@@ -35,7 +35,7 @@ internal static class PathHelper {
         int common = 0;
         string upPart = string.Empty;
         string downPart = string.Empty;
-        string[] baseParts = fullBase.Split(new char[]{Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar});
+        string[] baseParts = fullBase.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar).Split(new char[]{Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar});
         if (baseParts.Length == 0) {
             return Path.GetFileName(fullTarget);
         }
