@@ -608,7 +608,7 @@ namespace PrileDex.Transmute.Bookmarks.Porting {
 				Create = Create,
 				CreateNamedFolder = CreateNamedFolder,
 				DuplicateRemoveKind = DuplicateRemoveKind,
-				FilterExpressions = FilterExpressions,
+				FilterExpressions = FilterExpressions == null ? null : new List<Expression>(FilterExpressions),
 				FolderSortOrder = FolderSortOrder,
 				FolderSortOrderReversed = FolderSortOrderReversed,
 				Options = Options,
