@@ -493,7 +493,8 @@ internal sealed class RatingControl
 				if ( d == true )
 				{
 					fill = clear = GetBackgroundImage() ?? GetDefaultBackgroundImage();
-					return CreateDisabledImage( CreatePartialImage( fill, clear, p ) );
+					using ( Image partial = CreatePartialImage( fill, clear, p ) )
+						return CreateDisabledImage( partial );
 				}
 				
 				else if ( h == true )
@@ -518,7 +519,8 @@ internal sealed class RatingControl
 				{
 					fill = GetForegroundImage() ?? GetDefaultForegroundImage();
 					clear = GetForegroundOverlayImage() ?? GetDefaultOverlayImage();
-					return CreateDisabledImage( CreatePartialImage( fill, clear, p ) );
+					using ( Image partial = CreatePartialImage( fill, clear, p ) )
+						return CreateDisabledImage( partial );
 				}
 				
 				else if ( h == true )
@@ -603,7 +605,7 @@ internal sealed class RatingControl
 			return;
 		}
 		
-		if( can == false )
+		if( can == true )
 			SetRating( val.Value );
 		
 		// The step size is one star divided by the precision: precision 2 gives 0.5, and precision
@@ -827,7 +829,8 @@ internal sealed class RatingControl
 		else
 			bgr = GetStarImage( StarPart.Background, 100f, false, false );
 		
-		e.Graphics.DrawImage( bgr, new Rectangle( new Point( xPnt, yPnt ), _pctSize ) );
+		using ( bgr )
+			e.Graphics.DrawImage( bgr, new Rectangle( new Point( xPnt, yPnt ), _pctSize ) );
 		for ( ptr = 0; ptr < GetStarCount(); ptr++ )
 		{
 			image = null;
@@ -868,7 +871,8 @@ internal sealed class RatingControl
 			}
 			
 			if ( image != null )
-				e.Graphics.DrawImage( image, new Rectangle( new Point( xPnt, yPnt ), _pctSize ) );
+				using ( image )
+					e.Graphics.DrawImage( image, new Rectangle( new Point( xPnt, yPnt ), _pctSize ) );
 		}
 		
 		if ( Focused )
