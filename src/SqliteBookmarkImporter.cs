@@ -254,10 +254,11 @@ internal sealed class SqliteBookmarkImporter : BookmarkFileTask
             {
                 try
                 {
-                    // Any exception from this subfolder, including one raised at deeper levels, is
-                    // caught here, and the loop moves on to the next child.
+                    // Any exception from this subfolder other than a cancel, including one raised at
+                    // deeper levels, is caught here, and the loop moves on to the next child.
                     ImportFolder(folder, childId, false, false, FolderFlags.None);
                 }
+                catch (TaskCancelException) { throw; }
                 catch (Exception) { continue; }
             }
         }
