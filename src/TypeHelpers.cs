@@ -575,7 +575,7 @@ internal static class TypeHelpers
 		// Add private fields, too
 		if ((memberTypes & MemberTypes.Field) != 0 && (bindingAttr & BindingFlags.NonPublic) != 0)
 		{
-			BindingFlags flags = bindingAttr ^ BindingFlags.Public;
+			BindingFlags flags = bindingAttr & ~BindingFlags.Public;
 			// The parameter itself is reused as the cursor, up to and including object.
 			while ((type = type.BaseType) != null)
 			{
