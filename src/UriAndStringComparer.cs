@@ -68,10 +68,21 @@ internal sealed class UriAndStringComparer : IEqualityComparer<Uri>, IEqualityCo
 
 	public int GetHashCode(string value)
 	{
-		if (value == null)
+		if (string.IsNullOrEmpty(value))
 		{
 			return 0;
 		}
-		return value.GetHashCode();
+		Uri uri;
+		if (!Uri.TryCreate(value, UriKind.RelativeOrAbsolute, out uri))
+		{
+			return value.GetHashCode();
+		}
+		if (!uri.IsAbsoluteUri)
+		{
+			return StringComparer.InvariantCulture.GetHashCode(uri.OriginalString);
+		}
+		return StringComparer.InvariantCultureIgnoreCase.GetHashCode(uri.Scheme)
+			^ StringComparer.InvariantCultureIgnoreCase.GetHashCode(uri.Host)
+			^ uri.Port;
 	}
 }
