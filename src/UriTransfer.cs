@@ -42,7 +42,7 @@ internal sealed class UriTransfer {
 					lv_WebResponse = lv_FtpWebRequest.GetResponse();
 					lv_LocationStream = lv_WebResponse.GetResponseStream();
 				}
-				else if (p_Location.Scheme.Equals(Uri.UriSchemeHttp)) {
+				else if (p_Location.Scheme.Equals(Uri.UriSchemeHttp) || p_Location.Scheme.Equals(Uri.UriSchemeHttps)) {
 					HttpWebRequest lv_HttpWebRequest = (HttpWebRequest) WebRequest.Create(p_Location);
 					lv_HttpWebRequest.Method = StringLookup.GetString(-1911949938);
 					lv_HttpWebRequest.Timeout = 120000;
@@ -135,7 +135,7 @@ internal sealed class UriTransfer {
 					}
 					lv_FtpRequestStream = lv_FtpWebRequest.GetRequestStream();
 				}
-				else if (p_Location.Scheme.Equals(Uri.UriSchemeHttp)) {
+				else if (p_Location.Scheme.Equals(Uri.UriSchemeHttp) || p_Location.Scheme.Equals(Uri.UriSchemeHttps)) {
 					lv_HttpWebRequest = (HttpWebRequest) WebRequest.Create(p_Location);
 					lv_HttpWebRequest.Method = StringLookup.GetString(-1911969992);
 					lv_HttpWebRequest.ContentLength = p_Buffer.Length;
@@ -170,7 +170,7 @@ internal sealed class UriTransfer {
 				if (p_Location.Scheme.Equals(Uri.UriSchemeFtp)) {
 					lv_WebResponse = (FtpWebResponse) lv_FtpWebRequest.GetResponse();
 				}
-				else if (p_Location.Scheme.Equals(Uri.UriSchemeHttp)) {
+				else if (p_Location.Scheme.Equals(Uri.UriSchemeHttp) || p_Location.Scheme.Equals(Uri.UriSchemeHttps)) {
 					lv_WebResponse = (HttpWebResponse) lv_HttpWebRequest.GetResponse();
 					HttpWebResponse lv_HttpWebResponse = (HttpWebResponse) lv_WebResponse;
 					if (lv_HttpWebResponse.StatusCode != HttpStatusCode.OK && lv_HttpWebResponse.StatusCode != HttpStatusCode.Created && lv_HttpWebResponse.StatusCode != HttpStatusCode.Accepted) {
