@@ -122,6 +122,10 @@ internal sealed class XmlBookmarkImporter : BookmarkFileTask
                             this.LoadFolder(addedFolder, child, true, false);
                         }
                     }
+                    catch (TaskCancelException)
+                    {
+                        throw;
+                    }
                     catch (Exception) { }
                 }
             }
