@@ -448,8 +448,8 @@ internal sealed class XmlNodeConverter : ObjectSerializer
 
         if (reader.GetTokenType() == JsonToken.Date)
         {
-            // Unspecified mode writes the date with no time zone offset.
-            element.AppendChild(document.CreateTextNode(XmlConvert.ToString((DateTime)reader.GetValue(), XmlDateTimeSerializationMode.Unspecified)));
+            // RoundtripKind mode keeps the date's time zone information.
+            element.AppendChild(document.CreateTextNode(XmlConvert.ToString((DateTime)reader.GetValue(), XmlDateTimeSerializationMode.RoundtripKind)));
             return;
         }
 
