@@ -171,7 +171,11 @@ internal sealed class XmlSettingsProvider : System.Configuration.SettingsProvide
 			if (root != null) {
 				System.Xml.XmlNode valueNode = root.SelectSingleNode(GetValuePath(sectionName, value.Name));
 				if (valueNode != null) {
-					value.SerializedValue = valueNode.InnerXml;
+					if (property.SerializeAs == System.Configuration.SettingsSerializeAs.Xml) {
+						value.SerializedValue = valueNode.InnerXml;
+					} else {
+						value.SerializedValue = GetCodec().UnescapeXml(valueNode.InnerXml);
+					}
 				}
 			}
 		}
@@ -239,6 +243,9 @@ internal sealed class XmlSettingsProvider : System.Configuration.SettingsProvide
 		settingNode.InnerText = string.Empty;
 		valueElement = document.CreateElement(StringLookup.GetString(-1911961015));
 		text = value.SerializedValue as string;
+		if (text == null && value.SerializedValue is byte[]) {
+			text = Convert.ToBase64String((byte[])value.SerializedValue);
+		}
 		if (text == null) {
 			text = string.Empty;
 		}
