@@ -163,6 +163,10 @@ internal sealed class BookmarkExporter3 : BackupWorker
           if (child is Folder && (child.GetAction() != ModificationAction.Delete && child.GetAction() != ModificationAction.Detach))
             this.ExportFolder((Folder) child, parent, false);
         }
+        catch (TaskCancelException)
+        {
+          throw;
+        }
         catch (Exception)
         {
         }

@@ -209,6 +209,10 @@ internal sealed class BookmarkHtmlWriter : BackupWorker
                     ProcessFolder(((Folder)child), false);
                 }
             }
+            catch (TaskCancelException)
+            {
+                throw;
+            }
             catch (Exception)
             {
             }

@@ -90,6 +90,10 @@ internal sealed class BookmarkImporter : BookmarkFileTask
                     }
                 }
             }
+            catch (TaskCancelException)
+            {
+                throw;
+            }
             catch (Exception)
             {
             }

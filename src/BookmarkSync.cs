@@ -123,6 +123,9 @@ internal sealed class BookmarkSync : BackupWorker {
 						if (bxfItem is Bookmark)
 							this.mexpBookmark((Bookmark)bxfItem, bxfItem.GetParent());
 					}
+					catch (TaskCancelException) {
+						throw;
+					}
 					catch (Exception ex) {
 					}
 				}
@@ -141,6 +144,9 @@ internal sealed class BookmarkSync : BackupWorker {
 							this.mexpFolder((Folder)bxfItem);
 						if (bxfItem is Bookmark)
 							this.mdelBookmark((Bookmark)bxfItem);
+					}
+					catch (TaskCancelException) {
+						throw;
 					}
 					catch (Exception ex) {
 					}

@@ -146,6 +146,10 @@ internal class BookmarkXmlExporter : BackupWorker
 					}
 				}
 			}
+			catch (TaskCancelException)
+			{
+				throw;
+			}
 			catch (Exception)
 			{
 			}

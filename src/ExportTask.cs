@@ -245,6 +245,10 @@ internal sealed class ExportTask : BackupWorker
 					}
 				}
 			}
+			catch (TaskCancelException)
+			{
+				throw;
+			}
 			catch (Exception)
 			{
 				// non-fatal

@@ -201,6 +201,7 @@ internal sealed class JsonBookmarkImporter : BookmarkFileTask
                                     // objects are mapped to roles.
                                     this.LoadFolder(addedFolder, Child, false, false, FolderFlags.None);
                                 }
+                                catch (TaskCancelException) { throw; }
                                 catch (Exception) { }
                             }
                         }
