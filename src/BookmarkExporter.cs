@@ -383,7 +383,7 @@ sealed class BookmarkExporter : BackupWorker
 	private long ToTimestamp(DateTime x)
 	{
 		DateTime epoch = new DateTime(1970, 01, 01, 0, 0, 0, DateTimeKind.Utc);
-		TimeSpan span = (x - epoch);
+		TimeSpan span = (x.ToUniversalTime() - epoch);
 		long stamp = (long)(span.TotalSeconds) * 1000 * 1000 + 11644473600000000;
 		return stamp;
 	}

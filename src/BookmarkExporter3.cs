@@ -408,9 +408,8 @@ internal sealed class BookmarkExporter3 : BackupWorker
     private long ToUnixMicroseconds(DateTime time)
     {
       // Ticks count 100 ns, so dividing by 10 gives microseconds. For example, one second after
-      // the epoch gives 1,000,000. Ticks ignore Kind, so a local time is measured as if it were
-      // UTC.
-      return (time.Ticks - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).Ticks) / 10L;
+      // the epoch gives 1,000,000.
+      return (time.ToUniversalTime().Ticks - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).Ticks) / 10L;
     }
 
     protected enum ProgressKey

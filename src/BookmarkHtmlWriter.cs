@@ -600,7 +600,7 @@ internal sealed class BookmarkHtmlWriter : BackupWorker
 
         // The cast keeps whole seconds and drops the fraction, e.g. 90.7 seconds after the epoch
         // gives 90.
-        return (int)(time - epoch).TotalSeconds;
+        return (int)(time.ToUniversalTime() - epoch).TotalSeconds;
     }
 
     #endregion

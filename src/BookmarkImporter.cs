@@ -128,7 +128,7 @@ internal sealed class BookmarkImporter : BookmarkFileTask
         long microseconds;
         if (!node.ContainsKey(key) || !long.TryParse(node[key] as string, out microseconds))
             return null;
-        return new DateTime(1970, 1, 1).AddTicks(microseconds * 10L);
+        return new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddTicks(microseconds * 10L);
     }
 
     private enum ProgressKey
