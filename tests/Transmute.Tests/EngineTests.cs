@@ -132,6 +132,17 @@ public class EngineTests
         Assert.Null(new BookmarkSortWorker().RunSynchronously(new BookmarksContext(place, document, null)).Error);
 
         Assert.Equal("A", root.GetChildren()[0].GetUrl());
+
+        // The all-items order sorts on its own, and under folders-first the folders stay ahead.
+        Folder folder = root.FindFolder("0");
+        place = new BookmarksPlace();
+        place.AllSortOrder = SortItemKind.Name;
+        new BookmarkSortWorker().RunSynchronously(new BookmarksContext(place, document, null));
+        Assert.Same(folder, root.GetChildren()[0]);
+        folder = root.FindFolder("z");
+        place.TypeSortOrder = SortTypeKind.FoldersFirst;
+        new BookmarkSortWorker().RunSynchronously(new BookmarksContext(place, document, null));
+        Assert.Same(folder, root.GetChildren()[1]);
     }
 
     [Fact]

@@ -28,6 +28,9 @@ public class ModelTests
         Activity second = new Activity();
         second.Target.DuplicateRemoveKind = DuplicateSearchKind.RemoveAll;
         second.Actions.MatchMenuFolders = false;
+        // The activity dialog edits a clone, which has a filter list of its own.
+        ((Activity)first.Clone()).Source.FilterExpressions.Clear();
+        Assert.Single(first.Source.FilterExpressions);
         string xml = Write(new TransmuteProfile(new List<Activity> { first, second }));
 
         TransmuteProfile read = (TransmuteProfile)new XmlSerializer(typeof(TransmuteProfile)).Deserialize(new StringReader(xml));
