@@ -270,24 +270,24 @@ internal sealed class BookmarkSync : BackupWorker {
 	/// Only the first matching row is updated, and no match means nothing happens. Tag rows are
 	/// only added, never removed.
 	/// </summary>
-	private void mupdBookmark(Bookmark bxfToDelete, ParentNode dtmAdded) {
-		if (bxfToDelete.GetAddress() == null)
+	private void mupdBookmark(Bookmark bxfToUpdate, ParentNode bxfParent) {
+		if (bxfToUpdate.GetAddress() == null)
 			return ;
 
-		DataRow[] roaUpdate = this.GetDataSet().Tables[BookmarkSync.kslTabSegments].Select(StringLookup.GetString(-1911976882) + bxfToDelete.GetName(), null, DataViewRowState.CurrentRows);
+		DataRow[] roaUpdate = this.GetDataSet().Tables[BookmarkSync.kslTabSegments].Select(StringLookup.GetString(-1911976882) + bxfToUpdate.GetName(), null, DataViewRowState.CurrentRows);
 
 		if (roaUpdate.Length > 0) {
 			DateTime dtmNow = System.DateTime.Now;
 
 			// get new values for fields
-			long liSegmentId = this.mgetSegmentId(bxfToDelete);
-			string strTitle = bxfToDelete.GetUrl();
+			long liSegmentId = this.mgetSegmentId(bxfToUpdate);
+			string strTitle = bxfToUpdate.GetUrl();
 
-			Nullable<DateTime> dtmCreateDate = bxfToDelete.GetCreated();
+			Nullable<DateTime> dtmCreateDate = bxfToUpdate.GetCreated();
 			long liTimeStarted = this.doConvertDateTimeToUnix(dtmCreateDate.HasValue ? dtmCreateDate.Value : dtmNow);
 
-			Nullable<DateTime> dtmLastVisited = bxfToDelete.GetModified();
-			long liTimeUpdated = this.doConvertDateTimeToUnix(dtmLastVisited.HasValue ? dtmLastVisited.Value : dtmNow);
+			Nullable<DateTime> dtmModified = bxfToUpdate.GetModified();
+			long liTimeUpdated = this.doConvertDateTimeToUnix(dtmModified.HasValue ? dtmModified.Value : dtmNow);
 
 			// update old entry
 			roaUpdate[0][StringLookup.GetString(-1911976902)] = liSegmentId;
@@ -296,8 +296,8 @@ internal sealed class BookmarkSync : BackupWorker {
 			roaUpdate[0][StringLookup.GetString(-1911979748)] = liTimeUpdated;
 			this.mupdPosition((long)roaUpdate[0][StringLookup.GetString(-1911949043)], liSegmentId);
 
-			foreach (string strVisit in bxfToDelete.GetTags()) {
-				this.mupdTopSite(liSegmentId, strVisit);
+			foreach (string strTag in bxfToUpdate.GetTags()) {
+				this.mupdTag(liSegmentId, strTag);
 			}
 		}
 	}
@@ -346,15 +346,15 @@ internal sealed class BookmarkSync : BackupWorker {
 	/// the primary key, so reusing an id that a live row already has makes Rows.Add throw
 	/// ConstraintException.
 	/// </summary>
-	private long mexpFolder(Folder bxf, ParentNode dtmAdded) {
+	private long mexpFolder(Folder bxf, ParentNode bxfParent) {
 		Nullable<long> liFolderId = null;
 		long liFolderIdParsed;
 		if (long.TryParse(bxf.GetName(), out liFolderIdParsed))
 			liFolderId = liFolderIdParsed;
 
-		return mexpFolder(bxf, dtmAdded, liFolderId);
+		return mexpFolder(bxf, bxfParent, liFolderId);
 	}
-	private long mexpFolder(Folder bxf, ParentNode dtmAdded, Nullable<long> aiId) {
+	private long mexpFolder(Folder bxf, ParentNode bxfParent, Nullable<long> aiId) {
 		DataRow flrNew;
 
 		DateTime dtmNow = System.DateTime.Now;
@@ -369,7 +369,7 @@ internal sealed class BookmarkSync : BackupWorker {
 		long liType = 2;
 		// The parent's name must already be numeric, either from an earlier insert or from a
 		// reserved-folder link. Otherwise long.Parse throws FormatException.
-		long liId = long.Parse(dtmAdded.GetName());
+		long liId = long.Parse(bxfParent.GetName());
 		long liUrlRank = this.mgetPositionNext(liId);
 
 		string strTitle = bxf.GetUrl();
@@ -377,8 +377,8 @@ internal sealed class BookmarkSync : BackupWorker {
 		Nullable<DateTime> dtmCreateDate = bxf.GetCreated();
 		long liTimeStarted = this.doConvertDateTimeToUnix(dtmCreateDate.HasValue ? dtmCreateDate.Value : dtmNow);
 
-		Nullable<DateTime> dtmLastVisited = bxf.GetModified();
-		long liTimeUpdated = this.doConvertDateTimeToUnix(dtmLastVisited.HasValue ? dtmLastVisited.Value : dtmNow);
+		Nullable<DateTime> dtmModified = bxf.GetModified();
+		long liTimeUpdated = this.doConvertDateTimeToUnix(dtmModified.HasValue ? dtmModified.Value : dtmNow);
 
 		// create and insert new row
 		flrNew = this.GetDataSet().Tables[BookmarkSync.kslTabSegments].NewRow();
@@ -408,15 +408,15 @@ internal sealed class BookmarkSync : BackupWorker {
 
 		return (liRowId);
 	}
-	private Nullable<long> mexpBookmark(Bookmark bxf, ParentNode dtmAdded) {
+	private Nullable<long> mexpBookmark(Bookmark bxf, ParentNode bxfParent) {
 		Nullable<long> liBookmarkId = null;
 		long liBookmarkIdParsed;
 		if (long.TryParse(bxf.GetName(), out liBookmarkIdParsed))
 			liBookmarkId = liBookmarkIdParsed;
 
-		return mexpBookmark(bxf, dtmAdded, liBookmarkId);
+		return mexpBookmark(bxf, bxfParent, liBookmarkId);
 	}
-	private Nullable<long> mexpBookmark(Bookmark bxf, ParentNode dtmAdded, Nullable<long> aiId) {
+	private Nullable<long> mexpBookmark(Bookmark bxf, ParentNode bxfParent, Nullable<long> aiId) {
 		DataRow flrNew;
 
 		DateTime dtmNow = System.DateTime.Now;
@@ -435,7 +435,7 @@ internal sealed class BookmarkSync : BackupWorker {
 		// get new values for fields
 		long liSegmentId = this.mgetSegmentId(bxf);
 		long liType = 1;
-		long liId = long.Parse(dtmAdded.GetName());
+		long liId = long.Parse(bxfParent.GetName());
 		long liUrlRank = this.mgetPositionNext(liId);
 
 		string strTitle = bxf.GetUrl();
@@ -443,8 +443,8 @@ internal sealed class BookmarkSync : BackupWorker {
 		Nullable<DateTime> dtmCreateDate = bxf.GetCreated();
 		long liTimeStarted = doConvertDateTimeToUnix(dtmCreateDate.HasValue ? dtmCreateDate.Value : dtmNow);
 		
-		Nullable<DateTime> dtmLastVisited = bxf.GetModified();
-		long liTimeUpdated = doConvertDateTimeToUnix(dtmLastVisited.HasValue ? dtmLastVisited.Value : dtmNow);
+		Nullable<DateTime> dtmModified = bxf.GetModified();
+		long liTimeUpdated = doConvertDateTimeToUnix(dtmModified.HasValue ? dtmModified.Value : dtmNow);
 
 		// create and insert new row
 		flrNew = this.GetDataSet().Tables[BookmarkSync.kslTabSegments].NewRow();
@@ -461,8 +461,8 @@ internal sealed class BookmarkSync : BackupWorker {
 		this.GetDataSet().Tables[BookmarkSync.kslTabSegments].Rows.Add(flrNew);
 
 		// create a record for each tag of this page
-		foreach (string strVisit in bxf.GetTags()) {
-			this.mupdTopSite(liSegmentId, strVisit);
+		foreach (string strTag in bxf.GetTags()) {
+			this.mupdTag(liSegmentId, strTag);
 		}
 
 		int liProgressActual = this.GetDoneSteps() + 1;
@@ -482,7 +482,7 @@ internal sealed class BookmarkSync : BackupWorker {
 	/// case. The last match wins. If that folder already holds a row for this segment, nothing is
 	/// added. Otherwise the folder is created if it is missing, and one tag row is added.
 	/// </summary>
-	private void mupdTopSite(long auiSegmentId, string astVisit) {
+	private void mupdTag(long auiSegmentId, string astTag) {
 		Nullable<long> liFolderId = null;
 
 		// find the folder of this tag
@@ -494,7 +494,7 @@ internal sealed class BookmarkSync : BackupWorker {
 				long liParent = (long)robRow[StringLookup.GetString(-1911976279)];
 				string strTitle = robRow[StringLookup.GetString(-1911979744)] as string;
 
-				if (liType == 2 && liParent == 4 && string.Equals(astVisit, strTitle, StringComparison.InvariantCultureIgnoreCase))
+				if (liType == 2 && liParent == 4 && string.Equals(astTag, strTitle, StringComparison.InvariantCultureIgnoreCase))
 					liFolderId = (long)robRow[StringLookup.GetString(-1911949043)];
 			}
 		}
@@ -519,7 +519,7 @@ internal sealed class BookmarkSync : BackupWorker {
 			}
 		}
 		else
-			liFolderId = this.mexpTagFolder(astVisit);
+			liFolderId = this.mexpTagFolder(astTag);
 
 		this.mexpTag(auiSegmentId, liFolderId.Value);
 	}
