@@ -8,7 +8,7 @@ internal static class AppPaths
 	/// <summary>
 	/// The application's registry key name, below which per-folder data is stored.
 	/// </summary>
-	public static string abp()
+	public static string GetRegistryKeyName()
 	{
 		return Application.ProductName;
 	}

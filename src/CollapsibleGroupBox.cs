@@ -362,11 +362,11 @@ internal class CollapsibleGroupBox : System.Windows.Forms.GroupBox {
             }
             else {
                 if (GetIsCollapsed()) {
-                    e.Graphics.DrawImageUnscaledAndClipped(IconResources.cib(),
+                    e.Graphics.DrawImageUnscaledAndClipped(IconResources.GetCollapsedGlyph(),
                     GetExpandButtonRectangle());
                 }
                 else {
-                    e.Graphics.DrawImageUnscaledAndClipped(IconResources.cia(),
+                    e.Graphics.DrawImageUnscaledAndClipped(IconResources.GetExpandedGlyph(),
                     GetExpandButtonRectangle());
                 }
             }

@@ -1,7 +1,7 @@
 using System.Drawing;
 
 /// <summary>
-/// The expanded (cia) and collapsed (cib) glyphs of CollapsibleGroupBox. The art is not part of the
+/// The expanded and collapsed glyphs of CollapsibleGroupBox. The art is not part of the
 /// source; both are blank placeholder images.
 /// </summary>
 internal static class IconResources
@@ -9,12 +9,12 @@ internal static class IconResources
 	private static readonly Image expanded = new Bitmap(16, 16);
 	private static readonly Image collapsed = new Bitmap(16, 16);
 
-	public static Image cia()
+	public static Image GetExpandedGlyph()
 	{
 		return expanded;
 	}
 
-	public static Image cib()
+	public static Image GetCollapsedGlyph()
 	{
 		return collapsed;
 	}

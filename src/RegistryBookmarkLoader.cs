@@ -21,20 +21,20 @@ sealed class RegistryBookmarkLoader : FolderScanTask
 		System.Collections.Generic.List<string> errorMessageLst = base.ScanFolder(folder, target, noFilterLabel, noFilterModel);
 
 		try {
-			string roamingPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), StringLookup.GetString(-1911978454));
-			if (string.IsNullOrEmpty(roamingPath)) {
+			string rootPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), StringLookup.GetString(-1911978454));
+			if (string.IsNullOrEmpty(rootPath)) {
 				return errorMessageLst;
 			}
-			// A target outside the roaming path gives null here, and the folder keeps its scanned
+			// A target outside the root path gives null here, and the folder keeps its scanned
 			// order.
-			string trimmedTarget = PathHelper.TryGetRelativePath(roamingPath, target, false);
+			string trimmedTarget = PathHelper.TryGetRelativePath(rootPath, target, false);
 			if (trimmedTarget == null) {
 				return errorMessageLst;
 			}
 			// Number of path segments in the relative target. For example, a relative path of two
 			// folders gives 2.
 			uint baseIndex = (uint)(trimmedTarget.Split(System.IO.Path.DirectorySeparatorChar).Length);
-			string key = AppPaths.abp() + StringLookup.GetString(-1911978810) + trimmedTarget;
+			string key = AppPaths.GetRegistryKeyName() + StringLookup.GetString(-1911978810) + trimmedTarget;
 
 			byte[] bytes = null;
 			// Opened read-only. A missing key or value leaves the scanned order in place.

@@ -101,7 +101,7 @@ internal sealed class ShortcutExporter : BookmarkExporter2
             {
                 return;
             }
-            var keyPath = AppPaths.abp() + StringLookup.GetString(-1911978810) + relativePath;
+            var keyPath = AppPaths.GetRegistryKeyName() + StringLookup.GetString(-1911978810) + relativePath;
             var data = BuildPackage(folder, path).Serialize().ToArray();
             if (data == null || data.Length == 0)
             {
