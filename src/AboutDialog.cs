@@ -26,16 +26,16 @@ sealed partial class AboutDialog : Form
         _lblVersionNumber.Text = Localizer.Translate("CheckUpdateForm_lblVersionNumber");
 
         _tabReleaseNotes.Text = Localizer.Translate("CheckUpdateForm_CurrentVersionInfo");
-        string localframeworkim = PlatformChecks.ReadRuntimeValue();
+        string runtimeValue = PlatformChecks.ReadRuntimeValue();
         // With a null or empty value only the system runtime version is shown. Otherwise the value
         // is appended after "  ( ".
-        if (String.IsNullOrEmpty(localframeworkim))
+        if (String.IsNullOrEmpty(runtimeValue))
         {
             _lblFw1_1.Text = String.Format(Localizer.Translate("CheckUpdateForm_FrameworkInstalled"), System.Runtime.InteropServices.RuntimeEnvironment.GetSystemVersion());
         }
         else
         {
-            _lblFw1_1.Text = String.Format(Localizer.Translate("CheckUpdateForm_FrameworkInstalled"), System.Runtime.InteropServices.RuntimeEnvironment.GetSystemVersion()) + "  ( " + localframeworkim;
+            _lblFw1_1.Text = String.Format(Localizer.Translate("CheckUpdateForm_FrameworkInstalled"), System.Runtime.InteropServices.RuntimeEnvironment.GetSystemVersion()) + "  ( " + runtimeValue;
         }
 
         ChangeLableInfo();
