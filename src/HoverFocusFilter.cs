@@ -11,9 +11,6 @@ internal sealed class HoverFocusFilter : IMessageFilter
     private static extern bool GetCursorPos(ref Point p);
 
     [DllImport("user32.dll")]
-    private static extern int SendMessage(int hWnd, int msg, int wParam, int lParam);
-
-    [DllImport("user32.dll")]
     private static extern IntPtr SendMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
 
     public HoverFocusFilter(Control c)
