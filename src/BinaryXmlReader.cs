@@ -289,7 +289,7 @@ internal sealed class BinaryXmlReader
 
 				case 8://Range(single chars)
 					int range = (part & 0x0F) + 1;
-					Console.WriteLine("Range of " + range);
+					ReadIntLength(stream, range);
 					break;
 
 				case 9:
@@ -397,11 +397,11 @@ internal sealed class BinaryXmlReader
 				break;
 
 			case 0x08: //False
-				nodes.Add(bool.FalseString);
+				nodes.Add(false);
 				break;
 
 			case 0x09: //True
-				nodes.Add(bool.TrueString);
+				nodes.Add(true);
 				break;
 
 			default:
