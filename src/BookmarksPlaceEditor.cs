@@ -1248,9 +1248,9 @@ internal sealed class BookmarksPlaceEditor : UserControl
         this.loginLayoutPanel.ColumnCount = 2;
         this.loginLayoutPanel.ColumnStyles.Add(new ColumnStyle());
         this.loginLayoutPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f));
-        this.loginLayoutPanel.Controls.Add(this.passwordLabel, 0, 0);
+        this.loginLayoutPanel.Controls.Add(this.passwordLabel, 0, 1);
         this.loginLayoutPanel.Controls.Add(this.passwordTextBox, 1, 1);
-        this.loginLayoutPanel.Controls.Add(this.usernameLabel, 0, 1);
+        this.loginLayoutPanel.Controls.Add(this.usernameLabel, 0, 0);
         this.loginLayoutPanel.Controls.Add(this.usernameTextBox, 1, 0);
         this.loginLayoutPanel.Dock = DockStyle.Top;
         this.loginLayoutPanel.Location = new Point(8, 0x15);
