@@ -189,10 +189,10 @@ internal sealed class DateFilterEditor : UserControl, IExpressionEditor
 		if (dateCheckBox.Checked && timeCheckBox.Checked)
 		{
 			expression.RightValueKind = Expression.ValueKind.DateAndTime;
-			expression.RightValue1 = fromDatePicker.Value.ToUniversalTime().ToString(format);
+			expression.RightValue1 = (fromDatePicker.Value.Date + fromTimePicker.Value.TimeOfDay).ToUniversalTime().ToString(format);
 			if (writeSecondValue)
 			{
-				expression.RightValue2 = toDatePicker.Value.ToUniversalTime().ToString(format);
+				expression.RightValue2 = (toDatePicker.Value.Date + toTimePicker.Value.TimeOfDay).ToUniversalTime().ToString(format);
 			}
 		}
 		else if (dateCheckBox.Checked && !timeCheckBox.Checked)
@@ -256,10 +256,19 @@ internal sealed class DateFilterEditor : UserControl, IExpressionEditor
 		if (DateTime.TryParse(expression.RightValue1, out value))
 		{
 			fromPicker.Value = value;
+			// With date and time both shown, the time picker shows the time part of the value.
+			if (timeCheckBox.Checked)
+			{
+				fromTimePicker.Value = value;
+			}
 		}
 		if (readSecondValue && DateTime.TryParse(expression.RightValue2, out value))
 		{
 			toPicker.Value = value;
+			if (timeCheckBox.Checked)
+			{
+				toTimePicker.Value = value;
+			}
 		}
 	}
 
