@@ -74,11 +74,11 @@ internal sealed class ModificationActionEditor : UserControl
 	{
 		InitializeComponent();
 
-		InitializePresetSelectionContextMenu();
-
 		// This must run only once. Items are appended without clearing, so a second call would
 		// list each action twice.
 		PopulateComboBoxes();
+
+		InitializePresetSelectionContextMenu();
 
 		InitializeDefaults();
 
