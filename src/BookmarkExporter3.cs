@@ -327,12 +327,12 @@ internal sealed class BookmarkExporter3 : BackupWorker
       bookmarkNode.Add(StringLookup.GetString(-1911978246), (object) StringLookup.GetString(-1911976060));
       bookmarkNode.Add(StringLookup.GetString(-1911976065), (object) Bookmark.UriToString(bookmark.GetAddress()));
       children.Add((object) bookmarkNode);
+      int num = this.GetProcessedItems();
+      this.SetProcessedItems(num + 1);
       // The bookmark node is already in its parent before its tags are added. Tag entries use
       // later ids.
       if (bookmark.GetTags() != null && bookmark.GetTags().Count != 0)
         this.ExportTags(bookmark, bookmarkNode);
-      int num = this.GetProcessedItems();
-      this.SetProcessedItems(num + 1);
       if (this.GetTotalItems() <= 0)
         return;
       this.GetProgressTracker()[BookmarkExporter3.ProgressKey.Export.ToString()].SetCurrentValue((int) ((float) this.GetProcessedItems() * 100f / (float) this.GetTotalItems()));
