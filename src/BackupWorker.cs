@@ -60,8 +60,10 @@ internal class BackupWorker : BackgroundTaskBase {
 	/// </summary>
 	/// <param name="e">Worker arguments holding the parameter list.</param>
 	protected virtual void ReadArgument( System.ComponentModel.DoWorkEventArgs e ) {
-		// If the argument is not a BookmarkContext, "as" gives null, and ValidateJob then throws.
-		SetJob( e.Argument as BookmarkContext );
+		// No argument keeps the constructor's job. If the argument is not a BookmarkContext, "as"
+		// gives null, and ValidateJob then throws.
+		if ( e.Argument != null )
+			SetJob( e.Argument as BookmarkContext );
 		ResolveLicense();
 	}
 

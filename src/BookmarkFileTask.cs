@@ -12,7 +12,7 @@ internal class BookmarkFileTask : BackgroundTaskBase
 	#region Fields
 
 	/// <summary>
-	/// Comes from the constructor or is replaced by the DoWork argument in ReadArguments.
+	/// Comes from the constructor or is replaced by a DoWork argument in ReadArguments.
 	/// </summary>
 	BookmarkContext argument;
 
@@ -56,9 +56,10 @@ internal class BookmarkFileTask : BackgroundTaskBase
 
 	protected virtual void ReadArguments(DoWorkEventArgs e)
 	{
-		// The as-cast turns an argument of any other type into null, which ValidateArguments
-		// rejects.
-		this.SetArguments(e.Argument as BookmarkContext);
+		// No argument keeps the constructor's context. The as-cast turns an argument of any other
+		// type into null, which ValidateArguments rejects.
+		if (e.Argument != null)
+			this.SetArguments(e.Argument as BookmarkContext);
 	}
 
 	/// <summary>
