@@ -181,6 +181,10 @@ sealed class BookmarkExporter : BackupWorker
 						this.ExportFolder((Folder)item, str, false);
 				}
 			}
+			catch (PrileDex.Transmute.Bookmarks.Processing.TaskCancelException)
+			{
+				throw;
+			}
 			catch (Exception)
 			{
 			}
