@@ -121,7 +121,13 @@ public class EditorTests
             ProfileEditor editor = ShowEditor(main);
             string source = XmlFile("A", "http://a.example/");
             string target = XmlFile("B", "http://b.example/");
-            AddActivity(editor, source, target, null);
+            AddActivity(editor, source, target, dialog =>
+            {
+                // The login box typed into is the one beside the username label.
+                BookmarksPlaceEditor place = Field<BookmarksPlaceEditor>(dialog.GetEditor(), "sourcePlaceEditor");
+                TableLayoutPanel login = Field<TableLayoutPanel>(place, "loginLayoutPanel");
+                login.GetControlFromPosition(1, login.GetRow(Field<Label>(place, "usernameLabel"))).Text = "user";
+            });
             string file = Path.GetTempFileName();
 
             SaveAndReopen(editor, file);
@@ -129,6 +135,7 @@ public class EditorTests
             Activity activity = editor.GetActivities().Single();
             Assert.Equal(new[] { XmlHandler, source, XmlHandler, target },
                 new[] { activity.Source.BookmarkHandler, activity.Source.Path, activity.Target.BookmarkHandler, activity.Target.Path });
+            Assert.Equal(new[] { "user", "" }, new[] { activity.Source.Username, activity.Source.Password });
             string again = Path.GetTempFileName();
             Assert.True(editor.SaveProfile(again));
             Assert.Equal(File.ReadAllText(file), File.ReadAllText(again));
@@ -185,7 +192,28 @@ public class EditorTests
 
             Assert.True(group.Bottom >= box.Bottom, "group ends at " + group.Bottom + ", the last action box at " + box.Bottom);
             Assert.Equal(ModificationAction.Delete, editor.GetActivities().Single().Actions.SourceActions.BookmarkSame);
+            // A new editor shows the add preset and gives its actions.
+            Assert.Equal(ModificationActionSet.AddActionSet, new ModificationActionEditor().GetActionSet());
         }
+    }
+
+    // A date-and-time filter takes the day from the date picker and the time from the time picker,
+    // and loading it sets both again.
+    [Fact]
+    public void DateAndTimeFilterKeepsTheChosenTime()
+    {
+        DateFilterEditor chosen = new DateFilterEditor();
+        Field<CheckBox>(chosen, "dateCheckBox").Checked = Field<CheckBox>(chosen, "timeCheckBox").Checked = true;
+        Field<DateTimePicker>(chosen, "fromDatePicker").Value = new DateTime(2020, 5, 1);
+        Field<DateTimePicker>(chosen, "fromTimePicker").Value = new DateTime(2001, 1, 1, 9, 30, 15);
+
+        Expression expression = chosen.BuildExpression();
+
+        Assert.Equal(new DateTime(2020, 5, 1, 9, 30, 15).ToUniversalTime().ToString(StringLookup.GetString(-1911972944)), expression.RightValue1);
+        expression.RightValue1 = "2020-05-01 09:30:15";
+        DateFilterEditor loaded = new DateFilterEditor();
+        loaded.LoadExpression(expression);
+        Assert.Equal(new TimeSpan(9, 30, 15), Field<DateTimePicker>(loaded, "fromTimePicker").Value.TimeOfDay);
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Xml;
 using PrileDex.Transmute.Bookmarks.Porting;
 using PrileDex.Transmute.Bookmarks.Structure;
@@ -114,8 +115,14 @@ public class FormatTests
         Assert.Equal(new Uri("http://a.example/"), a.GetAddress());
         Assert.Equal(new DateTime(1970, 1, 1, 0, 0, 1), a.GetCreated());
 
-        Assert.Null(Export(new BookmarkExporter3(), "google_chrome", path, Sample()));
-        Assert.Contains("\"s1911979744\":\"A\"", File.ReadAllText(path));
+        Document tagged = Sample();
+        Child(tagged.GetMenuFolder(), "A").GetTags().Add("t");
+        Assert.Null(Export(new BookmarkExporter3(), "google_chrome", path, tagged));
+        string json = File.ReadAllText(path);
+        Assert.Contains("\"s1911979744\":\"A\"", json);
+        // The bookmark, its new tag folder and the tag's entry each take an id of their own.
+        string[] ids = System.Text.RegularExpressions.Regex.Matches(json, "\"s1911949043\":\"(\\d+)\"").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value).ToArray();
+        Assert.Equal(ids.Length, ids.Distinct().Count());
     }
 
     // FavoritesBookmarkSource: folder tree of shortcut files (FolderScanTask / BookmarkExporter2).
@@ -233,6 +240,27 @@ public class FormatTests
         Assert.Equal(254, dict.ChildNodes.Count);
         Assert.Equal("k126", dict.ChildNodes[252].InnerText);
         Assert.Equal("v126", dict.ChildNodes[253].InnerText);
+    }
+
+    // Booleans keep their type, and a UID's bytes are read as its own object.
+    [Fact]
+    public void BinaryPropertyListReadsBooleansAndUids()
+    {
+        string path = Path.Combine(TempDir(), "bookmarks.plist");
+        // Objects: 0 = array of 1..3, 1 = true, 2 = UID 5, 3 = "x"; the trailer says 4 objects and
+        // where the objects end.
+        byte[] objects = { 0xA3, 1, 2, 3, 0x09, 0x80, 5, 0x51, (byte)'x' };
+        byte[] trailer = new byte[32];
+        trailer[15] = 4;
+        trailer[31] = (byte)(8 + objects.Length);
+        File.WriteAllBytes(path, System.Text.Encoding.ASCII.GetBytes("bplist00").Concat(objects).Concat(trailer).ToArray());
+
+        XmlDocument xml = new XmlDocument();
+        new BinaryXmlReader().LoadAsXml(path, xml);
+
+        XmlNode array = xml.DocumentElement.FirstChild;
+        Assert.Equal(new[] { "s1911975902", "s1911975867", "s1911975848" }, array.ChildNodes.Cast<XmlNode>().Select(n => n.Name).ToArray());
+        Assert.Equal("x", array.ChildNodes[2].InnerText);
     }
 
     /// <summary>
