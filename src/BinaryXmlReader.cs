@@ -287,7 +287,7 @@ internal sealed class BinaryXmlReader
 					Console.WriteLine("Reserved: " + System.Convert.ToString(part, 2));
 					return;
 
-				case 8://Range(single chars)
+				case 8://UID: low nibble + 1 bytes, read as an int
 					int range = (part & 0x0F) + 1;
 					ReadIntLength(stream, range);
 					break;
